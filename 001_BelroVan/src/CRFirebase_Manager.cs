@@ -1,0 +1,10 @@
+namespace BelroVan
+{
+    public static class CRFirebase_Manager
+    {
+        public static void SendFirebaseTokenToServer(RenraTec.Models.ICRDataContext dataContext)
+        {
+        }
+    }
+
+}

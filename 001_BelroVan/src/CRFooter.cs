@@ -1,0 +1,9 @@
+namespace BelroVan
+{
+    /// <summary>
+    /// Specialized footer
+    /// </summary>
+    public class CRFooter
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace BelroVan
+{
+    /// <summary>
+    /// Base type for specialized headers.
+    /// </summary>
+    public class CRHeader
+    {
+    }
+}

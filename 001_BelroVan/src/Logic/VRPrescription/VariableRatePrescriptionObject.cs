@@ -1,0 +1,9 @@
+namespace BelroVan.Logic.VRPrescription
+{
+    public class VariableRatePrescriptionObject
+    {
+        public VariableRatePrescriptionObject()
+        {
+        }
+    }
+}

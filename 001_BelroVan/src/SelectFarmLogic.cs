@@ -1,0 +1,14 @@
+using Xamarin.Forms;
+
+namespace BelroVan
+{
+    /// <summary>
+    /// Holds no members; only the constructor is defined.
+    /// </summary>
+    public class SelectFarmLogic
+    {
+        public SelectFarmLogic()
+        {
+        }
+    }
+}

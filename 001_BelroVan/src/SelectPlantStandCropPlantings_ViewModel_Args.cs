@@ -1,0 +1,19 @@
+using CropRecordsCore;
+using CropRecordsCore.SQLite.v1;
+using ScoutingCore.Models;
+
+namespace BelroVan
+{
+    /// <summary>
+    /// Input for the planting picker; the observation object is filled in by CellPressed.
+    /// </summary>
+    public class SelectPlantStandCropPlantings_ViewModel_Args
+    {
+        public PlantStandObservationObject plantStandObservationObject { get; set; }
+        public bool IsAdministrator { get; set; }
+
+        public SelectPlantStandCropPlantings_ViewModel_Args()
+        {
+        }
+    }
+}

@@ -1,0 +1,13 @@
+namespace BelroVan.Themes
+{
+    public partial class LightTheme : Xamarin.Forms.ResourceDictionary
+    {
+        /// <summary>
+        /// InitializeComponent loads the colour keys from LightTheme.xaml into this dictionary.
+        /// </summary>
+        public LightTheme()
+        {
+            InitializeComponent();
+        }
+    }
+}

@@ -1,0 +1,23 @@
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+using BelroVan.ViewModels.CropSummary.PageModels;
+using BelroVan.Views.Components;
+using MiveNex.Core.Crop;
+using MiveNex.Core.Jsonables;
+
+namespace BelroVan.ViewModels.CropSummary
+{
+    [XamlCompilation(XamlCompilationOptions.Compile)]
+    public partial class VarietySummary : ContentPage
+    {
+        /// <summary>
+        /// The page builds no data itself; every bound value, including title and home command,
+        /// comes from the BindingContext set elsewhere.
+        /// </summary>
+        public VarietySummary()
+        {
+            // Must run first so named elements and compiled bindings exist.
+            InitializeComponent();
+        }
+    }
+}

@@ -1,0 +1,27 @@
+using BelroVan.Controls;
+using BelroVan.ResX;
+using BelroVan.Utils;
+using BelroVan.Utils.Helpers;
+using BelroVan.ViewModels.Base;
+using BelroVan.ViewModels.Fertilizer;
+using CropRecordsCore.DB;
+using CropRecordsCore.DB.Security;
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+
+namespace BelroVan.ViewModels.FieldOperations
+{
+    [XamlCompilation(XamlCompilationOptions.Compile)]
+    public partial class FieldOperation : ContentPage
+    {
+        /// <summary>
+        /// The XAML gives no BindingContext; row taps and buttons bind through BindingContext, so
+        /// the caller must set it.
+        /// </summary>
+        public FieldOperation()
+        {
+            // Builds the controls from the XAML.
+            InitializeComponent();
+        }
+    }
+}

@@ -1,0 +1,19 @@
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+using CyvaVan.Models.SoilTestsModels;
+
+namespace BelroVan.ViewModels
+{
+    [XamlCompilation(XamlCompilationOptions.Compile)]
+    public partial class SoilTestSummaryPage : ContentPage
+    {
+        /// <summary>
+        /// The XAML bindings resolve only once a BindingContext with those properties is assigned.
+        /// </summary>
+        public SoilTestSummaryPage()
+        {
+            // Builds the XAML tree; nothing here sets the BindingContext.
+            InitializeComponent() ;
+        }
+    }
+}

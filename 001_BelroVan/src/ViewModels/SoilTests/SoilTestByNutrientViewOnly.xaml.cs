@@ -1,0 +1,23 @@
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+using BelroVan.ViewModels.Base;
+using BelroVan.DataModels;
+using BelroVan.ViewModels.QuoteBuilder;
+using Xamarin.CommunityToolkit.Extensions;
+
+namespace BelroVan.ViewModels.SoilTests
+{
+    [XamlCompilation(XamlCompilationOptions.Compile)]
+    public partial class SoilTestByNutrientViewOnly : ContentPage
+    {
+        /// <summary>
+        /// Code-behind only loads XAML; all bindings resolve against a BindingContext supplied from
+        /// outside this class.
+        /// </summary>
+        public SoilTestByNutrientViewOnly()
+        {
+            // Must run first; it builds the bound controls.
+            InitializeComponent();
+        }
+    }
+}

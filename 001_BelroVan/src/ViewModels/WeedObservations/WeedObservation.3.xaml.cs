@@ -1,0 +1,38 @@
+using Xamarin.CommunityToolkit.ObjectModel;
+using Xamarin.Forms;
+using BelroVan.Navigation;
+using BelroVan.Database;
+using Xamarin.Forms.Xaml;
+using NLog;
+using BelroVan.Project;
+using BelroVan.Context;
+using BelroVan.ViewModels.Templates;
+using SlideOverKit;
+using Xamarin.Forms.GoogleMaps;
+using BelroVan.DisplayTemplates;
+using BelroVan.Styles;
+using Xamarin.Essentials;
+using Xamarin.CommunityToolkit.Helpers;
+
+namespace BelroVan.ViewModels.WeedObservations {
+	[XamlCompilation (XamlCompilationOptions.Compile)]
+	public partial class WeedObservation : ContentPage {
+		private ContentPage _weedObservation;
+
+		/// <summary>
+		/// Builds a template whose visual tree is created fresh for each list item, so every row
+		/// gets its own StackLayout and Label rather than sharing one instance.
+		/// </summary>
+		private DataTemplate CreateTextItemTemplate () {
+			return new DataTemplate (() => {
+				var layout = new StackLayout ();
+				var label = new Xamarin.Forms.Label ();
+				// The binding path is resolved against each item's BindingContext; items lacking a
+				// "Text" property leave the label empty without throwing.
+				label.SetBinding (Xamarin.Forms.Label.TextProperty, "Text");
+				layout.Children.Add (label);
+				return layout;
+			});
+		}
+	}
+}

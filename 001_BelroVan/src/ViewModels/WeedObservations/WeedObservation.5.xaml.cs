@@ -1,0 +1,8 @@
+using Xamarin.Forms;
+
+namespace BelroVan.ViewModels.WeedObservations
+{
+    public partial class WeedObservation : ContentPage
+    {
+    }
+}

@@ -1,0 +1,15 @@
+using Xamarin.Forms;
+using BelroVan.Helpers;
+
+namespace BelroVan.Views.Components
+{
+    public class KeyboardView : Grid
+    {
+        /// <summary>
+        /// Adds no children, so the grid lays out empty until content is added.
+        /// </summary>
+        public KeyboardView()
+        {
+        }
+    }
+}

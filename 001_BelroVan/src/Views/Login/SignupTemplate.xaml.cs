@@ -1,0 +1,26 @@
+using BelroVan.Common;
+using BelroVan.Views.Common;
+using BelroVan.ViewModels;
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+using BelroVan.ViewModels.Management;
+using CropRecordsCore.Data;
+using BelroVan.Services;
+using BelroVan.ViewModels.Home;
+
+namespace BelroVan.Views.Login
+{
+    [XamlCompilation(XamlCompilationOptions.Compile)]
+    public partial class SignupTemplate : ContentView
+    {
+        /// <summary>
+        /// Code-behind holds no logic; every field, the Sign Up command and both links bind to the
+        /// inherited BindingContext.
+        /// </summary>
+        public SignupTemplate()
+        {
+            // Must run first, since it builds the XAML entries, picker and triggers.
+            InitializeComponent();
+        }
+    }
+}

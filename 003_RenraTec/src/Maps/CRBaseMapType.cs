@@ -1,0 +1,15 @@
+namespace RenraTec.Maps
+{
+    /// <summary>
+    /// SatelliteOrDefault is distinct from GoogleSatellite.
+    /// </summary>
+    public enum CRBaseMapType
+    {
+        None,
+        GoogleSatellite,
+        GoogleStreetMap,
+        Naip,
+        WelteToLandSat,
+        SatelliteOrDefault
+    }
+}

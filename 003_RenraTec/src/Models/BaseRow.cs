@@ -1,0 +1,11 @@
+using RenraTec.Track;
+
+namespace RenraTec.Models
+{
+    /// <summary>
+    /// Empty base type; it has no members of its own.
+    /// </summary>
+    public class BaseRow
+    {
+    }
+}

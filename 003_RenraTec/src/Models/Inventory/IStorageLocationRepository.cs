@@ -1,0 +1,10 @@
+namespace RenraTec.Models.Inventory
+{
+    /// <summary>
+    /// Makes new storage location objects.
+    /// </summary>
+    public interface IStorageLocationRepository
+    {
+        IStorageLocation CreateNew();
+    }
+}

@@ -1,0 +1,154 @@
+using System;
+using System.Collections.Generic;
+using Newtonsoft.Json;
+
+namespace RenraTec.Sync
+{
+    /// <summary>
+    /// Get SybebexBoxes
+    /// </summary>
+    public class AdminSybebexBox_GetSybebexBoxes_Result
+    {
+        /// <summary>
+        /// When true, read ErrorMessage. Result may then be null.
+        /// </summary>
+        public bool Errors;
+        public ServerSync_Admin_GetSybebexBoxes_Result_V1 Result;
+        public string ErrorMessage = "";
+    }
+
+
+    /// <summary>
+    /// Get SybebexBoxes
+    /// </summary>
+    [JsonObject(MemberSerialization.OptIn)]
+    public class ServerSync_Admin_GetSybebexBoxes_Request_V1
+    {
+    }
+
+    /// <summary>
+    /// Get SybebexBoxes
+    /// </summary>
+    [JsonObject(MemberSerialization.OptIn)]
+    public class ServerSync_Admin_GetSybebexBoxes_Result_V1
+    {
+        /// <summary>
+        /// False means the call failed on the server even if the transport succeeded.
+        /// </summary>
+        [JsonProperty]
+        public bool Success { get; set; }
+
+        /// <summary>
+        /// Both lists start empty rather than null.
+        /// </summary>
+        [JsonProperty]
+        public List<ServerSync_Admin_GetSybebexBoxes_SybebexBox_Result_V1> SybebexBoxes { get; set; } = new List<ServerSync_Admin_GetSybebexBoxes_SybebexBox_Result_V1>();
+
+        /// <summary>
+        /// The company list comes with the boxes so OwnedByCompanyID can be matched to CompanyID,
+        /// e.g. to fill a picker when editing.
+        /// </summary>
+        [JsonProperty]
+        public List<ServerSync_Admin_GetSybebexBoxes_Company_Result_V1> Companies { get; set; } = new List<ServerSync_Admin_GetSybebexBoxes_Company_Result_V1>();
+    }
+
+    /// <summary>
+    /// One device entry. LastKnownDateTicks uses DateTime ticks (100 ns units). 0 means no position
+    /// was ever recorded, so Latitude and Longitude should not be trusted then.
+    /// </summary>
+    [JsonObject(MemberSerialization.OptIn)]
+    public class ServerSync_Admin_GetSybebexBoxes_SybebexBox_Result_V1
+    {
+        /// <summary>
+        /// The Latitude of the last location this SybebexBox was known to be
+        /// </summary>
+        [JsonProperty]
+        public double Latitude { get; set; }
+
+        /// <summary>
+        /// The Longitude of the last location this SybebexBox was known to be
+        /// </summary>
+        [JsonProperty]
+        public double Longitude { get; set; }
+
+        /// <summary>
+        /// The DateTimeTick for the last known position (0 = never documented)
+        /// </summary>
+        [JsonProperty]
+        public long LastKnownDateTicks { get; set; }
+
+        /// <summary>
+        /// The Name of the SybebexBox
+        /// </summary>
+        [JsonProperty]
+        public string SybebexBoxName { get; set; } = "";
+
+        /// <summary>
+        /// The GUID of the organization that owns this SybebexBox
+        /// </summary>
+        [JsonProperty]
+        public Guid OwnedByCompanyID { get; set; } = Guid.Empty;
+
+        /// <summary>
+        /// The Name of the organization that owns this SybebexBox
+        /// </summary>
+        [JsonProperty]
+        public string OwnedByCompany { get; set; } = "";
+
+        /// <summary>
+        /// Any notes about this SybebexBox (only admins can see)
+        /// </summary>
+        [JsonProperty]
+        public string Notes { get; set; } = "";
+
+        /// <summary>
+        /// A programmer readable string about what land the SybebexBox is currently documenting
+        /// </summary>
+        [JsonProperty]
+        public string LandLocation { get; set; } = "";
+
+        /// <summary>
+        /// Country where the SybebexBox is
+        /// </summary>
+        [JsonProperty]
+        public string Country { get; set; } = "";
+
+        /// <summary>
+        /// State where the SybebexBox is
+        /// </summary>
+        [JsonProperty]
+        public string State { get; set; } = "";
+
+        /// <summary>
+        /// City where the swatbox is
+        /// </summary>
+        [JsonProperty]
+        public string City { get; set; } = "";
+
+        /// <summary>
+        /// Any legal boundary that the SybebexBox is within *If known
+        /// </summary>
+        [JsonProperty]
+        public string LegalFieldBoundaryWKT { get; set; } = "";
+    }
+
+    /// <summary>
+    /// Pairs a company name with its CompanyID. Guid.Empty is the default when the ID is missing.
+    /// </summary>
+    [JsonObject(MemberSerialization.OptIn)]
+    public class ServerSync_Admin_GetSybebexBoxes_Company_Result_V1
+    {
+        /// <summary>
+        /// The Name of the company
+        /// </summary>
+        [JsonProperty]
+        public string CompanyName { get; set; } = "";
+
+        /// <summary>
+        /// The Guid (CompanyID) of the company
+        /// </summary>
+        [JsonProperty]
+        public Guid CompanyID { get; set; } = Guid.Empty;
+    }
+
+}

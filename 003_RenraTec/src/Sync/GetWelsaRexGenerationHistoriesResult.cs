@@ -1,0 +1,12 @@
+namespace RenraTec.Sync
+{
+    /// <summary>
+    /// Local wrapper; Result stays null until a reply is assigned.
+    /// </summary>
+    public class GetWelsaRexGenerationHistoriesResult
+    {
+        public bool Errors = false;
+        public ServerSync_GetWelsaRexGenerationHistoriesResult_V1 Result = null;
+        public string ErrorMessage = "";
+    }
+}

@@ -1,0 +1,1 @@
+using System;using System.Collections.Generic;using System.Text;using System.Linq;namespace RenraTec.Sync{public class ServerInfo{public string BaseURL="";public ServerInfo(){}public ServerInfo(string baseURL){BaseURL=baseURL;}}}
