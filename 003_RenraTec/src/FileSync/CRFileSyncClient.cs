@@ -1145,10 +1145,10 @@ namespace RenraTec.FileSync
                 }
                 ErrorSection = 7;
                 // This must be called after the last request is queued, or DownloaderState never
-                // reaches Completed and the polling loop below never exits.
+                // reaches Finished and the polling loop below never exits.
                 fileTransferer.DoneAddingFilesToTransfer();
                 ErrorSection = 8;
-                while (fileTransferer.DownloaderState != BatchTransfererState.Completed)
+                while (fileTransferer.DownloaderState != FileSyncFileTransfererState.Finished)
                 {
                     await Task.Delay(200).ConfigureAwait(false);
                 }
@@ -1505,7 +1505,7 @@ namespace RenraTec.FileSync
                     if (cancellationSource.IsCancellationRequested) { return; }
 
                     _FileSyncStatus.FileSyncStage = FileSyncStage.WaitingForFilesToTransfer;
-                    // Marks the end of queuing. Without it the Completed state, which the wait
+                    // Marks the end of queuing. Without it the Finished state, which the wait
                     // loop below needs, is never reached.
                     fileTransferer.DoneAddingFilesToTransfer();
                     if (cancellationSource.IsCancellationRequested) { return; }
@@ -1514,7 +1514,7 @@ namespace RenraTec.FileSync
 
                     var waitingtimer = TimingAnalyzer.Start("CRFileSyncClient.FileSync Time Waiting for Transferer to finish downloading to cache ");
 
-                    while (fileTransferer.DownloaderState != BatchTransfererState.Completed)
+                    while (fileTransferer.DownloaderState != FileSyncFileTransfererState.Finished)
                     {
                         if (cancellationSource.IsCancellationRequested) { return; }
                         await Task.Delay(200).ConfigureAwait(false);

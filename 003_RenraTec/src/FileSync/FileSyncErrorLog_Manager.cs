@@ -13,7 +13,7 @@ namespace RenraTec.FileSync
     public static class FileSyncErrorLog_Manager
     {
         public static void  SendErrorLogsToServer(this IClientDeviceUser clientDeviceUser, 
-            CRFileSyncClientOptions fileSyncClientOptions, WelteToServer welteToServer)
+            CRFileSyncClientOptions fileSyncClientOptions, CropRecordsServer welteToServer)
         {
             TimingAnalyzerTimer timer = TimingAnalyzer.Start("ClientDeviceUser_FileSync.SendLogsToServer");
             ICRDataContext dataContext = clientDeviceUser.DataContext();

@@ -7,16 +7,16 @@ using RenraTec.Sync;
 namespace RenraTec.FileSync
 {
     /// <summary>
-    /// Thin wrapper over WelteToServer that fills in the same user ID, password hash, device ID
+    /// Thin wrapper over CropRecordsServer that fills in the same user ID, password hash, device ID
     /// and client version on every call.
     /// </summary>
     public class FileSyncServer
     {
         private IClientDeviceUser _ClientDeviceUser;
-        private WelteToServer _WelteToServer = null;
+        private CropRecordsServer _WelteToServer = null;
         private string _ClientDeviceVersion = "";
         private ICRDataContext dataContext;
-        public FileSyncServer(IClientDeviceUser ClientDeviceUser, WelteToServer server, ICRDataContext dataContext)
+        public FileSyncServer(IClientDeviceUser ClientDeviceUser, CropRecordsServer server, ICRDataContext dataContext)
         {
 
             _ClientDeviceUser = ClientDeviceUser;

@@ -1,4 +1,3 @@
-using Cropdb_Helper;
 using System;
 using System.Text;
 using System.IO;

@@ -1,8 +1,5 @@
 using System;
 
-using RenraTec.ReportsTool;
-using RenraTec.FarmWorks_Integration;
-using RenraTec.Models.REST;
 
 namespace RenraTec.Helper
 {

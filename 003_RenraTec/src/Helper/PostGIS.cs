@@ -1,5 +1,4 @@
 using RenraTec.Sync;
-using RenraTec.Models.REST;
 
 namespace RenraTec.Helper
 {

@@ -1,4 +1,3 @@
-using RenraTec.Track;
 
 namespace RenraTec.Models
 {

@@ -9,6 +9,7 @@ namespace RenraTec.Models
         Downloading,
         Errors,
         Processing,
-        Done
+        Done,
+        NotStarted
     }
 }

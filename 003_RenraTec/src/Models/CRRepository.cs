@@ -1,4 +1,3 @@
-using RenraTec.Track;
 using System;
 using RenraTec.Models;
 

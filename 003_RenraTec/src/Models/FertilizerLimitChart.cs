@@ -1,5 +1,4 @@
 using RenraTec.Helper;
-using RenraTec.Products;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;

@@ -146,4 +146,27 @@ namespace RenraTec.Models
         /// </summary>
         string GetClientDeviceVersion();
     }
+
+    /// <summary>
+    /// The shorter request forms CropRecordsServer also calls. They send the same request as the
+    /// full form with plain JSON both ways (no wrapping, typed result). log and compress are taken
+    /// for the callers' sake; no ICRDataContext offers either, so they change nothing.
+    /// </summary>
+    public static class ICRDataContext_ShortRequests
+    {
+        public static PostRequestResult PostRequest<T>(this ICRDataContext dataContext, string RequestURI, object args, bool log = true, bool compress = false)
+        {
+            return dataContext.PostRequest<T>(RequestURI, args, false, false, false);
+        }
+
+        public static Task<PostRequestResult> PostRequestAsync<T>(this ICRDataContext dataContext, string RequestURI, object args, bool log = true, bool compress = false)
+        {
+            return dataContext.PostRequestAsync<T>(RequestURI, args, false, false, false);
+        }
+
+        public static GetRequestResult GetRequest<T>(this ICRDataContext dataContext, string RequestURI)
+        {
+            return dataContext.GetRequest<T>(RequestURI, false);
+        }
+    }
 }

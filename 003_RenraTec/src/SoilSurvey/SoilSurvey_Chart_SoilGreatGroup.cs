@@ -1,4 +1,3 @@
-using RenraTec.Utilities;
 
 namespace RenraTec.SoilSurvey
 {

@@ -1,5 +1,4 @@
 using System;
-using RenraTec.Utilities;
 
 namespace RenraTec.SoilSurvey
 {

@@ -6,7 +6,6 @@ using RenraTec;
 using RenraTec.Helper;
 using RenraTec.Http;
 using RenraTec.Models;
-using RenraTec.PCLModelExtensions;
 using Newtonsoft.Json;
 
 namespace RenraTec.Sync

@@ -1,14 +1,10 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using RenraTec.Log;
 using Newtonsoft.Json;
 using RenraTec.Http;
-using RenraTec.Repositories;
-using ICRHttp = RenraTec.Http.HttpClient;
 using RenraTec.Models;
 using System.Runtime.CompilerServices;
-using RenraTec.Sybebex;
 
 namespace RenraTec.Sync
 {

@@ -3,9 +3,7 @@ using System;
 using RenraTec.Http;
 using Newtonsoft.Json;
 using System.Threading.Tasks;
-using RenraTec.Common;
 using System.Net.Http;
-using RenraTec.Models.ServerModels;
 
 namespace RenraTec.Sync
 {
@@ -565,7 +563,7 @@ namespace RenraTec.Sync
 
             try
             {
-                PostRequestResult requestResult = dataContext.GetRequest<string>(url, false, 0);
+                GetRequestResult requestResult = dataContext.GetRequest<string>(url, false, 0);
                 if (requestResult.Result.ToString() == "Success")
                 {
                     retVal = true;
@@ -693,7 +691,7 @@ namespace RenraTec.Sync
 
             try
             {
-                PostRequestResult requestResult = dataContext.GetRequest<string>(url, false, 0);
+                GetRequestResult requestResult = dataContext.GetRequest<string>(url, false, 0);
                 string serverResult = (string)requestResult.Result;
                 if (serverResult == "true")
                 {

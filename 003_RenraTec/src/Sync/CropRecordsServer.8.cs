@@ -4,7 +4,6 @@ using System;
 using System.Collections.Generic;
 using RenraTec;
 using RenraTec.Http;
-using RenraTec.Json;
 using RenraTec.Models;
 using System.Threading.Tasks;
 

@@ -1,10 +1,7 @@
 using System;
 using System.Collections.Generic;
-using RenraTec.Configuration;
 using RenraTec.Models;
 using RenraTec.Http;
-using RenraTec.Serialization;
-using RenraTec.DataTypes;
 using System.Reflection;
 
 

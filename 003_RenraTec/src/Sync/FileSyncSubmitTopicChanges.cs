@@ -4,7 +4,6 @@ using System.Net.Http;
 
 using Newtonsoft.Json;
 
-using more;
 using RenraTec.Models.FileSync;
 
 namespace RenraTec.Sync

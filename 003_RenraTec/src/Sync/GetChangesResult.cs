@@ -3,7 +3,6 @@ using System.Net.Http;
 
 using Newtonsoft.Json;
 
-using more;
 
 namespace RenraTec.Sync
 {

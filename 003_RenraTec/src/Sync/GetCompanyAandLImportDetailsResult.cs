@@ -4,7 +4,6 @@ using ICSharpCode.SharpZipLib.Zip;
 
 using Newtonsoft.Json;
 
-using more;
 
 namespace RenraTec.Sync
 {

@@ -1,8 +1,5 @@
 using Newtonsoft.Json;
 using NLog;
-using RenraTec.Serialization;
-using RenraTec.JSON;
-using RenraTec.SupportingClasses_Graphics;
 
 namespace RenraTec.Sync {
     /// <summary>

@@ -1,8 +1,6 @@
-using more;
 using Newtonsoft.Json;
 using System;
 using System.Net.Http;
-using RenraTec.Models.AccountManagement;
 
 namespace RenraTec.Sync
 {

@@ -2,7 +2,6 @@ using System;
 
 using Newtonsoft.Json;
 
-using more;
 using System.Net.Http;
 using RenraTec.Models.FileSync;
 

@@ -1,8 +1,5 @@
 using System;
 using Newtonsoft.Json;
-using RenraTec.Serialization;
-using RenraTec.JSON;
-using RenraTec.SupportingClasses_Graphics;
 using NLog;
 
 namespace RenraTec.Sync {

@@ -1,9 +1,6 @@
 using System;
 using Newtonsoft.Json;
 using NLog;
-using RenraTec.Serialization;
-using RenraTec.JSON;
-using RenraTec.SupportingClasses_Graphics;
 
 namespace RenraTec.Sync {
     /// <summary>

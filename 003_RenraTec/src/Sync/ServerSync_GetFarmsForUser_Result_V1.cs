@@ -1,7 +1,5 @@
 using Newtonsoft.Json;
 using System.Collections.Generic;
-using RenraTec.Serialization;
-using RenraTec.JSON;
 
 namespace RenraTec.Sync {
     /// <summary>

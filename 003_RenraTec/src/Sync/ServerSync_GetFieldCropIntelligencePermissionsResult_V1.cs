@@ -1,8 +1,6 @@
 using System;
 using Newtonsoft.Json;
 using System.Collections.Generic;
-using RenraTec.Serialization;
-using RenraTec.JSON;
 
 namespace RenraTec.Sync {
     /// <summary>

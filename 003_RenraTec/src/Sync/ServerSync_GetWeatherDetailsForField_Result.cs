@@ -2,9 +2,6 @@ using System;
 using Newtonsoft.Json;
 using NLog;
 using System.Collections.Generic;
-using RenraTec.Serialization;
-using RenraTec.JSON;
-using RenraTec.SupportingClasses_Graphics;
 
 namespace RenraTec.Sync {
     /// <summary>

@@ -1,4 +1,3 @@
-using RenraTec.DB;
 using Newtonsoft.Json;
 
 namespace RenraTec.Sync

@@ -1,4 +1,3 @@
-using RenraTec.DB;
 using Newtonsoft.Json;
 using System;
 ////////////behlow begin automatically generated class serializations

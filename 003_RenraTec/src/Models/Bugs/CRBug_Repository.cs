@@ -15,7 +15,7 @@ namespace RenraTec.Models.Bugs
     /// </summary>
     public class CRBug_Repository : ICRBug_Repository
     {
-        private WelteToServer welteToServer;
+        private CropRecordsServer welteToServer;
         private IClientDeviceUser clientDeviceUser;
         private ICRDataContext dataContext;
         
@@ -25,7 +25,7 @@ namespace RenraTec.Models.Bugs
         /// </summary>
         private Dictionary<long, WeakReference<ICRBug>> cachedCRBugs = new Dictionary<long, WeakReference<ICRBug>>();
 
-        public CRBug_Repository(WelteToServer welteToServer, IClientDeviceUser clientDeviceUser)
+        public CRBug_Repository(CropRecordsServer welteToServer, IClientDeviceUser clientDeviceUser)
         {
             this.welteToServer = welteToServer;
             this.clientDeviceUser = clientDeviceUser;

@@ -11,7 +11,7 @@ namespace RenraTec.Models.Bugs
     /// </summary>
     public class TimeEntry : ITimeEntry
     {
-        private WelteToServer welteToServer;
+        private CropRecordsServer welteToServer;
         private IClientDeviceUser clientDeviceUser;
         private ICRDataContext dataContext;
 
@@ -85,7 +85,7 @@ namespace RenraTec.Models.Bugs
         /// <summary>
         /// Standard Constructor
         /// </summary>
-        public TimeEntry(WelteToServer welteToServer, IClientDeviceUser clientDeviceUser, ServerSync_TimeEntry_Result_V1 timeEntryV1)
+        public TimeEntry(CropRecordsServer welteToServer, IClientDeviceUser clientDeviceUser, ServerSync_TimeEntry_Result_V1 timeEntryV1)
         {
             this.welteToServer = welteToServer;
             this.clientDeviceUser = clientDeviceUser;

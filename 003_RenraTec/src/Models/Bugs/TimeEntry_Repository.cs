@@ -12,7 +12,7 @@ namespace RenraTec.Models.Bugs
     public class TimeEntry_Repository:ITimeEntry_Repository
     {
 
-        private WelteToServer welteToServer;
+        private CropRecordsServer welteToServer;
         private IClientDeviceUser clientDeviceUser;
 
         // we do not have a CRTimeEntry table on the server that we can get them in bulk
@@ -22,7 +22,7 @@ namespace RenraTec.Models.Bugs
         /// <summary>
         /// Unlike the bug repository, this one holds no list, only the weak cache.
         /// </summary>
-        public TimeEntry_Repository(WelteToServer welteToServer, IClientDeviceUser clientDeviceUser)
+        public TimeEntry_Repository(CropRecordsServer welteToServer, IClientDeviceUser clientDeviceUser)
         {
             this.welteToServer = welteToServer;
             this.clientDeviceUser = clientDeviceUser;

@@ -762,7 +762,7 @@ namespace RenraTec.Models.Messaging
 
                         if (uploaded)
                         {
-                            RenraTec.Sync.ConfirmFileSyncFileUploadResult confirmFileAWSS3FileUploadResult = this.filesyncserver.ConfirmFileSyncFileUpload(getFileAWSS3UploadPathResult.FileSyncFileInstanceID);
+                            RenraTec.Sync.ConfirmFileSyncUploadsResult confirmFileAWSS3FileUploadResult = this.filesyncserver.ConfirmFileSyncFileUpload(getFileAWSS3UploadPathResult.FileSyncFileInstanceID);
                             if (confirmFileAWSS3FileUploadResult.Success)
                             {
                                 fileUploaded = true;

@@ -1,6 +1,5 @@
 using RenraTec.Helper;
 using RenraTec.Models.Messaging;
-using RenraTec.SQLite;
 
 namespace RenraTec.Sync.CropRecordsServerSync.Conversations
 {

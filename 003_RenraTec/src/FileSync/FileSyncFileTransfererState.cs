@@ -1,0 +1,9 @@
+namespace RenraTec.FileSync
+{
+    public enum FileSyncFileTransfererState
+    {
+        Running,
+        Finishing,
+        Finished
+    }
+}

@@ -1,0 +1,13 @@
+namespace RenraTec.Models
+{
+    /// <summary>
+    /// A path in the app's form: backslash-separated and relative to the app's data folder.
+    /// ICRPathIO turns it into a FilePathDevice and back.
+    /// </summary>
+    public class FilePathApp : ExtendableString
+    {
+        public FilePathApp(string str) : base(str)
+        {
+        }
+    }
+}

@@ -1,0 +1,9 @@
+namespace RenraTec.Settings
+{
+    /// <summary>
+    /// Shared settings, imported with `using static`; no member is read yet.
+    /// </summary>
+    public static class Settings
+    {
+    }
+}
