@@ -50,12 +50,12 @@ namespace RenraTec.Models
 		/// Preconditions: dataContext and clientDeviceUser must be non-null. A null FarmSelections
 		/// leaves Farms empty but still fills header and footer.
 		/// </summary>
-		public void LoadSoilTestSampleNameReport(RenraTec.ICRDataContext dataContext, System.Collections.Generic.List<RenraTec.Reports.SoilTestSampleNameReportFarmSelection> FarmSelections, RenraTec.IClientDeviceUser clientDeviceUser)
+		public void LoadSoilTestSampleNameReport(RenraTec.Models.ICRDataContext dataContext, System.Collections.Generic.List<RenraTec.Reports.SoilTestSampleNameReportFarmSelection> FarmSelections, RenraTec.Models.IClientDeviceUser clientDeviceUser)
 		{
 			this.DataContext = dataContext;
 			this.fieldRepository = dataContext.GetFieldRepository();
-			RenraTec.IContact contact = clientDeviceUser.IContact();
-			RenraTec.IFileReference logo = contact.ILogoFileReference();
+			RenraTec.Models.IContact contact = clientDeviceUser.IContact();
+			RenraTec.Models.IFileReference logo = contact.ILogoFileReference();
 			// A stored logo is copied to a temp file first, so the existence check below sees
 			// either that copy or a value still unset.
 			if (logo != null && logo.ExistsInDatabase)
@@ -73,7 +73,7 @@ namespace RenraTec.Models
 			this.Footer.DatePrinted = System.DateTime.Now.ToLongDateString();
 			this.Footer.ConsultantInfoLine1 = contact.FullName;
 			this.Footer.ConsultantInfoLine2 = "cell:" + contact.Cellular;
-			RenraTec.IFarmRepository farmRepository = dataContext.GetFarmRepository();
+			RenraTec.Models.IFarmRepository farmRepository = dataContext.GetFarmRepository();
 			
 			if (FarmSelections != null)
 			{
@@ -84,7 +84,7 @@ namespace RenraTec.Models
 					// Selections with an empty farm ID are skipped entirely and add no farm entry.
 					if (farmID != System.Guid.Empty)
 					{
-						RenraTec.IFarm farm = farmRepository.GetByID(farmID);
+						RenraTec.Models.IFarm farm = farmRepository.GetByID(farmID);
 						
 						farmRpt = new SoilTestIDReportFarm();
 						farmRpt.FarmName = farm.FarmName;
@@ -146,7 +146,7 @@ namespace RenraTec.Models
 		private SoilTestIDReportField GetField(System.Guid FieldID, System.Collections.Generic.List<System.Guid> SoilTestFieldAreaIDs)
 		{
 			SoilTestIDReportField retField = new SoilTestIDReportField();
-			RenraTec.IField field = this.fieldRepository.GetByID(FieldID);
+			RenraTec.Models.IField field = this.fieldRepository.GetByID(FieldID);
 			retField.FieldName = field.FieldName;
 			if (SoilTestFieldAreaIDs != null)
 			{
@@ -232,10 +232,10 @@ namespace RenraTec.Models
 		/// <summary>
 		/// Field IDs planted in any year, each listed once.
 		/// </summary>
-		private System.Collections.Generic.List<System.Guid> GetFieldsForFarmAllYears(RenraTec.IFarm farm)
+		private System.Collections.Generic.List<System.Guid> GetFieldsForFarmAllYears(RenraTec.Models.IFarm farm)
 		{
 			System.Collections.Generic.List<System.Guid> i_List = new System.Collections.Generic.List<System.Guid>();
-			foreach (RenraTec.IField field in farm.IFieldsPlanted(true))
+			foreach (RenraTec.Models.IField field in farm.IFieldsPlanted(true))
 			{
 				if (!i_List.Contains(field.FieldID))
 				{
@@ -247,10 +247,10 @@ namespace RenraTec.Models
 		/// <summary>
 		/// Field IDs planted in the farm's most recent crop year, each listed once.
 		/// </summary>
-		private System.Collections.Generic.List<System.Guid> GetFieldsForFarmForThisYear(RenraTec.IFarm farm)
+		private System.Collections.Generic.List<System.Guid> GetFieldsForFarmForThisYear(RenraTec.Models.IFarm farm)
 		{
 			System.Collections.Generic.List<System.Guid> i_List = new System.Collections.Generic.List<System.Guid>();
-			foreach (RenraTec.IField field in farm.IFieldsPlanted(farm.IMostRecentCropYear(), true))
+			foreach (RenraTec.Models.IField field in farm.IFieldsPlanted(farm.IMostRecentCropYear(), true))
 			{
 				if (!i_List.Contains(field.FieldID))
 				{

@@ -57,14 +57,14 @@ namespace RenraTec.Models
 		/// Preconditions: the report, its farm, and clientDeviceUser must be non-null. Both header
 		/// and footer carry the consultant's name and cell number.
 		/// </summary>
-		public void LoadReport(RenraTec.ICRDataContext dataContext, RenraTec.ITissueTestReport tissuetestreport, RenraTec.IClientDeviceUser clientDeviceUser)
+		public void LoadReport(RenraTec.Models.ICRDataContext dataContext, RenraTec.Models.ITissueTestReport tissuetestreport, RenraTec.Models.IClientDeviceUser clientDeviceUser)
 		{
 			this.DataContext = dataContext;
-			RenraTec.IFarm farm = tissuetestreport.IFarm;
+			RenraTec.Models.IFarm farm = tissuetestreport.IFarm;
 			string reportDate = System.DateTime.Now.ToLongDateString();
 
-			RenraTec.IContact contact = clientDeviceUser.IContact();
-			RenraTec.IFileReference logo = contact.ILogoFileReference();
+			RenraTec.Models.IContact contact = clientDeviceUser.IContact();
+			RenraTec.Models.IFileReference logo = contact.ILogoFileReference();
 			if (logo != null && logo.ExistsInDatabase)
 			{
 				this.Header.ConsultantLogo = logo.CopyToTemporaryFile(TempDirectoryPath);
@@ -85,18 +85,18 @@ namespace RenraTec.Models
 			this.Footer.ConsultantInfoLine1 = contact.FullName;
 			this.Footer.ConsultantInfoLine2 = "cell:" + contact.Cellular;
 
-			System.Collections.Generic.List<RenraTec.IField> fields = tissuetestreport.IFieldsOnReport();
-			foreach (RenraTec.IField field in fields)
+			System.Collections.Generic.List<RenraTec.Models.IField> fields = tissuetestreport.IFieldsOnReport();
+			foreach (RenraTec.Models.IField field in fields)
 			{
 				TissueTestReportField ttRptField = new TissueTestReportField();
 				ttRptField.FieldName = field.FieldName;
 				// The crop is taken from the calendar year of the report date, not the farm-local
 				// date computed below.
 				ttRptField.Crop = field.ICropDescriptionForYear(tissuetestreport.ReportDate.Year);
-				System.Collections.Generic.List<RenraTec.ITissueTest> tissueTests = tissuetestreport.IGetTissueTestsOnReportForField(field);
+				System.Collections.Generic.List<RenraTec.Models.ITissueTest> tissueTests = tissuetestreport.IGetTissueTestsOnReportForField(field);
 				// The report date is converted to farm-local time once per field, but
 				// AddTissueTestsForField does not use it.
-				this.AddTissueTestsForField(ttRptField, tissueTests, RenraTec.IFarm_Manager.ToFarmLocalTime(tissuetestreport.ReportDate, farm));
+				this.AddTissueTestsForField(ttRptField, tissueTests, RenraTec.Models.IFarm_Manager.ToFarmLocalTime(tissuetestreport.ReportDate, farm));
 				this.Fields.Add(ttRptField);
 			}
 		}
@@ -104,9 +104,9 @@ namespace RenraTec.Models
 		/// Copies each test's values, interpretations, and low/high ranges one-to-one; a field with
 		/// no tests gets an empty FieldAreas.
 		/// </summary>
-		private void AddTissueTestsForField(TissueTestReportField ttrf, System.Collections.Generic.List<RenraTec.ITissueTest> tissueTests, System.DateTime reportDate)
+		private void AddTissueTestsForField(TissueTestReportField ttrf, System.Collections.Generic.List<RenraTec.Models.ITissueTest> tissueTests, System.DateTime reportDate)
 		{
-			foreach (RenraTec.ITissueTest tissuetest in tissueTests)
+			foreach (RenraTec.Models.ITissueTest tissuetest in tissueTests)
 			{
 				TissueTestReportFieldArea fd = new TissueTestReportFieldArea();
 				fd.SampleID = tissuetest.SampleID;

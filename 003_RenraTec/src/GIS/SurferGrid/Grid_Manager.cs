@@ -12,9 +12,6 @@ using NLog;
 
 namespace RenraTec.GIS.SurferGrid
 {
-    public delegate bool SaveGridPromptBeforeOverwritingDelegate(string filename);
-    public delegate void ShowWarningDelegate(string message);
-
     /// <summary>
     /// Extension and helper methods over Grid. Transforms clone first, so the caller's grid is
     /// never changed, except by the Determine* methods, which fill bound lists on the grid they are

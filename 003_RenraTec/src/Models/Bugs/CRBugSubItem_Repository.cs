@@ -1,3 +1,5 @@
+using System;
+using System.Threading.Tasks;
 using RenraTec.Sync;
 
 namespace RenraTec.Models.Bugs
@@ -15,6 +17,23 @@ namespace RenraTec.Models.Bugs
             this.cropRecordsServer = cropRecordsServer;
             this.clientDeviceUser = clientDeviceUser;
 
+        }
+
+        /// <summary>
+        /// Sub-items are neither cached here nor served, so no ID is found.
+        /// </summary>
+        public override async Task<ICRBugSubItem> GetByID(Guid crBugSubItemID)
+        {
+            return null;
+        }
+
+        /// <summary>
+        /// A new, unsaved sub-item. The bug IDs and sort order are set only inside ICRBugSubItem,
+        /// so the item carries just its type and section.
+        /// </summary>
+        public override async Task<ICRBugSubItem> CreateNew(long crBugID, long childCRBugID, long sortOrder, string subItemType, Guid crBugSection)
+        {
+            return new CRBugSubItem() { SubItemType = subItemType, CRBugSection = crBugSection };
         }
     }
 }
