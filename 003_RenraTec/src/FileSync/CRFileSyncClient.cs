@@ -1208,7 +1208,7 @@ namespace RenraTec.FileSync
         {
             Login2_Result LoginResult = _CropRecordsServer.LogIn2(_ClientDeviceUser.UserID.ToString(), _ClientDeviceUser.PasswordSHA256, dataContext.GetClientDeviceVersion(), 0);
 
-            if (LoginResult.ResultStatus != Login2_Result.ResultStatuses.Success)
+            if (LoginResult.ResultStatus != LoginResultEnum.Success)
             {
                 _FileSyncStatus.ErrorMessages.Enqueue("Could Not Login to Server!");
                 return false;

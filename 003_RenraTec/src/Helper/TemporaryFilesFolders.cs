@@ -32,7 +32,7 @@ namespace RenraTec.Helper
 			if (OperatingSystem.IsLinux ()) {
 				folderPath = tempFolderName + @"/" + datestr + System.Guid.NewGuid ().ToString ();
 			}
-			if (OperatingSystem.IsOSX ()) {
+			if (OperatingSystem.IsMacOS ()) {
 				folderPath = tempFolderName + @"/" + datestr + System.Guid.NewGuid ().ToString ();
 			}
 			// Only the Windows, Linux and macOS checks set folderPath. On any other OS it stays
@@ -63,7 +63,7 @@ namespace RenraTec.Helper
 			if (OperatingSystem.IsLinux ()) {
 				folderPath = tempFolderNameSentinel + @"/" + System.Guid.NewGuid ().ToString ();
 			}
-			if (OperatingSystem.IsOSX ()) {
+			if (OperatingSystem.IsMacOS ()) {
 				folderPath = tempFolderNameSentinel + @"/" + System.Guid.NewGuid ().ToString ();
 			}
 			// Unlike MakeLocalTempFolder, this method does not check that creation succeeded.

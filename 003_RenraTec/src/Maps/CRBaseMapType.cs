@@ -10,6 +10,7 @@ namespace RenraTec.Maps
         GoogleStreetMap,
         Naip,
         WelteToLandSat,
-        SatelliteOrDefault
+        SatelliteOrDefault,
+        WelteTo
     }
 }

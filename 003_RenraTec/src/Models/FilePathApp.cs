@@ -9,5 +9,10 @@ namespace RenraTec.Models
         public FilePathApp(string str) : base(str)
         {
         }
+
+        public FilePathApp Replace(string oldValue, string newValue)
+        {
+            return new FilePathApp(_str.Replace(oldValue, newValue));
+        }
     }
 }

@@ -146,7 +146,10 @@ namespace RenraTec.Models
         /// </summary>
         string GetClientDeviceVersion();
     }
+}
 
+namespace RenraTec.Sync
+{
     /// <summary>
     /// The shorter request forms CropRecordsServer also calls. They send the same request as the
     /// full form with plain JSON both ways (no wrapping, typed result). log and compress are taken
@@ -154,17 +157,17 @@ namespace RenraTec.Models
     /// </summary>
     public static class ICRDataContext_ShortRequests
     {
-        public static PostRequestResult PostRequest<T>(this ICRDataContext dataContext, string RequestURI, object args, bool log = true, bool compress = false)
+        public static PostRequestResult PostRequest<T>(this Models.ICRDataContext dataContext, string RequestURI, object args, bool log = true, bool compress = false)
         {
             return dataContext.PostRequest<T>(RequestURI, args, false, false, false);
         }
 
-        public static Task<PostRequestResult> PostRequestAsync<T>(this ICRDataContext dataContext, string RequestURI, object args, bool log = true, bool compress = false)
+        public static Task<PostRequestResult> PostRequestAsync<T>(this Models.ICRDataContext dataContext, string RequestURI, object args, bool log = true, bool compress = false)
         {
             return dataContext.PostRequestAsync<T>(RequestURI, args, false, false, false);
         }
 
-        public static GetRequestResult GetRequest<T>(this ICRDataContext dataContext, string RequestURI)
+        public static GetRequestResult GetRequest<T>(this Models.ICRDataContext dataContext, string RequestURI)
         {
             return dataContext.GetRequest<T>(RequestURI, false);
         }

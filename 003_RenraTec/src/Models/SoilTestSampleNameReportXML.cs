@@ -131,7 +131,7 @@ namespace RenraTec.Models
 			System.Collections.Generic.List<System.Guid> retList = new System.Collections.Generic.List<System.Guid>();
 			foreach (string SoilTestFieldArea in SoilTestFieldAreas)
 			{
-				System.Guid id = RenraTec.ISoilTestFieldArea_Manager.GetSoilTestFieldAreaIDByName(this.DataContext, SoilTestFieldArea);
+				System.Guid id = RenraTec.Models.ISoilTestFieldArea_Manager.GetSoilTestFieldAreaIDByName(this.DataContext, SoilTestFieldArea);
 				if (id != System.Guid.Empty)
 				{
 					retList.Add(id);
