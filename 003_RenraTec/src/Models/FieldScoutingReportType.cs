@@ -6,6 +6,7 @@ namespace RenraTec.Models
         /// Chooses whether the scouting report includes the map.
         /// </summary>
         OriginalWithMap,
-        WithoutMap
+        WithoutMap,
+        ByField
     }
 }

@@ -319,7 +319,7 @@ namespace RenraTec.Reports
         {
             var reportDateString = DateTime.Now.ToLongDateString();
             var contact = clientDeviceUser.IContact();
-            this.ReportHeader.LoadWithWelteToLogo(dataContext, contact, reportDateString, "Invoicing", "", this.TempDirectoryPath);
+            this.ReportHeader.LoadWithCropRecordsLogo(dataContext, contact, reportDateString, "Invoicing", "", this.TempDirectoryPath);
             // Title2 is the billing period, for example "Jan 1, 2024 - Mar 31, 2024".
             this.ReportHeader.Title2 = startDate.ToString("MMM d, yyyy") + " - " + endDate.ToString("MMM d, yyyy");
             this.PageFooter.Load(contact, reportDateString);

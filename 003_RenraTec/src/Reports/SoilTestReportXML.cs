@@ -170,7 +170,7 @@ namespace RenraTec.Reports
                 // on the field.
                 SoilTestFieldAreaNames = VariableRateSampleNames;
             }
-            else if (soilTestSampleType == SoilTestSampleType.Normal)
+            else if (soilTestSampleType == SoilTestSampleType.Regular)
             {
                 foreach (var s in VariableRateSampleNames)
                 {
