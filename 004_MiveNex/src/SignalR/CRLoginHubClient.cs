@@ -15,7 +15,7 @@ namespace MiveNex.SignalR
     /// Client for the OAuth login hub. Call GetAccessToken, then Connect, before any hub method,
     /// because they all use the connection that Connect creates.
     /// </summary>
-    internal class WelteToOAuthLoginSignalRHub
+    internal class CropRecordsOAuthLoginSignalRHub
     {
         private HubConnection connection;
 
@@ -41,7 +41,7 @@ namespace MiveNex.SignalR
         /// <summary>
         /// A null or empty baseURL keeps the default address.
         /// </summary>
-        public WelteToOAuthLoginSignalRHub(string baseURL)
+        public CropRecordsOAuthLoginSignalRHub(string baseURL)
         {
             if (baseURL != "" && baseURL != null)
             {
@@ -167,7 +167,7 @@ namespace MiveNex.SignalR
         /// The request travels as a JSON string, and the hub answers with a JSON string parsed into
         /// the result. Returns null if a WebException is caught.
         /// </summary>
-        public async Task<CreateWelteToAccount_Result> CreateWelteToAccount(string email, 
+        public async Task<CreateCropRecordsAccount_Result> CreateCropRecordsAccount(string email, 
                                                                                     string firstName, 
                                                                                     string lastName, 
                                                                                     string password,
@@ -176,9 +176,9 @@ namespace MiveNex.SignalR
                                                                                     string country, 
                                                                                     string farmName)
         {
-            CreateWelteToAccount_Result retval = null;
+            CreateCropRecordsAccount_Result retval = null;
 
-            CreateWelteToAccount_Request createAccountRequest = new CreateWelteToAccount_Request()
+            CreateCropRecordsAccount_Request createAccountRequest = new CreateCropRecordsAccount_Request()
             {
                 Email = email,
                 Password = password,
@@ -194,7 +194,7 @@ namespace MiveNex.SignalR
             {
                 string createAccountRequestSerialized = JsonConvert.SerializeObject(createAccountRequest);
                 string functionResult = await connection.InvokeAsync<string>("CreateWelteToAccount", createAccountRequestSerialized);
-                retval = JsonConvert.DeserializeObject<CreateWelteToAccount_Result>(functionResult);
+                retval = JsonConvert.DeserializeObject<CreateCropRecordsAccount_Result>(functionResult);
             }
             catch (WebException ex)
             {
@@ -209,7 +209,7 @@ namespace MiveNex.SignalR
         /// <summary>
         /// Returns the hub's reply text as is, or empty if a WebException is caught.
         /// </summary>
-        public async Task<string> ResetWelteToPassword(string email)
+        public async Task<string> ResetCropRecordsPassword(string email)
         {
             string retval = "";
 

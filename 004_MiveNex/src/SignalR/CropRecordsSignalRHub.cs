@@ -7,7 +7,7 @@ namespace MiveNex.SignalR
     /// wrapper parameters; the address and phone fields keep their empty defaults unless set
     /// elsewhere.
     /// </summary>
-    internal class CreateWelteToAccount_Request
+    internal class CreateCropRecordsAccount_Request
     {
         public String Email { get; set; } = "";
         public String FirstName { get; set; } = "";
@@ -29,10 +29,10 @@ namespace MiveNex.SignalR
     }
 
     /// <summary>
-    /// Mirrors the public CreateWelteToAccountResult field for field, so the wrapper can copy it
+    /// Mirrors the public CreateCropRecordsAccountResult field for field, so the wrapper can copy it
     /// one property at a time.
     /// </summary>
-    internal class CreateWelteToAccount_Result
+    internal class CreateCropRecordsAccount_Result
     {
         public bool Success { get; set; } = false;
         public Guid UserID { get; set; } = Guid.Empty;

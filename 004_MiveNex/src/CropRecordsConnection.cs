@@ -7,10 +7,10 @@ using MiveNex.SignalR;
 
 namespace MiveNex
 {
-    public class WelteToConnection
+    public class CropRecordsConnection
     {
 
-        WelteToUser welteToUser;
+        CropRecordsUser cropRecordsUser;
         string userName = "";
         string accessKey = "";
         string apiKey = "";
@@ -20,7 +20,7 @@ namespace MiveNex
         /// <summary>
         /// accessKey stays empty with this constructor.
         /// </summary>
-        public WelteToConnection(Guid clientDeviceID, string userName, string apiKey, Platform platform)
+        public CropRecordsConnection(Guid clientDeviceID, string userName, string apiKey, Platform platform)
         {
             this.userName = userName;
             this.apiKey = apiKey;
@@ -28,7 +28,7 @@ namespace MiveNex
             this.clientDeviceID = clientDeviceID;
         }
 
-        public WelteToConnection(Guid clientDeviceID, string userName, string apiKey, Platform platform, string accessKey)
+        public CropRecordsConnection(Guid clientDeviceID, string userName, string apiKey, Platform platform, string accessKey)
         {
             this.userName = userName;
             this.accessKey = accessKey;
@@ -42,7 +42,7 @@ namespace MiveNex
         /// Leaves userName and apiKey empty, so this constructor fits only the token-based Connect
         /// overloads.
         /// </summary>
-        public WelteToConnection(Guid clientDeviceID, Platform platform)
+        public CropRecordsConnection(Guid clientDeviceID, Platform platform)
         {
             userName = String.Empty;
             apiKey = String.Empty;
@@ -76,26 +76,26 @@ namespace MiveNex
         /// No identity server URL is passed to the hub because the caller already supplies the
         /// access token.
         /// </summary>
-        public async Task<WelteToUser> Connect(string accessToken, string apiBaseURL = "")
+        public async Task<CropRecordsUser> Connect(string accessToken, string apiBaseURL = "")
         {
-            welteToUser = new WelteToUser(platform, clientDeviceID);         
+            cropRecordsUser = new CropRecordsUser(platform, clientDeviceID);         
 
-            welteToUser.Hub = new WelteToSignalRHub(apiBaseURL, String.Empty);
+            cropRecordsUser.Hub = new CropRecordsSignalRHub(apiBaseURL, String.Empty);
 
             await ConnectHub(accessToken);
 
-            return welteToUser;
+            return cropRecordsUser;
         }
 
         public async Task<AccessTokenDetails> Connect(String password, HttpMessageHandler handler, string baseURL = "", String identityServerBaseURL = "")
         {
-            welteToUser = new WelteToUser(platform, clientDeviceID);
+            cropRecordsUser = new CropRecordsUser(platform, clientDeviceID);
 
-            welteToUser.Hub = new WelteToSignalRHub(baseURL, identityServerBaseURL);
+            cropRecordsUser.Hub = new CropRecordsSignalRHub(baseURL, identityServerBaseURL);
 
             String accessToken = "";
             // The token request uses the handler given by the caller, for example a test handler.
-            AccessTokenDetails accessTokenDetails = await welteToUser.Hub.GetAccessTokenAsync(userName, password, apiKey, handler);
+            AccessTokenDetails accessTokenDetails = await cropRecordsUser.Hub.GetAccessTokenAsync(userName, password, apiKey, handler);
             accessToken = accessTokenDetails.Token;
 
             await ConnectHub(accessToken);
@@ -110,15 +110,15 @@ namespace MiveNex
         /// </summary>
         private async Task<AccessTokenDetails> Connect(string password, string token, string baseURL = "", String identityServerBaseURL = "")
         {
-            welteToUser = new WelteToUser(platform, clientDeviceID);
+            cropRecordsUser = new CropRecordsUser(platform, clientDeviceID);
 
-            welteToUser.Hub = new WelteToSignalRHub(baseURL, identityServerBaseURL);
+            cropRecordsUser.Hub = new CropRecordsSignalRHub(baseURL, identityServerBaseURL);
 
             AccessTokenDetails accessTokenDetails = null;
             String accessToken = "";
             if (password != "")
             {
-                accessTokenDetails = await welteToUser.Hub.GetAccessTokenAsync(userName, password, apiKey, new HttpClientHandler());
+                accessTokenDetails = await cropRecordsUser.Hub.GetAccessTokenAsync(userName, password, apiKey, new HttpClientHandler());
                 accessToken = accessTokenDetails.Token;
             }
             else
@@ -137,30 +137,30 @@ namespace MiveNex
         /// </summary>
         private async Task ConnectHub(string accessToken)
         {
-            await welteToUser.Hub.Connect(accessToken, platform==Platform.Blazor);
+            await cropRecordsUser.Hub.Connect(accessToken, platform==Platform.Blazor);
 
             // Each handler is removed before it is added so that calling ConnectHub again never
             // attaches it twice.
-            welteToUser.Hub.OnJohnDeereAccountLinked -= Hub_OnJohnDeereAccountLinked;
-            welteToUser.Hub.OnJohnDeereAccountLinked += Hub_OnJohnDeereAccountLinked;
+            cropRecordsUser.Hub.OnJohnDeereAccountLinked -= Hub_OnJohnDeereAccountLinked;
+            cropRecordsUser.Hub.OnJohnDeereAccountLinked += Hub_OnJohnDeereAccountLinked;
 
-            welteToUser.Hub.OnJohnDeereAccountLinkingFailed -= Hub_OnJohnDeereAccountLinkingFailed;
-            welteToUser.Hub.OnJohnDeereAccountLinkingFailed += Hub_OnJohnDeereAccountLinkingFailed;
+            cropRecordsUser.Hub.OnJohnDeereAccountLinkingFailed -= Hub_OnJohnDeereAccountLinkingFailed;
+            cropRecordsUser.Hub.OnJohnDeereAccountLinkingFailed += Hub_OnJohnDeereAccountLinkingFailed;
 
-            welteToUser.Hub.OnTestHubMessage -= Hub_TestHubMessage;
-            welteToUser.Hub.OnTestHubMessage += Hub_TestHubMessage;
+            cropRecordsUser.Hub.OnTestHubMessage -= Hub_TestHubMessage;
+            cropRecordsUser.Hub.OnTestHubMessage += Hub_TestHubMessage;
 
-            welteToUser.Hub.OnConversationChangedMessageReceived -= Hub_OnConversationChangedMessageReceived;
-            welteToUser.Hub.OnConversationChangedMessageReceived += Hub_OnConversationChangedMessageReceived;
+            cropRecordsUser.Hub.OnConversationChangedMessageReceived -= Hub_OnConversationChangedMessageReceived;
+            cropRecordsUser.Hub.OnConversationChangedMessageReceived += Hub_OnConversationChangedMessageReceived;
 
-            welteToUser.Hub.OnConversationPostChangedMessageReceived -= Hub_OnConversationPostChangedMessageReceived;
-            welteToUser.Hub.OnConversationPostChangedMessageReceived += Hub_OnConversationPostChangedMessageReceived;
+            cropRecordsUser.Hub.OnConversationPostChangedMessageReceived -= Hub_OnConversationPostChangedMessageReceived;
+            cropRecordsUser.Hub.OnConversationPostChangedMessageReceived += Hub_OnConversationPostChangedMessageReceived;
 
-            welteToUser.Hub.OnConferenceCallMessageReceived -= Hub_OnConferenceCallMessageReceived;
-            welteToUser.Hub.OnConferenceCallMessageReceived += Hub_OnConferenceCallMessageReceived;
+            cropRecordsUser.Hub.OnConferenceCallMessageReceived -= Hub_OnConferenceCallMessageReceived;
+            cropRecordsUser.Hub.OnConferenceCallMessageReceived += Hub_OnConferenceCallMessageReceived;
 
-            welteToUser.Hub.OnEmailVerified -= Hub_OnEmailVerified;
-            welteToUser.Hub.OnEmailVerified += Hub_OnEmailVerified;
+            cropRecordsUser.Hub.OnEmailVerified -= Hub_OnEmailVerified;
+            cropRecordsUser.Hub.OnEmailVerified += Hub_OnEmailVerified;
 
             //  waiting for the connection to connect.
             Task.Run(WaitforConnection);
@@ -172,16 +172,16 @@ namespace MiveNex
         /// </summary>
         private async Task WaitforConnection()
         {
-            while (welteToUser.ConnectionState == SignalR.HubConnectionState.Disconnected || welteToUser.ConnectionState == SignalR.HubConnectionState.Connecting)
+            while (cropRecordsUser.ConnectionState == SignalR.HubConnectionState.Disconnected || cropRecordsUser.ConnectionState == SignalR.HubConnectionState.Connecting)
             {
                 await Task.Delay(TimeSpan.FromSeconds(1));
             }
 
             // Any state other than Connected after the loop is reported as a failure.
-            if (welteToUser.ConnectionState == SignalR.HubConnectionState.Connected)
+            if (cropRecordsUser.ConnectionState == SignalR.HubConnectionState.Connected)
             {
                 System.Diagnostics.Debug.WriteLine("WelteToConnection-ConnectedSuccessfully");
-                OnHubConnected?.Invoke(welteToUser);
+                OnHubConnected?.Invoke(cropRecordsUser);
             }
             else
             {
@@ -204,7 +204,7 @@ namespace MiveNex
             List<Conversation> conversations = new List<Conversation>();
             foreach(Conversation_V1 c in conversationv1s)
             {
-                conversations.Add(new Conversation(welteToUser, c));
+                conversations.Add(new Conversation(cropRecordsUser, c));
             }
             OnConversationChangedMessageReceived?.Invoke(conversations);
         }
@@ -214,7 +214,7 @@ namespace MiveNex
             List<ConversationPost> conversationPosts = new List<ConversationPost>();
             foreach (ConversationPost_V1 c in conversationPostv1s)
             {
-                conversationPosts.Add(new ConversationPost(welteToUser, c));
+                conversationPosts.Add(new ConversationPost(cropRecordsUser, c));
             }
             OnConversationPostChangedMessageReceived?.Invoke(conversationPosts);
         }
@@ -250,7 +250,7 @@ namespace MiveNex
         /// </summary>
         public async Task<String> TestHub(String msg)
         {
-            return await WelteToUser_Manager.TestHub(welteToUser, msg);
+            return await CropRecordsUser_Manager.TestHub(cropRecordsUser, msg);
         }
 
         public event JohnDeereAccountLinkedHandler OnJohnDeereAccountLinked;
@@ -260,7 +260,7 @@ namespace MiveNex
         public delegate void OnJohnDeereAccountLinkingFailedHandler(string errorMessage);
 
         public event HubConnectedHandler OnHubConnected;
-        public delegate void HubConnectedHandler(WelteToUser welteToUser);
+        public delegate void HubConnectedHandler(CropRecordsUser cropRecordsUser);
 
         public event HubConnectionFailedHandler OnHubConnectionFailed;
         public delegate void HubConnectionFailedHandler();

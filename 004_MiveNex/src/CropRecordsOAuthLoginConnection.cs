@@ -6,7 +6,7 @@ using System.Threading.Tasks;
 
 namespace MiveNex
 {
-    public class CreateWelteToAccountResult
+    public class CreateCropRecordsAccountResult
     {
         public bool Success { get; set; } = false;
         public Guid UserID { get; set; } = Guid.Empty;
@@ -16,11 +16,11 @@ namespace MiveNex
         public bool UserAlreadyExists { get; set; } = false;
         public bool InvalidUserName { get; set; } = false;
     }
-    public class WelteToOAuthLoginConnection
+    public class CropRecordsOAuthLoginConnection
     {
-        WelteToTemporaryLoginUser welteToTemporaryLoginUser;
+        CropRecordsTemporaryLoginUser cropRecordsTemporaryLoginUser;
 
-        public WelteToOAuthLoginConnection()
+        public CropRecordsOAuthLoginConnection()
         {
 
         }
@@ -32,24 +32,24 @@ namespace MiveNex
         /// </summary>
         public async Task Connect(string baseURL = "", Platform platform = Platform.Windows)
         {
-            welteToTemporaryLoginUser = new WelteToTemporaryLoginUser();
+            cropRecordsTemporaryLoginUser = new CropRecordsTemporaryLoginUser();
 
-            welteToTemporaryLoginUser.Hub = new WelteToOAuthLoginSignalRHub(baseURL);
+            cropRecordsTemporaryLoginUser.Hub = new CropRecordsOAuthLoginSignalRHub(baseURL);
 
-            String accessToken = await welteToTemporaryLoginUser.Hub.GetAccessToken();
+            String accessToken = await cropRecordsTemporaryLoginUser.Hub.GetAccessToken();
 
             // The hub is connected before any handlers are attached, so events raised during the
             // connect call itself are not forwarded.
-            await welteToTemporaryLoginUser.Hub.Connect(accessToken, platform == Platform.Blazor);
+            await cropRecordsTemporaryLoginUser.Hub.Connect(accessToken, platform == Platform.Blazor);
 
             // Removing each handler before adding it keeps a handler from being attached twice to
             // the same hub.
-            welteToTemporaryLoginUser.Hub.onLoginFailed -= Hub_onLoginFailed;
-            welteToTemporaryLoginUser.Hub.onLoginFailed += Hub_onLoginFailed;
-            welteToTemporaryLoginUser.Hub.OnLoggedIn -= Hub_OnLoggedIn;
-            welteToTemporaryLoginUser.Hub.OnLoggedIn += Hub_OnLoggedIn;
-            welteToTemporaryLoginUser.Hub.OnTestHubMessage -= Hub_TestHubMessage;
-            welteToTemporaryLoginUser.Hub.OnTestHubMessage += Hub_TestHubMessage;
+            cropRecordsTemporaryLoginUser.Hub.onLoginFailed -= Hub_onLoginFailed;
+            cropRecordsTemporaryLoginUser.Hub.onLoginFailed += Hub_onLoginFailed;
+            cropRecordsTemporaryLoginUser.Hub.OnLoggedIn -= Hub_OnLoggedIn;
+            cropRecordsTemporaryLoginUser.Hub.OnLoggedIn += Hub_OnLoggedIn;
+            cropRecordsTemporaryLoginUser.Hub.OnTestHubMessage -= Hub_TestHubMessage;
+            cropRecordsTemporaryLoginUser.Hub.OnTestHubMessage += Hub_TestHubMessage;
 
             //  waiting for the connection to connect.
             Task.Run(WaitforConnection);
@@ -66,7 +66,7 @@ namespace MiveNex
         {
             // If the state never leaves Disconnected, this loop never ends and neither event
             // fires.
-            while (welteToTemporaryLoginUser.ConnectionState == SignalR.HubConnectionState.Disconnected || welteToTemporaryLoginUser.ConnectionState == SignalR.HubConnectionState.Connecting)
+            while (cropRecordsTemporaryLoginUser.ConnectionState == SignalR.HubConnectionState.Disconnected || cropRecordsTemporaryLoginUser.ConnectionState == SignalR.HubConnectionState.Connecting)
             {
                 Debug.WriteLine("waiting for OAuth Login connection to connect");
                 await Task.Delay(1000);
@@ -74,7 +74,7 @@ namespace MiveNex
 
             // Any state other than Connected after the loop, for example Reconnecting, counts as a
             // failure.
-            if (welteToTemporaryLoginUser.ConnectionState == SignalR.HubConnectionState.Connected)
+            if (cropRecordsTemporaryLoginUser.ConnectionState == SignalR.HubConnectionState.Connected)
             {               
                 Debug.WriteLine("WelteToOAuthLoginConnection-ConnectedSuccessfully");
                 OnHubConnected?.Invoke();
@@ -119,31 +119,31 @@ namespace MiveNex
 
 
         /// <summary>
-        /// TestHub, GetJohnDeereLoginURL, CreateWelteToAccount and ResetWelteToPassword use the
+        /// TestHub, GetJohnDeereLoginURL, CreateCropRecordsAccount and ResetCropRecordsPassword use the
         /// user created by Connect, so Connect must be called first.
         /// </summary>
         public async Task<String> TestHub(String msg)
         {
-            return await WelteToTemporaryLoginUser_Manager.TestHub(welteToTemporaryLoginUser, msg);
+            return await CropRecordsTemporaryLoginUser_Manager.TestHub(cropRecordsTemporaryLoginUser, msg);
         }
 
 
         public async Task<String> GetJohnDeereLoginURL()
         {
-            return await WelteToTemporaryLoginUser_Manager.GetJohnDeereLoginURL(welteToTemporaryLoginUser);
+            return await CropRecordsTemporaryLoginUser_Manager.GetJohnDeereLoginURL(cropRecordsTemporaryLoginUser);
         }
 
         /// <summary>
         /// Never throws on failure: exceptions are only written to debug output and the default
         /// result is returned with Success false.
         /// </summary>
-        public async Task<CreateWelteToAccountResult> CreateWelteToAccount(String email, String firstName, String lastName, String password,
+        public async Task<CreateCropRecordsAccountResult> CreateCropRecordsAccount(String email, String firstName, String lastName, String password,
             String timeZone, bool showInDirectory, String country, String farmName)
         {
-            CreateWelteToAccountResult retval = new CreateWelteToAccountResult();
+            CreateCropRecordsAccountResult retval = new CreateCropRecordsAccountResult();
             try
             {
-                CreateWelteToAccount_Result createAccountResult = await WelteToTemporaryLoginUser_Manager.CreateWelteToAccount(welteToTemporaryLoginUser, email,
+                CreateCropRecordsAccount_Result createAccountResult = await CropRecordsTemporaryLoginUser_Manager.CreateCropRecordsAccount(cropRecordsTemporaryLoginUser, email,
                     firstName, lastName, password, timeZone, showInDirectory, country, farmName);
 
                 // A null result from the manager also leaves the default result in place.
@@ -168,12 +168,12 @@ namespace MiveNex
         /// <summary>
         /// Returns an empty string when the call throws.
         /// </summary>
-        public async Task<String> ResetWelteToPassword(String email)
+        public async Task<String> ResetCropRecordsPassword(String email)
         {
             String retval = "";
             try
             {
-                retval = await WelteToTemporaryLoginUser_Manager.ResetWelteToPassword(welteToTemporaryLoginUser, email);
+                retval = await CropRecordsTemporaryLoginUser_Manager.ResetCropRecordsPassword(cropRecordsTemporaryLoginUser, email);
             }
             catch (Exception exc)   //.Net Exceptions
             {
