@@ -1,3 +1,3 @@
 using MiveNex.Helper; using MiveNex.APIObjects; using MiveNex.SignalR;
 namespace MiveNex { public enum Platform { Windows, iOS, Android, Blazor } }
-namespace MiveNex.SignalR { public enum HubConnectionState { NotStarted, Connecting, Connected, Closed, Unknown } }
+namespace MiveNex.SignalR { public enum HubConnectionState { NotStarted, Connecting, Connected, Closed, Unknown, Disconnected } }

@@ -302,7 +302,7 @@ namespace MiveNex.SignalR
                             // UserID is passed as the userName argument of LoggedInHandler.
                             OnLoggedIn?.Invoke(retval.UserID, retval.TempPassword);
                         }
-                        else  if (retval.Status == "LoggedIn")
+                        else  if (retval.Status == "LoginFailed")
                         {
                             onLoginFailed?.Invoke(retval.ErrorMessage);
                         }

@@ -40,7 +40,73 @@ namespace MiveNex.SignalR
         public bool success {get;set;} = false;
         public string status {get;set;} = "";
     }
+
+    public class CompanyInvitation_V1
+    {
+        public Guid companyinvitationid {get;set;} = Guid.Empty;
+        public Guid companyid {get;set;} = Guid.Empty;
+        public string companyname {get;set;} = "";
+        public string invitedby {get;set;} = "";
+    }
 #endregion "Companies API"    
+
+#region "Users API"
+    public class CRContactDetails_V1
+    {
+        public Guid UserID {get;set;} = Guid.Empty;
+        public string FirstName {get;set;} = "";
+        public string LastName {get;set;} = "";
+        public string AddressLine1 {get;set;} = "";
+        public string AddressLine2 {get;set;} = "";
+        public string City {get;set;} = "";
+        public string Province {get;set;} = "";
+        public string PostalCode {get;set;} = "";
+        public string Email1 {get;set;} = "";
+        public string Email2 {get;set;} = "";
+        public string HomePhone {get;set;} = "";
+        public string BusinessPhone {get;set;} = "";
+        public string Cellular {get;set;} = "";
+        public string Fax {get;set;} = "";
+        public string ProfilePicture_Key {get;set;} = "";
+        public Int64 ProfilePicture_Size {get;set;} = 0;
+        public string ProfilePicture_Extension {get;set;} = "";
+        public string ProfilePictureThumbnail_Key {get;set;} = "";
+        public Int64 ProfilePictureThumbnail_Size {get;set;} = 0;
+        public string ProfilePictureThumbnail_Extension {get;set;} = "";
+        public Guid CompanyID {get;set;} = Guid.Empty;
+    }
+
+    public class OtherUser_V1
+    {
+        public Guid userid {get;set;} = Guid.Empty;
+        public string firstname {get;set;} = "";
+        public string lastname {get;set;} = "";
+        public string companyname {get;set;} = "";
+        public string profilepicture_key {get;set;} = "";
+        public Int64 profilepicture_size {get;set;} = 0;
+        public string profilepicture_extension {get;set;} = "";
+        public string profilepicturethumbnail_key {get;set;} = "";
+        public Int64 profilepicturethumbnail_size {get;set;} = 0;
+        public string profilepicturethumbnail_extension {get;set;} = "";
+    }
+
+    public class GetEmailAddresses_EmailAddress
+    {
+        public string Email {get;set;} = "";
+        public bool Verified {get;set;} = false;
+    }
+
+    public class GetLinkedAccounts_Result_V1
+    {
+        public List<LinkedAccount_Result_V1> LinkedAccounts {get;set;} = new List<LinkedAccount_Result_V1>();
+    }
+
+    public class LinkedAccount_Result_V1
+    {
+        public string LinkedAccountType {get;set;} = "";
+        public string LinkedAccountUserName {get;set;} = "";
+    }
+#endregion "Users API"
 
 #region "ConferenceCallReview API"
 
@@ -265,6 +331,12 @@ namespace MiveNex.SignalR
         public string AppID {get;set;} = "";
         public string Token {get;set;} = "";
     }
+    public class StartConferenceCall_ConnectionDetails_TokBox : StartConferenceCall_ConnectionDetails
+    {
+        public string ApiKey {get;set;} = "";
+        public string SessionID {get;set;} = "";
+        public string Token {get;set;} = "";
+    }
 #endregion "StartConferenceCall API"
 
 #region "CRAgvanceMachines API"
@@ -301,6 +373,12 @@ namespace MiveNex.SignalR
         public Guid FieldID { get; set; } = Guid.Empty;
         public string FieldName { get; set; } = "";
     }
+
+    public class CRFarm
+    {
+        public Guid FarmID { get; set; } = Guid.Empty;
+        public string FarmName { get; set; } = "";
+    }
 #endregion
 
 #region "Generic API"
@@ -326,6 +404,39 @@ namespace MiveNex.SignalR
 #endregion
 
 #region "JDLeaderboards API"
+
+    public class CRJDOrg_Result_V1
+    {
+        public string JDOrgName {get;set;} = "";
+        public string JDOrgType {get;set;} = "";
+        public bool JDMember {get;set;} = false;
+    }
+
+    public class CRJDOrgStats
+    {
+        public Int32 StatsDate {get;set;} = 0;
+        public string StatsDuration {get;set;} = "";
+        public bool Complete {get;set;} = false;
+        public int TotalCombines {get;set;} = 0;
+        public int TotalSprayers {get;set;} = 0;
+        public int TotalTractors {get;set;} = 0;
+        public double TotalEngineHours {get;set;} = 0;
+        public double TotalWorkHours {get;set;} = 0;
+        public double TotalTransportHours {get;set;} = 0;
+        public double TotalPeriodFuel {get;set;} = 0;
+        public double TotalPeriodDef {get;set;} = 0;
+        public double TotalPeriodEngineHours {get;set;} = 0;
+        public double TotalPeriodChopperHours {get;set;} = 0;
+        public double TotalPeriodSeparatorHours {get;set;} = 0;
+        public double TotalAcres {get;set;} = 0;
+    }
+
+    public class CRJDOrgLeaderboardStats : CRJDOrgStats
+    {
+        public bool StatsAreForThisUser {get;set;} = false;
+        public Int64 Ranking {get;set;} = 0;
+        public string CompanyName {get;set;} = "";
+    }
     public class CRJDMachineLeaderboardStats
     {
         public bool StatsAreForThisUser {get;set;} = false;
@@ -504,6 +615,7 @@ namespace MiveNex.SignalR
         public string Description {get;set;}
         public bool Archived {get;set;}
         public bool Locked {get;set;}
+        public bool Channel {get;set;}
         public AddEditConversation_Request_V1()
         {
             this.ConversationID = Guid.Empty;
