@@ -94,7 +94,7 @@ namespace BelroVan
             {
                 FertilizerDB f = FertilizerDB_Manager.getFertilizer(_FertilizerID1.ToString());
                 if (f != null)
-                    return new BelroVan.RenraTec.Models.Fertilizer(dataContext, f);
+                    return new BelroVan.CoreModels.Fertilizer(dataContext, f);
                 else
                     return null;
             }
@@ -117,7 +117,7 @@ namespace BelroVan
             {
                 FertilizerDB f = FertilizerDB_Manager.getFertilizer(_FertilizerID2.ToString());
                 if (f != null)
-                    return new BelroVan.RenraTec.Models.Fertilizer(dataContext, f);
+                    return new BelroVan.CoreModels.Fertilizer(dataContext, f);
                 else
                     return null;
             }
@@ -140,7 +140,7 @@ namespace BelroVan
             {
                 FertilizerDB f = FertilizerDB_Manager.getFertilizer(_FertilizerID3.ToString());
                 if (f != null)
-                    return new BelroVan.RenraTec.Models.Fertilizer(dataContext, f);
+                    return new BelroVan.CoreModels.Fertilizer(dataContext, f);
                 else
                     return null;
             }
@@ -163,7 +163,7 @@ namespace BelroVan
             {
                 FertilizerDB f = FertilizerDB_Manager.getFertilizer(_FertilizerID4.ToString());
                 if (f != null)
-                    return new BelroVan.RenraTec.Models.Fertilizer(dataContext, f);
+                    return new BelroVan.CoreModels.Fertilizer(dataContext, f);
                 else
                     return null;
             }
@@ -186,7 +186,7 @@ namespace BelroVan
             {
                 FertilizerDB f = FertilizerDB_Manager.getFertilizer(_FertilizerID5.ToString());
                 if (f != null)
-                    return new BelroVan.RenraTec.Models.Fertilizer(dataContext, f);
+                    return new BelroVan.CoreModels.Fertilizer(dataContext, f);
                 else
                     return null;
             }
@@ -209,7 +209,7 @@ namespace BelroVan
             {
                 FertilizerDB f = FertilizerDB_Manager.getFertilizer(_FertilizerID6.ToString());
                 if (f != null)
-                    return new BelroVan.RenraTec.Models.Fertilizer(dataContext, f);
+                    return new BelroVan.CoreModels.Fertilizer(dataContext, f);
                 else
                     return null;
             }
@@ -463,7 +463,7 @@ namespace BelroVan
             {
                 // Only reached when the percentage is positive, so zero-percent slots skip the
                 // database lookup.
-                RenraTec.Models.Fertilizer fertilizer1 = new RenraTec.Models.Fertilizer(dataContext, FertilizerDB_Manager.getFertilizer(fertilizerID.ToString()));
+                CoreModels.Fertilizer fertilizer1 = new CoreModels.Fertilizer(dataContext, FertilizerDB_Manager.getFertilizer(fertilizerID.ToString()));
                 double dFertPercent = percent / 100;
                 res = fertilizer1.LbsPerImperialGallon * dFertPercent;
             }
@@ -613,9 +613,9 @@ namespace BelroVan
         /// Lists the non-empty slots in slot order, paired with their scaled percentages. Each
         /// entry costs one database lookup.
         /// </summary>
-        public List<RenraTec.Models.BlendFertilizer> BlendFertilizers()
+        public List<CoreModels.BlendFertilizer> BlendFertilizers()
         {
-            List<RenraTec.Models.BlendFertilizer> fertilizerList = new List<RenraTec.Models.BlendFertilizer>();
+            List<CoreModels.BlendFertilizer> fertilizerList = new List<CoreModels.BlendFertilizer>();
             List <Tuple<System.Guid, double>> fertilizers = new  List<Tuple<System.Guid, double>>();
 
             if (_FertilizerID1 != System.Guid.Empty)
@@ -650,10 +650,10 @@ namespace BelroVan
 
             foreach (var p in fertilizers)
             {
-                RenraTec.Models.Fertilizer fert = new RenraTec.Models.Fertilizer(dataContext, FertilizerDB_Manager.getFertilizer(p.Item1.ToString()));
+                CoreModels.Fertilizer fert = new CoreModels.Fertilizer(dataContext, FertilizerDB_Manager.getFertilizer(p.Item1.ToString()));
 
                 if (fert != null)
-                    fertilizerList.Add(new RenraTec.Models.BlendFertilizer(p.Item2, fert));
+                    fertilizerList.Add(new CoreModels.BlendFertilizer(p.Item2, fert));
             }
 
             return fertilizerList;

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using BelroVan.RenraTec.Models;
+using BelroVan.CoreModels;
 using SQLite;
 
 
@@ -331,7 +331,7 @@ namespace BelroVan
             int priceCropYear = (blend.ApplicationPeriod == "Fall" ? cropYear - 1 : cropYear);
 
             blendPrice.LbsPerImperialGallon = blend.LbsPerImperialGallon();
-            foreach (BelroVan.RenraTec.Models.BlendFertilizer fert in blend.BlendFertilizers())
+            foreach (BelroVan.CoreModels.BlendFertilizer fert in blend.BlendFertilizers())
             {
                 ProductPriceDB priceDB = FertilizerDB_Manager.GetBestCurrentPriceForFarmAndSeason(fert.Fertilizer, blend.FarmID.ToString(), priceCropYear, season);
                 global::RenraTec.PricePerQuantity fertilizerPrice = global::RenraTec.Models.IProductPrice_Manager.PricePerQuantity(new ProductPrice(dataContext, priceDB), fert.Fertilizer.LbsPerImperialGallon);

@@ -30,6 +30,12 @@ namespace BelroVan
         LightGrey,
         Green,
         Red,
+        // The names the screens give a plain row and a shaded one.
+        Normal = White, Default = White, Unshaded = White, NORMAL = White, NONE = White, Transparent = White,
+        whiteish = White, color1 = White, Alt_0 = White, Medium = White, COLOR_ALTERNATE_GRADIENT_TOP = White,
+        AlternateCell = LightGrey, AlternateOne = LightGrey, Shaded = LightGrey, ALT = LightGrey, GRAY = LightGrey, Gray = LightGrey,
+        gray1 = LightGrey, color2 = LightGrey, Alt_1 = LightGrey, Light = LightGrey, Parent = LightGrey, Accepted = LightGrey,
+        COLOR_ALTERNATE_GRADIENT_BOTTOM_REVERSED = LightGrey,
     }
 
 

@@ -13,11 +13,6 @@ using Xamarin.Forms;
 namespace BelroVan
 {
 	/// <summary>
-	/// CRCell_AutoCompleteItemsChanged_Event
-	/// </summary>
-	public delegate void CRCell_AutoCompleteItemsChanged_Event(List<string> autoCompleteItems);
-
-	/// <summary>
 	/// CRCell_CheckboxFourLine_SwitchChangedEvent
 	/// </summary>
 	public delegate void CRCell_CheckboxFourLine_SwitchChangedEvent(object Tag, bool switchChecked);
@@ -26,11 +21,6 @@ namespace BelroVan
 	/// CRCell_Checkbox_SwitchChangedEvent
 	/// </summary>
 	public delegate void CRCell_Checkbox_SwitchChangedEvent(object Tag);
-
-	/// <summary>
-	/// CRCell_DateChangedEvent
-	/// </summary>
-	public delegate void CRCell_DateChanged_Event(DateTime date);
 
 	/// <summary>
 	/// CRCell_DoubleLinkButton_ClickedEvent
@@ -71,11 +61,6 @@ namespace BelroVan
 	/// CRCell_PressedEvent
 	/// </summary>
 	public delegate void CRCell_PressedEvent(Object tag);
-
-	/// <summary>
-	/// CRCell_Send_Event
-	/// </summary>
-	public delegate void CRCell_Send_Event();
 
 	/// <summary>
 	/// CRCell_TextBox_TextChanged_Event

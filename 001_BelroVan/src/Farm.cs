@@ -262,7 +262,7 @@ namespace BelroVan {
 			ProductPrice nPrice = null;
 			foreach (FertilizerDB fertilizerDB in FertilizerDB_Manager.getFertilizerList()) {
 				if (fertilizerDB.fertilizerName.Contains("Urea")) {
-					ProductPriceDB productPriceDB = FertilizerDB_Manager.GetBestCurrentPriceForFarmAndSeason(new BelroVan.RenraTec.Models.Fertilizer(dataContext, fertilizerDB),
+					ProductPriceDB productPriceDB = FertilizerDB_Manager.GetBestCurrentPriceForFarmAndSeason(new BelroVan.CoreModels.Fertilizer(dataContext, fertilizerDB),
 							farmDB.farmID, cropYear, season);
 					if (productPriceDB != null) {
 						nPrice = new ProductPrice(dataContext, productPriceDB);

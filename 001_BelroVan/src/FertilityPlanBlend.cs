@@ -79,7 +79,7 @@ namespace BelroVan {
 		public IFertilizer IFertilizer {
 			get {
 				FertilizerDB fertilizerDB = FertilizerDB_Manager.getFertilizer(fertilityPlanBlendDB.fertilizerID);
-				return new BelroVan.RenraTec.Models.Fertilizer(dataContext, fertilizerDB);
+				return new BelroVan.CoreModels.Fertilizer(dataContext, fertilizerDB);
 			}
 			set {
 				fertilityPlanBlendDB.fertilizerID = value.FertilizerID.ToString();

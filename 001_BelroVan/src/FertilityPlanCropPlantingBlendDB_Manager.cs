@@ -36,7 +36,7 @@ namespace BelroVan
         /// <summary>
         /// The extension target is not used; the fertilizer is looked up by ID alone.
         /// </summary>
-        public static FertilizerDB GetFertilizer(this RenraTec.Models.FertilityPlanCropPlantingBlend fertilityPlanCropPlantingBlend, string fertilizerID)
+        public static FertilizerDB GetFertilizer(this CoreModels.FertilityPlanCropPlantingBlend fertilityPlanCropPlantingBlend, string fertilizerID)
         {
             return FertilizerDB_Manager.getFertilizer(fertilizerID);
         }

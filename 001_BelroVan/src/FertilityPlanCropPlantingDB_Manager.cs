@@ -34,7 +34,7 @@ namespace BelroVan
         /// <summary>
         /// Returns the blend rows for this crop planting; an empty list when none exist.
         /// </summary>
-        public static List<FertilityPlanCropPlantingBlendDB> FertilityPlanCropPlantingBlends(this RenraTec.Models.FertilityPlanCropPlanting fertilityPlanCropPlanting)
+        public static List<FertilityPlanCropPlantingBlendDB> FertilityPlanCropPlantingBlends(this CoreModels.FertilityPlanCropPlanting fertilityPlanCropPlanting)
         {
             List<FertilityPlanCropPlantingBlendDB> list =Global.navigationState.userDatabase.getCon().Query<FertilityPlanCropPlantingBlendDB>("select fpc.* from FertilityPlanCropPlantingBlendDB as fpc where fpc.fertilityPlanCropPlantingID=?", fertilityPlanCropPlanting.FertilityPlanCropPlantingID);
 

@@ -92,7 +92,7 @@ namespace BelroVan
         }
 
 
-        public static List<FertilityPlanCropPlantingDB> FertilityPlanCropPlantings(this RenraTec.Models.FertilityPlan fertilityPlan)
+        public static List<FertilityPlanCropPlantingDB> FertilityPlanCropPlantings(this CoreModels.FertilityPlan fertilityPlan)
         {
             DatabaseWrapper db = Global.navigationState.userDatabase.getCon();
 

@@ -87,7 +87,7 @@ namespace BelroVan
         /// <param name="fertilizer"></param>
         /// <param name="FarmID"></param>
         /// <returns>List of ProductPriceDB, empty when none</returns>
-        public static List<ProductPriceDB> GetPricesForFarm(this RenraTec.Models.Fertilizer fertilizer, Guid FarmID)
+        public static List<ProductPriceDB> GetPricesForFarm(this CoreModels.Fertilizer fertilizer, Guid FarmID)
         {
             DatabaseWrapper db = Global.navigationState.userDatabase.getCon();
 
@@ -104,7 +104,7 @@ namespace BelroVan
 
         }
 
-        public static ProductPriceDB GetBestCurrentPriceForFarmAndDate(this RenraTec.Models.Fertilizer fertilizer, string FarmID, DateTime PriceDate)
+        public static ProductPriceDB GetBestCurrentPriceForFarmAndDate(this CoreModels.Fertilizer fertilizer, string FarmID, DateTime PriceDate)
         {
             // FarmID must be a GUID string, or the Guid constructor throws.
             List<ProductPriceDB> prices = GetPricesForFarm(fertilizer, new Guid(FarmID));
@@ -138,7 +138,7 @@ namespace BelroVan
             return retProductPrice;
         }
 
-        public static ProductPriceDB GetBestCurrentPriceForFarmAndSeason(this RenraTec.Models.Fertilizer fertilizer, string FarmID, int Year, Season season)
+        public static ProductPriceDB GetBestCurrentPriceForFarmAndSeason(this CoreModels.Fertilizer fertilizer, string FarmID, int Year, Season season)
         {
             // Spring prices are taken on 15 May and every other season on 15 September of the
             // given year.
@@ -161,7 +161,7 @@ namespace BelroVan
         /// Starts at 10 per lb, but that price is always overwritten by the looked-up price, which
         /// is 0 when none is found. The unit stays lb for price units not listed below.
         /// </summary>
-        public static PricePerQuantity PricePerUnit(this RenraTec.Models.Fertilizer fertilizer, int CropYear, string applicationPeriod, string farmID)
+        public static PricePerQuantity PricePerUnit(this CoreModels.Fertilizer fertilizer, int CropYear, string applicationPeriod, string farmID)
         {
 
             PricePerQuantity ReturnValue = new PricePerQuantity();
@@ -213,7 +213,7 @@ namespace BelroVan
         /// Picks the lowest default price whose date range covers PriceDate. With no match, it
         /// returns an empty ProductPriceDB.
         /// </summary>
-        public static ProductPriceDB GetBestDefaultPriceForDate(this RenraTec.Models.Fertilizer fertilizer, DateTime PriceDate, string farmID)
+        public static ProductPriceDB GetBestDefaultPriceForDate(this CoreModels.Fertilizer fertilizer, DateTime PriceDate, string farmID)
         {
         
             List<ProductPriceDB> prices = fertilizer.GetDefaultPrices(farmID);
@@ -238,7 +238,7 @@ namespace BelroVan
             return retProductPrice;
         }
 
-        public static ProductPriceDB GetBestDefaultPriceForSeason(this RenraTec.Models.Fertilizer fertilizer, int Year, Season season, string farmID)
+        public static ProductPriceDB GetBestDefaultPriceForSeason(this CoreModels.Fertilizer fertilizer, int Year, Season season, string farmID)
         {
             DateTime PriceDate = new DateTime();
             if (season == Season.Spring)
@@ -259,7 +259,7 @@ namespace BelroVan
         /// Default Product Prices
         /// 
 
-        public static List<ProductPriceDB> GetDefaultPrices(this RenraTec.Models.Fertilizer fertilizer, string farmID)
+        public static List<ProductPriceDB> GetDefaultPrices(this CoreModels.Fertilizer fertilizer, string farmID)
         {
             DatabaseWrapper db = Global.navigationState.userDatabase.getCon();
 

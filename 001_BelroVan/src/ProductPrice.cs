@@ -59,7 +59,7 @@ namespace BelroVan
                 if (fertilizerDB != null)
                 {
                     // The fertilizer is built with this price's data context.
-                    BelroVan.RenraTec.Models.Fertilizer fertilizer = new BelroVan.RenraTec.Models.Fertilizer(dataContext, fertilizerDB);
+                    BelroVan.CoreModels.Fertilizer fertilizer = new BelroVan.CoreModels.Fertilizer(dataContext, fertilizerDB);
                     return fertilizer;
                 }
                 return null;

@@ -3,7 +3,7 @@ using Newtonsoft.Json;
 
 using SQLite;
 
-using BelroVan.RenraTec.Models;
+using BelroVan.CoreModels;
 
 namespace BelroVan
 {

@@ -75,7 +75,7 @@ namespace BelroVan.ViewModels
 
                                // The report is loaded, then laid out at A4, then rendered to a PDF
                                // file whose path is shown.
-                               report.LoadCropFertilityPlanReport(navigationState.DataContext, new BelroVan.RenraTec.Models.FertilityPlan(navigationState.DataContext, fertilityPlanDB), new Contact(navigationState.DataContext), Guid.Empty);
+                               report.LoadCropFertilityPlanReport(navigationState.DataContext, new BelroVan.CoreModels.FertilityPlan(navigationState.DataContext, fertilityPlanDB), new Contact(navigationState.DataContext), Guid.Empty);
                                report.GenerateXSL(global::RenraTec.Reports.XSLFO_PageSize.A4);
 
                                var pdfPath = global::RenraTec.Reports.GenericReport_Manager.PrintPDF(report);

@@ -1,5 +1,5 @@
 using BelroVan.CropRecordsCore;
-using BelroVan.RenraTec.Models;
+using BelroVan.CoreModels;
 using BelroVan.Views;
 using CropProMobileCore.Models;
 using System;
@@ -213,14 +213,14 @@ namespace BelroVan.ViewModels
                 {
                     BlendDB blend = BlendDB_Manager.getBlend(theBlend.blendID);
                     // The rate is read in the blend's default units.
-                    blendNPKS = BlendDB_Manager.NPKS_lbsPerAcre_AtRate(new BelroVan.RenraTec.Models.Blend(navigationState.DataContext, blend), blendRate, blend.defaultUnits);
+                    blendNPKS = BlendDB_Manager.NPKS_lbsPerAcre_AtRate(new BelroVan.Blend(navigationState.DataContext, blend), blendRate, blend.defaultUnits);
                 }
                 else if (theBlend.fertilizerID != Guid.Empty.ToString())
                 {
                     FertilizerDB f = FertilizerDB_Manager.getFertilizer(theBlend.fertilizerID);
                     // An unknown fertilizer ID still gives a result, computed from a Fertilizer
                     // built without stored data.
-                    blendNPKS = FertilizerDB_Manager.NPKS_lbsPerAcre_AtRate(f == null ? new BelroVan.RenraTec.Models.Fertilizer(navigationState.DataContext) : new BelroVan.RenraTec.Models.Fertilizer(navigationState.DataContext, f), blendRate);
+                    blendNPKS = FertilizerDB_Manager.NPKS_lbsPerAcre_AtRate(f == null ? new BelroVan.CoreModels.Fertilizer(navigationState.DataContext) : new BelroVan.CoreModels.Fertilizer(navigationState.DataContext, f), blendRate);
                 }
             }
 

@@ -5,7 +5,7 @@ using RenraTec;
 using RenraTec.Reports;
 using RenraTec.Models;
 using RenraTec.Helper;
-using BelroVan.RenraTec.Models;
+using BelroVan.CoreModels;
 
 using System.Linq;
 using RenraTec.Reader;

@@ -1,6 +1,6 @@
 using RenraTec.Models;
 
-namespace BelroVan.RenraTec.Models
+namespace BelroVan.CoreModels
 {
     public class BlendFertilizer
     {

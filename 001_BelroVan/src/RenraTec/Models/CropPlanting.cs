@@ -3,7 +3,7 @@ using RenraTec.Models;
 using System;
 using System.Collections.Generic;
 
-namespace BelroVan.RenraTec.Models
+namespace BelroVan.CoreModels
 {
     public class CropPlanting : ICropPlanting
     {

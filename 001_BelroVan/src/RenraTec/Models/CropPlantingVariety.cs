@@ -4,7 +4,7 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 
-namespace BelroVan.RenraTec.Models
+namespace BelroVan.CoreModels
 {
     public class CropPlantingVariety : ICropPlantingVariety
     {

@@ -2,7 +2,7 @@ using RenraTec;
 using RenraTec.Models;
 using System;
 
-namespace BelroVan.RenraTec.Models
+namespace BelroVan.CoreModels
 {
     public class CropVariety : ICropVariety
     {

@@ -5,7 +5,7 @@ using RenraTec.Models;
 using Newtonsoft.Json;
 
 
-namespace BelroVan.RenraTec.Models
+namespace BelroVan.CoreModels
 {
     /// <summary>
     /// Wraps a stored FertilityPlanDB row behind IFertilityPlan. Property reads and writes go

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using CropRecords.Models;
 using RenraTec.Models;
 
-namespace BelroVan.RenraTec.Models
+namespace BelroVan.CoreModels
 {
     /// <summary>
     /// Links one crop planting to a fertility plan with a sort position. The values live in the

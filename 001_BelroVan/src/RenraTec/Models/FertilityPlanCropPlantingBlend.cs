@@ -3,7 +3,7 @@ using CropRecords.Models;
 using RenraTec.Models;
 using Newtonsoft.Json;
 
-namespace BelroVan.RenraTec.Models
+namespace BelroVan.CoreModels
 {
     /// <summary>
     /// One application within a planted crop of a plan: a blend or a single fertilizer, with its

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using CropRecords.Models;
 using RenraTec.Models;
 
-namespace BelroVan.RenraTec.Models
+namespace BelroVan.CoreModels
 {
     /// <summary>
     /// Wraps a FertilizerDB row. The nutrient percentages are copied into a separate NPKS_Percent
