@@ -6,7 +6,6 @@ using System.ComponentModel;
 using System.Windows.Input;
 
 using Xamarin.Forms;
-using Xamarin.CommunityToolkit.Views;
 
 using BelroVan.ResX;
 

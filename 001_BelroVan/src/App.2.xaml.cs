@@ -1,5 +1,3 @@
-using CropRecordsCore;
-using CropRecordsCore.Storage;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 

@@ -4,7 +4,6 @@ using System.Collections.ObjectModel;
 using System.Linq;
 using System.Windows.Input;
 using System.Xml.Serialization;
-using BelroVan.Components;
 using Xamarin.Essentials;
 using Xamarin.Forms;
 

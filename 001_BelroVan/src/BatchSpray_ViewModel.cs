@@ -1,6 +1,3 @@
-using CropRecordsCore.Database;
-using CropRecordsCore.Database.Managers;
-using CropRecordsCore.Models.FieldWorkOrders;
 using RenraTec;
 using RenraTec.Models.Spraying;
 using System;

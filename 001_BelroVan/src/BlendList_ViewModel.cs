@@ -3,8 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 
 using Xamarin.Forms;
-using Xamarin.CommunityToolkit.Views;
-using Xamarin.CommunityToolkit;
 
 using BelroVan.ResX;
 

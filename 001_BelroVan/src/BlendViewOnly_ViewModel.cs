@@ -4,7 +4,6 @@ using System.Collections.ObjectModel;
 
 using System.Windows.Input;
 using Xamarin.Forms;
-using Xamarin.CommunityToolkit.Views;
 
 using BelroVan.ResX;
 

@@ -5,7 +5,6 @@ using System.Linq;
 using System.Net;
 using System.Threading.Tasks;
 using RenraTec;
-using RenraTec.Exceptions;
 using RenraTec.FileSync;
 using RenraTec.GIS;
 using RenraTec.Http;
@@ -17,7 +16,6 @@ using RenraTec.Models.Inventory;
 using RenraTec.Models.Messaging;
 using RenraTec.S3;
 using RenraTec.Sync;
-using RenraTec.JsonData;
 using BelroVan.Helper;
 using Newtonsoft.Json;
 

@@ -7,43 +7,43 @@ namespace BelroVan {
 	/// </summary>
 	public class CREventSource {
 		public void ConversationPost_Changed(Guid ConversationPostID, Guid ConversationID, CREventTypeVerb crEventTypeVerb) {
-			CropRecordsCore.ConversationPost_EventArgs e = new CropRecordsCore.ConversationPost_EventArgs();
+			ConversationPost_EventArgs e = new ConversationPost_EventArgs();
 			e.ConversationPostID = ConversationPostID;
 			e.ConversationID = ConversationID;
 			e.EventTypeVerb = crEventTypeVerb;
 			// The event name string must match what subscribers registered with, or the event
 			// reaches no one.
-			CropRecordsCore.WeakEventManager.HandleEvent(this, e, "ConversationPost_Event");
+			WeakEventManager.HandleEvent(this, e, "ConversationPost_Event");
 		}
 		/// <summary>
 		/// Deleted travels with the verb so listeners can tell a removal apart from an update.
 		/// </summary>
 		public void ConversationShare_Changed(Guid CompanyID, Guid ConversationID, bool deleted, CREventTypeVerb crEventTypeVerb) {
-			CropRecordsCore.ConversationShare_EventArgs e = new CropRecordsCore.ConversationShare_EventArgs();
+			ConversationShare_EventArgs e = new ConversationShare_EventArgs();
 			e.CompanyID = CompanyID;
 			e.ConversationID = ConversationID;
 			e.EventTypeVerb = crEventTypeVerb;
 			e.Deleted = deleted;
 
-			CropRecordsCore.WeakEventManager.HandleEvent(this, e, "ConversationShare_Event");
+			WeakEventManager.HandleEvent(this, e, "ConversationShare_Event");
 		}
 
 		public void ConversationTag_Changed(Guid RowID, Guid ConversationID, bool deleted, CREventTypeVerb crEventTypeVerb) {
-			CropRecordsCore.ConversationTag_EventArgs e = new CropRecordsCore.ConversationTag_EventArgs();
+			ConversationTag_EventArgs e = new ConversationTag_EventArgs();
 			e.RowID = RowID;
 			e.ConversationID = ConversationID;
 			e.EventTypeVerb = crEventTypeVerb;
 			e.Deleted = deleted;
-			CropRecordsCore.WeakEventManager.HandleEvent(this, e, "ConversationTag_Event");
+			WeakEventManager.HandleEvent(this, e, "ConversationTag_Event");
 		}
 
 		public void ConversationUser_Changed(Guid contactID, Guid ConversationID, bool deleted, CREventTypeVerb crEventTypeVerb) {
-			CropRecordsCore.ConversationUser_EventArgs e = new CropRecordsCore.ConversationUser_EventArgs();
+			ConversationUser_EventArgs e = new ConversationUser_EventArgs();
 			e.ContactID = contactID;
 			e.ConversationID = ConversationID;
 			e.EventTypeVerb = crEventTypeVerb;
 			e.Deleted = deleted;
-			CropRecordsCore.WeakEventManager.HandleEvent(this, e, "ConversationUser_Event");
+			WeakEventManager.HandleEvent(this, e, "ConversationUser_Event");
 		}
 
 		/// <summary>
@@ -51,11 +51,11 @@ namespace BelroVan {
 		/// flag.
 		/// </summary>
 		public void Conversation_Changed(Guid ConversationID, string Description, CREventTypeVerb crEventTypeVerb) {
-			CropRecordsCore.Conversation_EventArgs e = new CropRecordsCore.Conversation_EventArgs();
+			Conversation_EventArgs e = new Conversation_EventArgs();
 			e.ConversationID = ConversationID;
 			e.Description = Description;
 			e.EventTypeVerb = crEventTypeVerb;
-			CropRecordsCore.WeakEventManager.HandleEvent(this, e, "Conversation_Event");
+			WeakEventManager.HandleEvent(this, e, "Conversation_Event");
 		}
 	}
 }

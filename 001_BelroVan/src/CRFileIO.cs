@@ -1,5 +1,4 @@
 using RenraTec;
-using RenraTec.Enums;
 using RenraTec.Models;
 using System;
 using System.Collections.Generic;
@@ -8,7 +7,6 @@ using System.Text;
 using System.IO;
 using System.Threading.Tasks;
 using System.IO.Compression;
-using CropRecordsCore;
 
 namespace BelroVan
 {

@@ -1,6 +1,4 @@
 using System;
-using BelroVan.Models.DBLinks;
-using BelroVan.Services.CropRecordsServer;
 
 namespace BelroVan
 {

@@ -9,7 +9,6 @@ using static System.Net.Mime.MediaTypeNames;
 using Xamarin.Essentials;
 using Microsoft.Extensions.Logging;
 using RenraTec.Models;
-using CropRecordsCore;
 
 namespace BelroVan
 {

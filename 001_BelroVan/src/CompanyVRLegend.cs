@@ -1,5 +1,4 @@
 using System;
-using CropRecordsCore;
 using SQLite;
 using System.Net.Http;
 using Xamarin.Forms;

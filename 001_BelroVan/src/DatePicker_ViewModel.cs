@@ -1,9 +1,6 @@
 using RenraTec;
 using RenraTec.Models;
-using RenraTec.Models.Map;
 using RenraTec.Helper;
-using RenraTec.CropRecordsServices;
-using RenraTec.Files;
 using ImageCircle.Forms.Plugin.Abstractions;
 
 namespace BelroVan

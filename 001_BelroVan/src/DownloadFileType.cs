@@ -2,13 +2,10 @@ using CyvaVan.Helper;
 using RenraTec;
 using RenraTec.Logging;
 using MiveNex.Models;
-using MiveNex.Requests;
-using MiveNex.SDKRequests;
 using System;
 using System.Net.Http;
 using System.Net.Sockets;
 using System.Collections.Concurrent;
-using MiveNex.LogHelpers;
 
 
 

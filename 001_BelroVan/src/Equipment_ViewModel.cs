@@ -1,4 +1,3 @@
-using CropRecordsMobile;
 using MiveNex;
 using System;
 using System.Collections.Generic;

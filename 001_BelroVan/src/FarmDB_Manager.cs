@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
-using CropRecordsDB;
 using Microsoft.Extensions.Logging;
 using Xamarin.Forms;
 

@@ -1,5 +1,4 @@
 using System;
-using CropPro.Models;
 using BelroVan;
 
 namespace BelroVan

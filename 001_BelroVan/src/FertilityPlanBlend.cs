@@ -1,7 +1,6 @@
 using System;
 using RenraTec.Models;
 using System.Data;
-using CropRecordsCore;
 
 namespace BelroVan {
 	/// <summary>

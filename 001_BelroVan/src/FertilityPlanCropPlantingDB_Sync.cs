@@ -1,7 +1,6 @@
 using System;
 using System.Globalization;
 using System.Json;
-using CropPro.DataService;
 using Microsoft.Extensions.Logging;
 using Newtonsoft.Json.Linq;
 

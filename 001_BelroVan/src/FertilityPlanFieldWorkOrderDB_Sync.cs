@@ -1,11 +1,8 @@
-using CropRecordsCore.com.agmip.ace;
 using Newtonsoft.Json.Linq;
 using System;
 using System.Globalization;
 using System.Json;
 using System.Linq;
-using CyvaVan.com.agmip.ace;
-using Xamarin.CommunityToolkit.Converters;
 using Xamarin.Essentials;
 using Xamarin.Forms;
 

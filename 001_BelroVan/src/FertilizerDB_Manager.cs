@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using RenraTec;
 using RenraTec.Models;
-using RenraTec.Models.ModelExtentions;
 
 namespace BelroVan
 {

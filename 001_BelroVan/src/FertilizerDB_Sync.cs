@@ -1,6 +1,5 @@
 using System;
 using System.Globalization;
-using CyvaVan.com.agmip.ace;
 
 using SQLite;
 using Newtonsoft.Json.Linq;

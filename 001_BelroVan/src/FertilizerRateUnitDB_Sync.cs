@@ -1,5 +1,4 @@
 using System;
-using CyvaVan.com.agmip.ace;
 using SQLite;
 
 namespace BelroVan

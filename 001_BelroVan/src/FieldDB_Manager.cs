@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using CropRecordsCore.Models;
 using System.Runtime.CompilerServices;
 using System.IO.Compression;
 using System.Resources;

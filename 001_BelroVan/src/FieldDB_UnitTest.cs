@@ -1,4 +1,3 @@
-using CyvaVan.com.agmip.ace;
 
 namespace BelroVan
 {

@@ -4,7 +4,6 @@ using System;
 using System.Collections.ObjectModel;
 using System.Globalization;
 using Xamarin.Forms;
-using CRCore;
 using System.Linq;
 
 namespace BelroVan

@@ -1,4 +1,3 @@
-using CropRecords_Expanded;
 using System;
 
 namespace BelroVan

@@ -2,12 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using BelroVan;
-using BelroVan.DatabaseManager;
-using BelroVan.Types;
-using CropRecords_Cynetra.Models;
 using Newtonsoft.Json;
-using CyvaVan.Sync.Shapes;
-using CropRecordsCore.Models;
 using System.Globalization;
 
 namespace BelroVan

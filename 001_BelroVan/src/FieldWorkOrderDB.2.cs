@@ -1,6 +1,5 @@
 using System;
 using SQLite;
-using CRCore;
 using Newtonsoft.Json;
 using NLog;
 using System.Globalization;

@@ -1,10 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.Windows.Input;
-using RenraTec.Library.Database;
 using Xamarin.Forms;
 using Xamarin.Essentials;
-using CropRecordsCore.Database;
 using System.Globalization;
 
 namespace BelroVan

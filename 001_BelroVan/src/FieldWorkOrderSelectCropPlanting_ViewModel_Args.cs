@@ -1,6 +1,4 @@
 using BelroVan.ResX;
-using CropRecordsCore;
-using Xamarin.CommunityToolkit.Effects;
 using Xamarin.Forms.GoogleMaps;
 using Newtonsoft.Json.Linq;
 using Xamarin.CommunityToolkit.ObjectModel;

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using Xamarin.Forms;
 
 using System.Windows.Input;
-using BelroVan.Views.KeyValueFields;
 using System.Globalization;
 
 namespace BelroVan

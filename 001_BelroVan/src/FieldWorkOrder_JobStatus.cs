@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using Xamarin.Forms;
 
 using System.Windows.Input;
-using BelroVan.Views.KeyValueFields;
 
 namespace BelroVan
 {

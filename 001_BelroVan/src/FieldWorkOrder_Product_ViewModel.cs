@@ -1,9 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Windows.Input;
-using CropRecordsCore.Database;
-using RenraTec.Library.Database;
-using RenraTec.Library.Database.Spraying;
 using RenraTec.Models.Spraying;
 using Xamarin.Forms;
 using System.Globalization;

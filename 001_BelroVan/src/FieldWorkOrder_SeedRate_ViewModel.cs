@@ -1,11 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.Windows.Input;
-using CropRecordsCore.Database;
 using Xamarin.Forms;
 using System.Globalization;
-using RenraTec.Library.Database;
-using RenraTec.Library.Database.Seed;
 
 namespace BelroVan
 {

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Windows.Input;
 using BelroVan.ResX;
-using CropRecordsCore;
 using Xamarin.Forms;
 
 namespace BelroVan

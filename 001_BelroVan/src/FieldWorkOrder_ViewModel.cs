@@ -10,7 +10,6 @@ using System.Linq;
 using RenraTec.Models.Spraying;
 using System.Collections.ObjectModel;
 using RenraTec;
-using CropRecordsCore;
 using System.Globalization;
 
 

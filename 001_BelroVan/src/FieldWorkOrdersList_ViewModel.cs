@@ -9,7 +9,6 @@ using System.Windows.Input;
 using System.Collections.Generic;
 using System.Linq;
 using Xamarin.CommunityToolkit.ObjectModel;
-using CropRecordsAPI.Enums;
 using Microsoft.Extensions.Logging;
 
 namespace BelroVan

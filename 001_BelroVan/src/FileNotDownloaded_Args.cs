@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using RenraTec.Models;
-using RenraTec.Models.Map;
 
 namespace BelroVan
 {

@@ -6,7 +6,6 @@ using RenraTec.Models;
 using Xamarin.Forms;
 using System.Windows.Input;
 using RenraTec.Helper;
-using RenraTec.Models.Map;
 using Xamarin.Essentials;
 using RenraTec.Models.FileSync;
 using NLog;

@@ -3,7 +3,6 @@ using System.IO;
 using Newtonsoft.Json;
 using System.Collections.Generic;
 using System.Linq;
-using RenraTec.Utilities.Extensions;
 using Microsoft.Extensions.Logging;
 
 using SQLite;

@@ -8,8 +8,6 @@ using System.Security.Cryptography;
 using Xamarin.Forms;
 using Amazon;
 using Xamarin.Essentials;
-using RenraTec.Farms;
-using GenericMap;
 using TimeZoneConverter;
 using RenraTec;
 using System.Runtime.CompilerServices;

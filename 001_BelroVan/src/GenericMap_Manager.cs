@@ -1,7 +1,6 @@
 using CyvaVan.ViewModels;
 using RenraTec.GIS;
 using RenraTec.Models;
-using RenraTec.Services;
 using System;
 using System.Collections.Generic;
 

@@ -2,11 +2,8 @@ using System.Collections.Generic;
 using System.Linq;
 using BelroVan;
 using RenraTec.GIS;
-using RenraTec.Manager;
 using RenraTec.Models;
-using RenraTec.Resx;
 using SkiaSharp;
-using WDRLib;
 
 namespace BelroVan
 {

@@ -1,5 +1,4 @@
 using CyvaVan.ViewModels;
-using RenraTec.Data;
 using RenraTec.GIS;
 using RenraTec.Images;
 using RenraTec.Models;

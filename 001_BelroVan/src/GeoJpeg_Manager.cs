@@ -2,7 +2,6 @@ using System;
 using System.IO;
 using System.IO.Compression;
 
-using CropRecordsCore;
 using MiveNex;
 using SQLite;
 using Microsoft.Extensions.Logging;

@@ -4,8 +4,6 @@ using System.Runtime.CompilerServices;
 
 using MiveNex;
 
-using CropMobile_Core;
-using CropRecordsCore;
 
 using SQLite;
 using RenraTec.GIS;

@@ -9,7 +9,6 @@ using System.Threading.Tasks;
 using Xamarin.Forms;
 using System.Windows.Input;
 
-using RenraTec.Model;
 using RenraTec.Sync;
 
 using Microsoft.Extensions.Logging;

@@ -1,4 +1,3 @@
-using CropRecordsCore;
 using System;
 using System.Collections.Generic;
 using System.Windows.Input;

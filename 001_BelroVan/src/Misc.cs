@@ -2,10 +2,6 @@ using BelroVan.Helper;
 using RenraTec;
 using MiveNex;
 using MiveNex.Models;
-using MiveNex.Models.VariableRate;
-using MiveNex.Requests;
-using MiveNex.SDKRequests;
-using MiveNex.SDKResponses;
 using MiveNex.SignalR;
 using Newtonsoft.Json;
 using System;
@@ -19,8 +15,6 @@ using BelroVan.Models.Enums;
 using Plugin.Media.Abstractions;
 using Newtonsoft.Json.Linq;
 using SkiaSharp;
-using CropRecordsCore;
-using CropRecordsCore.Helpers;
 using NLog;
 
 namespace BelroVan

@@ -5,9 +5,7 @@ using System.Linq;
 using RenraTec;
 using RenraTec.Models.FileSync;
 using Xamarin.Essentials;
-using RenraTec.Models.Map;
 using System.ComponentModel;
-using RenraTec.Attributes;
 
 namespace BelroVan
 {

@@ -3,8 +3,6 @@ using System.Linq;
 
 using Xamarin;
 using SQLite;
-using CropPro_SDK;
-using CropPro_Toolkit;
 
 namespace BelroVan
 {

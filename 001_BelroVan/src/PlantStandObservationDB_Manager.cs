@@ -5,8 +5,6 @@ namespace BelroVan
     using System.Globalization;
     using System.Linq;
     using RenraTec.Helper;
-    using RenraTec.Resx;
-    using CSLibrary;
     using Xamarin.Forms;
     /// <summary>
     /// Extension helpers that read, save, delete, compare and copy PlantStandObservationDB rows and

@@ -5,7 +5,6 @@ namespace BelroVan
     using System.Globalization;
     using System.Linq;
     using RenraTec.Helper;
-    using CSLibrary;
 
     /// <summary>
     /// Groups an observation with its field and the planting's variety list for editing. Original

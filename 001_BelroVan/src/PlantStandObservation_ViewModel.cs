@@ -9,9 +9,7 @@ using Xamarin.Essentials;
 using System.Globalization;
 using System.Windows.Input;
 using RenraTec.Models;
-using RenraTec.Helper.Implementation;
 using RenraTec.Models.FileSync;
-using RenraTec.Models.FileSync.Interface;
 using System.IO;
 
 namespace BelroVan

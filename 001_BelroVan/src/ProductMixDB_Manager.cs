@@ -4,7 +4,6 @@ namespace BelroVan
     using System.Collections.Generic;
     using System.Linq;
     using System.Globalization;
-    using CSLibrary;
 
     public static class ProductMixDB_Manager
     {
@@ -209,7 +208,7 @@ namespace BelroVan
         {
             List<ProductMixProductDB> productMixProducts = new List<ProductMixProductDB>();
 
-            DatabaseWrapper conn = CSLibrary.Global.navigationState.userDatabase.getCon();
+            DatabaseWrapper conn = Global.navigationState.userDatabase.getCon();
 
             if (productMixDB != null)
             {

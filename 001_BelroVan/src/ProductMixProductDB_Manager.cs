@@ -4,7 +4,6 @@ namespace BelroVan
     using System.Collections.Generic;
     using System.Linq;
     using System.Globalization;
-    using CSLibrary;
 
     /// <summary>
     /// Equality compares every field in DataIsTheSameAs, while the hash uses only a subset of them.

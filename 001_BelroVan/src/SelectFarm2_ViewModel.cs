@@ -1,4 +1,3 @@
-using CropRecordsCore;
 using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;

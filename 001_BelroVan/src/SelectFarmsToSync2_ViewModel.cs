@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 
 using Xamarin.Forms;
-using RenraTec.Farms;
 using System.Runtime.CompilerServices;
 
 using System.Threading.Tasks;

@@ -3,14 +3,10 @@ using RenraTec;
 using System.Collections.Generic;
 using System.Linq;
 using RenraTec.Models;
-using RenraTec.Models.Map;
 using RenraTec.Helper;
-using RenraTec.CropRecordsServices;
 using TimeZoneConverter;
 using System.Globalization;
-using RenraTec.Files;
 using ImageCircle.Forms.Plugin.Abstractions;
-using RenraTec.Attributes;
 using ResComm = RenraTec.Resources.i18n.ResComm;
 
 namespace BelroVan

@@ -1,5 +1,4 @@
 using RenraTec.Models;
-using RenraTec.Models.Map;
 
 namespace BelroVan
 {

@@ -1,6 +1,3 @@
-using CropRecordsCore;
-using CropRecordsCore.SQLite.v1;
-using ScoutingCore.Models;
 
 namespace BelroVan
 {

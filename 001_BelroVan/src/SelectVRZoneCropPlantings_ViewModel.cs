@@ -2,10 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Windows.Input;
-using CropRecordsCore.Helper;
-using Global;
+using BelroVan;
 using Xamarin.Forms;
-using XAMEffects;
 namespace BelroVan
 {
     /// <summary>

@@ -1,4 +1,3 @@
-using BelroVan.Views.FarmDetails;
 using CyvaVan.Pages;
 using System;
 using System.Collections.Generic;

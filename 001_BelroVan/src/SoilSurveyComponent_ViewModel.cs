@@ -6,7 +6,6 @@ using System.Windows.Input;
 using RenraTec.Sync;
 using Xamarin.Forms;
 
-using RenraTec.SoilSurvey.SoilSurvey_Charts;
 using RenraTec.SoilSurvey;
 
 namespace BelroVan

@@ -1,4 +1,3 @@
-using CropRecordsCore.Models;
 using RenraTec.Models;
 using RenraTec.Sync;
 using System;

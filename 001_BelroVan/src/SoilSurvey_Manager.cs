@@ -1,6 +1,4 @@
 using BelroVan;
-using CropRecords_Cynetra;
-using CropRecordsCore.Models;
 using CyvaVan;
 using RenraTec.Models;
 using RenraTec.Sync;

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using BelroVan;
-using CropRecordsCore.Models;
 using RenraTec.Models;
 using RenraTec.Sync;
 

@@ -1,4 +1,3 @@
-using SetupXamarinTest;
 using System;
 using System.Collections.Generic;
 using System.Globalization;

@@ -1,5 +1,4 @@
 using RenraTec.Models;
-using RenraTec.Utilities;
 using System;
 
 namespace BelroVan

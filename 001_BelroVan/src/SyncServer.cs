@@ -9,7 +9,6 @@ using Microsoft.Extensions.Logging;
 using RenraTec;
 using RenraTec.Sync;
 using System.Collections;
-using RenraTec.Serialization;
 using RenraTec.Models;
 
 

@@ -1,5 +1,4 @@
 using System;
-using CropRecordsFilesAndEncoding;
 using RenraTec.Models;
 using Xamarin.Forms;
 namespace BelroVan

@@ -1,8 +1,7 @@
 using System;
 using System.Globalization;
 using RenraTec.Models;
-using CropRecordsCore.Helper;
-using Global;
+using BelroVan;
 using Xamarin.Forms;
 
 namespace BelroVan

@@ -1,6 +1,5 @@
 using System;
 using System.Windows.Input;
-using CropRecordsCore.Helper;
 using Xamarin.Forms;
 
 namespace BelroVan

@@ -1,7 +1,4 @@
 using BelroVan;
-using BelroVan.Sync;
-using CropRecordsMobileApps.Contracts;
-using RenraTec.Collections;
 using RenraTec.Sync;
 using Microsoft.Extensions.Logging;
 using Newtonsoft.Json;

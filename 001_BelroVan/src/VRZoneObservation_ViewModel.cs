@@ -1,5 +1,5 @@
 using System;using System.Collections.Generic;using System.Linq;using System.Text;using System.Threading.Tasks;using System.Diagnostics;using System.Windows.Input;using System.Collections.ObjectModel;using Xamarin.Forms;using Plugin.Media;using Plugin.Media.Abstractions;
-using BelroVan.ViewModelListElements;using BelroVan.ViewModels;using Newtonsoft.Json;using CyvaVan;using RenraTec.ViewModels;using RenraTec;using RenraTec.Models;using RenraTec.Models.FileSync;using System.IO;
+using BelroVan.ViewModels;using Newtonsoft.Json;using CyvaVan;using RenraTec;using RenraTec.Models;using RenraTec.Models.FileSync;using System.IO;
 namespace BelroVan{public class VRZoneObservation_ViewModel :Observation_ViewModel { private IFarm _farm=null;
   IFileSyncFile sybebexMapKMZ = null; int utmZone;
   int numberOfZoneMaps = 0;

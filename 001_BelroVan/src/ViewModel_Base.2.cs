@@ -11,11 +11,10 @@ using SkiaSharp;
 using MiveNex;
 
 using RenraTec.Models;
-using CropRecordsCore.Helper;
 using BelroVan.ResX;
 using Xamarin.Forms;
 using System.Runtime.CompilerServices;
-using Global;
+using BelroVan;
 using BelroVan.Helper;
 
 using Plugin.Media;

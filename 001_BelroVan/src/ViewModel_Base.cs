@@ -3,7 +3,6 @@ using System.Collections.ObjectModel;
 using RenraTec;
 using RenraTec.Models;
 using System.ComponentModel;
-using RenraTec.CropRecordsServices;
 
 namespace BelroVan
 {

@@ -1,4 +1,3 @@
-using BelroVan.Logic.Geometry;
 using BelroVan.ViewModels.Notes;
 using System;
 using System.Collections.Generic;

@@ -1,7 +1,6 @@
 using System.Globalization;
 using System;
 using SQLite;
-using CropRecords.FarmManagementSystem.Core;
 
 namespace BelroVan
 {

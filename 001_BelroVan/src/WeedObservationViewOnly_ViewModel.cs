@@ -9,7 +9,6 @@ using Xamarin.Forms;
 using System.Globalization;
 using Microsoft.Extensions.Logging;
 
-using BelroVan.ImageManaging;
 using Plugin.Media;
 using Plugin.Media.Abstractions;
 using BelroVan.ViewModels;

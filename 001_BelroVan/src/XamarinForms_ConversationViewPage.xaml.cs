@@ -1,9 +1,6 @@
 using Xamarin.CommunityToolkit.Behaviors;
 using SkiaSharp;
 using SkiaSharp.Views.Forms;
-using Xamarin.CommunityToolkit.Markup;
-using Xamarin.CommunityToolkit.Layouts;
-using Xamarin.CommunityToolkit.Effects;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using Xamarin.Essentials;

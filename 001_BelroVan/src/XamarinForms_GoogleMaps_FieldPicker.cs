@@ -1,4 +1,3 @@
-using CyvaVan.GoogleMaps;
 using CyvaVan.Pages;
 using Xamarin.Forms;
 using Xamarin.Forms.PlatformConfiguration;

@@ -1,4 +1,4 @@
-using BelroVan.Helpers;
+using BelroVan.Helper;
 using Xamarin.Forms.Xaml;
 
 namespace CyvaVan

@@ -1,5 +1,4 @@
 using System;
-using CRCLSLib.Logic;
 using Xamarin.Forms;
 
 namespace BelroVan.Helper

@@ -15,7 +15,7 @@ namespace BelroVan.Pages
         Button viewPlantStandsButton = null;
         #endregion
 
-        public XamarinForms_GoogleMaps_FieldPicker_Preview_FarmView(CyvaVan.NavigationCoordinator appNavigation) : base(appNavigation)
+        public XamarinForms_GoogleMaps_FieldPicker_Preview_FarmView(BelroVan.NavigationCoordinator appNavigation) : base(appNavigation)
         {
             fieldNameLabel = new Label()
             {

@@ -5,8 +5,6 @@ using System.Windows.Input;
 using Xamarin.Forms;
 using BelroVan.ViewModels;
 using Xamarin.Essentials;
-using RenraTec.DataModels;
-using CyvaVan.Processing;
 
 namespace BelroVan.ViewModels
 {

@@ -1,7 +1,5 @@
-using BelroVan.CropRecordsCore;
 using BelroVan.CoreModels;
 using BelroVan.Views;
-using CropProMobileCore.Models;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;

@@ -1,5 +1,3 @@
-using CropRecords.Core;
-using CropRecords.Core.ViewModels.SoilTests;
 using Xamarin.Forms;
 using Xamarin.Forms.PlatformConfiguration.iOSSpecific;
 using Xamarin.Forms.Xaml;

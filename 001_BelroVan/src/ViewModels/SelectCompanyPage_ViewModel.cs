@@ -1,5 +1,3 @@
-using CRGlobalAppSettings;
-using CRGlobalAppSettings.DataState;
 using System.Threading.Tasks;
 using System.Collections.Generic;
 using RenraTec;

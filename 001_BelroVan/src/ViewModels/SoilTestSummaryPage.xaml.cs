@@ -1,6 +1,5 @@
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-using CyvaVan.Models.SoilTestsModels;
 
 namespace BelroVan.ViewModels
 {

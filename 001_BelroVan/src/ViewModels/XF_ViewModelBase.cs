@@ -1,6 +1,5 @@
 using System;
 using System.ComponentModel;
-using CRGlobalAppSettings.DataState;
 using RenraTec.Models;
 using Xamarin.Forms;
 

@@ -4,10 +4,6 @@ using System.Linq;
 using RenraTec;
 using RenraTec.Sync;
 using System.Windows.Input;
-using Xamarin.CommunityToolkit.Core;
-using BelroVan.DataModels;
-using CropRecordsCore;
-using BelroVan.Common;
 using System.Threading.Tasks;
 using System.Data.SqlTypes;
 

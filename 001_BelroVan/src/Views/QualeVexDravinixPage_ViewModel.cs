@@ -1,4 +1,3 @@
-using RenraTec.Generated;
 using System;
 using System.Net.Http;
 using System.Windows.Input;

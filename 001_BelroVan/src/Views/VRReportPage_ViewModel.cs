@@ -1,16 +1,7 @@
 using BelroVan.ResX;
 using CyvaVan.Helper;
-using RenraTec.Helpers;
 using RenraTec.Models;
-using RenraTec.Models.AppleSybebexData.Structures;
-using RenraTec.Models.CloudSync.CropTechStructures;
 using RenraTec.Models.FileSync;
-using RenraTec.Models.FileSync.ExternalServices;
-using RenraTec.Models.KMLParsing_Structs;
-using RenraTec.Queues;
-using RenraTec.Queues.KMZProcessorManager;
-using RenraTec.Queues.WorkGroup;
-using RenraTec.SybebexMap_Helpers;
 using Newtonsoft.Json;
 using Plugin.Media;
 using Plugin.Media.Abstractions;

@@ -1,7 +1,5 @@
 using BelroVan;
-using CyvaVan.GoogleMaps;
 using RenraTec.GIS;
-using RenraTec.GIS.KML;
 using Xamarin.Forms;
 using Xamarin.Forms.GoogleMaps;
 

@@ -1,6 +1,3 @@
-using CropRecordsCore.Interface;
-using CropRecordsCore.Models;
-using CyvaVan.Interface;
 
 namespace CyvaVan.Helper
 {

@@ -8,7 +8,6 @@ using RenraTec.Helper;
 using BelroVan.CoreModels;
 
 using System.Linq;
-using RenraTec.Reader;
 
 namespace CyvaVan.Reports
 {

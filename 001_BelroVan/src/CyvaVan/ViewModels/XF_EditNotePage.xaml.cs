@@ -1,7 +1,6 @@
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using CyvaVan.ViewModels;
-using CyvaVan.Utility;
 using Xamarin.Forms.GoogleMaps;
 
 namespace CyvaVan.ViewModels

@@ -5,12 +5,10 @@ using System.Globalization;
 using System.IO;
 using System.Reflection;
 using System.Web;
-using CyvaVan.Broadcasters;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using Xamarin.Forms.GoogleMaps;
 
-using CropRecordsAPI;
 using RenraTec.GIS;
 using BelbenoMobileCore.ViewModels;
 using System.Linq;

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Threading.Tasks;
 using System.Windows.Input;
 using BelroVan;
-using BelroVan.GIS;
 using BelroVan.Views.FarmView;
 using Xamarin.Forms;
 

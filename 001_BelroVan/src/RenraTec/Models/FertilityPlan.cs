@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using CropRecords.Models;
 using RenraTec.Models;
 using Newtonsoft.Json;
 

@@ -1,5 +1,4 @@
 using System;
-using CropRecords.Models;
 using RenraTec.Models;
 using Newtonsoft.Json;
 

@@ -1,14 +1,10 @@
 using BelroVan.ViewModels.CreateUserAccount;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-using BelroVan.Services.Location;
 using Xamarin.Essentials;
 using System.Runtime.CompilerServices;
 using NLog.LayoutRenderers;
 using BelroVan.Services;
-using BelroVan.Services.Logger;
-using BelroVan.ViewModels.RecordEdit;
-using BelroVan.Services.SQLiteStore;
 using BelroVan.Views.Components;
 
 namespace BelroVan.ViewModels.CreateUserAccount

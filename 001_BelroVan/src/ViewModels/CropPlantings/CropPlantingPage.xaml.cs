@@ -1,17 +1,10 @@
-using MiveNex.Fields_SDK;
-using MiveNex.CropPlantings_SDK;
-using BelroVan.Services.DataAccess;
 using Xamarin.CommunityToolkit.ObjectModel;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-using BelroVan.Resx;
-using BelroVan.CustomUI;
-using BelroVan.ViewModels.RecommendationEngine;
 using BelroVan.ViewModels.CropPlantings;
 using SkiaSharp.Views.Forms;
 using SkiaSharp;
 using Xamarin.Essentials;
-using BelroVan.Utility;
 using ImageCircle.Forms.Plugin.Abstractions;
 
 namespace BelroVan.ViewModels.CropPlantings

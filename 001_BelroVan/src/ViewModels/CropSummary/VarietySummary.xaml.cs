@@ -1,9 +1,6 @@
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-using BelroVan.ViewModels.CropSummary.PageModels;
 using BelroVan.Views.Components;
-using MiveNex.Core.Crop;
-using MiveNex.Core.Jsonables;
 
 namespace BelroVan.ViewModels.CropSummary
 {

@@ -2,13 +2,10 @@ using System;
 using System.IO;
 using System.Threading.Tasks;
 using System.Windows.Input;
-using BelroVan.Utilities;
 using BelroVan.Views;
-using BelroVan.Views.Controls_and_cells.SlideOverKit;
 using BelroVan.Views.Menu;
 using Plugin.Media.Abstractions;
 using Xamarin.Forms;
-using BelroVan.Views.SettingsPages;
 using Newtonsoft.Json;
 using SlideOverKit;
 

@@ -1,6 +1,5 @@
 using BelroVan.ViewModels;
 using BelroVan.ViewModels.FieldOperations;
-using CropRecordsCore;
 using CyvaVan;
 using Xamarin.Forms;
 using Xamarin.Forms.PlatformConfiguration.iOSSpecific;

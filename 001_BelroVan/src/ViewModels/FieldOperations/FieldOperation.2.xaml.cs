@@ -1,11 +1,5 @@
 using BelroVan.Controls;
 using BelroVan.ResX;
-using BelroVan.Utils;
-using BelroVan.Utils.Helpers;
-using BelroVan.ViewModels.Base;
-using BelroVan.ViewModels.Fertilizer;
-using CropRecordsCore.DB;
-using CropRecordsCore.DB.Security;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 

@@ -2,9 +2,6 @@ using System.CodeDom.Compiler;
 using Xamarin.Essentials;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-using CropRecordsCore.Classes.Objects;
-using CropRecordsCore.Classes.Objects.FieldOperations;
-using CropRecordsCore.Classes.TransactionManager;
 
 namespace BelroVan.ViewModels.FieldOperations
 {

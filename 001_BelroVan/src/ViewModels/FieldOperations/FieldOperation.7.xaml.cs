@@ -1,11 +1,3 @@
-using BelroVan.Logic.FieldOperations;
-using BelroVan.Logic.Products;
-using BelroVan.ViewModels.Base;
-using BelroVan.ViewModels.Products;
-using CropRecordsMobile.Logic;
-using CyvaVan.Ads;
-using MiveNex.Components;
-using MiveNex.ErrorLogs;
 using Plugin.Media;
 using Plugin.Media.Abstractions;
 using System;

@@ -1,7 +1,5 @@
-using BelroVan.Helpers;
+using BelroVan.Helper;
 using BelroVan.Services;
-using CropRecordsCore;
-using CropRecordsCore.Models.FieldOperations;
 using SlideOverKit;
 using Xamarin.Essentials;
 using Xamarin.Forms;

@@ -1,7 +1,4 @@
-using BelroVan.Repository.Data;
 using BelroVan.ResX;
-using BelroVan.ViewModels.FieldOperations.State;
-using BelroVan.ViewModels.PulseCheck.State;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 

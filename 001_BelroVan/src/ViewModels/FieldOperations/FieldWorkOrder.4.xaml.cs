@@ -1,6 +1,4 @@
-using BelroVan.Constants;
-using BelroVan.CustomControls;
-using BelroVan.Helpers;
+using BelroVan.Helper;
 using BelroVan.Interfaces;
 using BelroVan.Models;
 using TimeZoneConverter;

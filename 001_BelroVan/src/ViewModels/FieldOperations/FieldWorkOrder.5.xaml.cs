@@ -1,4 +1,3 @@
-using BelroVan.DBAccess.Models;
 using BelroVan.Views.Components;
 using SkiaSharp;
 using SkiaSharp.Views.Forms;

@@ -1,7 +1,4 @@
 using BelroVan.Models;
-using BelroVan.Services.VirtuousWithCoreSync;
-using BelroVan.Shared;
-using BelroVan.ViewModels.FieldPlan;
 using BelroVan.Views.Components;
 using Xamarin.Forms;
 using Xamarin.Essentials;
@@ -11,13 +8,6 @@ using System.Net.Http;
 using Newtonsoft.Json;
 using BelroVan.ResX;
 using BelroVan.Services;
-using WelteTo.DynamicForms;
-using BelroVan.Models.FieldOperation;
-using BelroVan.Utils;
-using BelroVan.Services.DynamicFormClientUtil;
-using BelroVan.Services.ExpressionEngine;
-using WelteTo.DynamicForms.Utility;
-using WelteTo.DynamicForms.Stores;
 
 namespace BelroVan.ViewModels.FieldOperations
 {

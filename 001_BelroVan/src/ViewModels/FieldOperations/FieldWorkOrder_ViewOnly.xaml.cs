@@ -3,26 +3,13 @@ namespace BelroVan.ViewModels.FieldOperations
 	using Xamarin.Forms;
 	using Xamarin.Forms.Xaml;
 	using System.Timers;
-	using CyvaVan.Models;
 	using Xamarin.Forms.PlatformConfiguration;
 	using System.Runtime.CompilerServices;
-	using MiveNex.Services;
 	using MiveNex.Models;
 	using CyvaVan;
 	using Newtonsoft.Json;
 	using BelroVan.ResX;
 	using Xamarin.Essentials;
-	using CropRecordsCore;
-	using CropRecordsCore.Models;
-	using MiveNex.Models.Messages;
-	using MiveNex.Constants;
-	using MiveNex.Services.Auth;
-	using MiveNex.Services.SurveyServices;
-	using MiveNex.Services.SyncServices.FieldServices;
-	using MiveNex.Services.FieldServices;
-	using MiveNex.Services.SyncServices;
-	using CropRecordsCore.Services.Offline;
-	using CropRecordsCore.ViewModels.FieldOperations.ScoutRequest;
 	
 
 	public partial class FieldWorkOrder_ViewOnly : ContentPage

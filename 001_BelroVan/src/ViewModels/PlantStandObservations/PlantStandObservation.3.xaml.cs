@@ -1,4 +1,3 @@
-using BelroVan.Widget;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 

@@ -1,7 +1,6 @@
 using System.Runtime.CompilerServices;
 using Xamarin.CommunityToolkit.UI.Views;
 using BelroVan;
-using CropRecordsCore.ViewModels;
 using Plugin.Media;
 using Xamarin.Essentials;
 using Xamarin.Forms;

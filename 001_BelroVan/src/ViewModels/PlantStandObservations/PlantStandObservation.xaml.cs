@@ -1,5 +1,3 @@
-using CropRecordsCore.Models;
-using CropRecordsCore.Services;
 
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;

@@ -1,7 +1,6 @@
 using Xamarin.Forms;
 using Font = Xamarin.Forms.Font;
 using Xamarin.Forms.Xaml;
-using CropRecordsCore;
 
 namespace BelroVan.ViewModels.PlantStandObservations
 {

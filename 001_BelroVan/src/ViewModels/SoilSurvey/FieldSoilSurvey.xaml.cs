@@ -1,9 +1,5 @@
-using BelroVan.Util;
-using BelroVan.ViewModels.Base;
 using Newtonsoft.Json;
 using NLog;
-using MiveNex.DataGeneration;
-using MiveNex.Server;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using MiveNex;

@@ -1,5 +1,4 @@
 using BelroVan.Models;
-using BelroVan.ViewModels.Root;
 using Xamarin.CommunityToolkit.Extensions;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;

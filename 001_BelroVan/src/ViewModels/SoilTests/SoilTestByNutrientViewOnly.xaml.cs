@@ -1,8 +1,5 @@
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-using BelroVan.ViewModels.Base;
-using BelroVan.DataModels;
-using BelroVan.ViewModels.QuoteBuilder;
 using Xamarin.CommunityToolkit.Extensions;
 
 namespace BelroVan.ViewModels.SoilTests

@@ -5,7 +5,6 @@ using System.Windows.Input;
 using Xamarin.Forms;
 
 using SlideOverKit;
-using CropRecordsCore;
 using System.Linq;
 using System.Threading.Tasks;
 using RenraTec.Models;

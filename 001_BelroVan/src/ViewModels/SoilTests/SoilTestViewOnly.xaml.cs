@@ -1,8 +1,6 @@
-using MiveNex.DataModels.Helpers;
 
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-using BelroVan.StaticExtensions;
 namespace BelroVan.ViewModels.SoilTests
 {
     [XamlCompilation(XamlCompilationOptions.Compile)]

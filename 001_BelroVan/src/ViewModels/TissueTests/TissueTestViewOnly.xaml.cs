@@ -1,6 +1,3 @@
-using BelroVan.Utilities.Extensions;
-using BelroVan.Viewmodels.TissueTests;
-using CropRecords_SDK.CropMessage;
 using Xamarin.CommunityToolkit.Extensions;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;

@@ -1,8 +1,5 @@
 namespace BelroVan.ViewModels.VRZoneObservations
 {
-    using CropRecordCommon.ViewModels;
-    using CropRecordsMobileBridge.ViewModels;
-    using Xamarin.CommunityToolkit.Helpers;
     using Xamarin.Essentials;
     using Xamarin.Forms;
     using Xamarin.Forms.Xaml;

@@ -1,13 +1,7 @@
 using System;
 using System.Linq;
 using System.Runtime.CompilerServices;
-using BelroVan.DataModel.Description;
-using BelroVan.DataModel.Repo.Description;
-using BelroVan.Factories;
-using BelroVan.Helpers;
-using BelroVan.ViewModels.FieldObservations;
-using BelroVan.ViewModels.FieldVisitDetails;
-using CropRecordsCore.SharedPackage;
+using BelroVan.Helper;
 using SQLite;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;

@@ -1,6 +1,4 @@
-using BelroVan.Database;
 using BelroVan.ViewModels.VRZoneObservations;
-using CropRecordsCore;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 

@@ -1,4 +1,3 @@
-using Xamarin.CommunityToolkit;
 using Xamarin.Forms;
 using Xamarin.Forms.PlatformConfiguration;
 using Xamarin.Forms.PlatformConfiguration.iOSSpecific;

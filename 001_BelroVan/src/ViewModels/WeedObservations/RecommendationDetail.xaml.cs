@@ -5,10 +5,9 @@ using BelroVan.Services;
 using Microsoft.Extensions.Logging;
 using System.Resources;
 using BelroVan.Views;
-using BelroVan.Helpers;
+using BelroVan.Helper;
 using BelroVan.ResX;
 using SkiaSharp;
-using BelroVan.ViewModels.PostCareForm.ContollerTypeNeeds;
 
 namespace BelroVan.ViewModels.WeedObservations
 {

@@ -1,4 +1,3 @@
-using BelroVan.Database;
 using BelroVan.Models;
 using BelroVan.ResX;
 using System;

@@ -1,18 +1,10 @@
 using Xamarin.CommunityToolkit.ObjectModel;
 using Xamarin.Forms;
-using BelroVan.Navigation;
-using BelroVan.Database;
 using Xamarin.Forms.Xaml;
 using NLog;
-using BelroVan.Project;
-using BelroVan.Context;
-using BelroVan.ViewModels.Templates;
 using SlideOverKit;
 using Xamarin.Forms.GoogleMaps;
-using BelroVan.DisplayTemplates;
-using BelroVan.Styles;
 using Xamarin.Essentials;
-using Xamarin.CommunityToolkit.Helpers;
 
 namespace BelroVan.ViewModels.WeedObservations {
 	[XamlCompilation (XamlCompilationOptions.Compile)]

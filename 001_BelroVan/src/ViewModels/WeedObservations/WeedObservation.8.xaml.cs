@@ -1,12 +1,6 @@
-using BelroVan.Constants;
-using BelroVan.Data;
 using BelroVan.ResX;
 using BelroVan.Services;
-using BelroVan.ViewModels.Components;
-using BelroVan.ViewModels.DiseaseObservations;
-using BelroVan.Views.Weeds;
 using Xamarin.CommunityToolkit.UI.Views;
-using CropRecordsCore;
 using Xamarin.Essentials;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;

@@ -1,5 +1,3 @@
-using BelroVan.ViewModels.Common;
-using CropRecordsCore.Models.WeedRequests;
 using NLog;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;

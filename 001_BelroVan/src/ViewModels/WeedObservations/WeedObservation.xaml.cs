@@ -1,9 +1,5 @@
-using BelroVan.Pages.Popup;
-using CyvaVan.Services.Enums;
-using CropRecordsDB.Models;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-using CyvaVan.Services;
 
 namespace BelroVan.ViewModels.WeedObservations
 {

@@ -2,7 +2,6 @@ using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using BelroVan.Models;
 using BelroVan.Services;
-using BelroVan.Constants_Enums;
 
 namespace BelroVan.ViewModels.WeedObservations
 {

@@ -1,7 +1,6 @@
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using Xamarin.Forms.PlatformConfiguration.iOSSpecific;
-using BelroVan.ModelsDB;
 
 namespace BelroVan.ViewModels.WeedObservations
 {

@@ -1,5 +1,3 @@
-using BelroVan.ViewModels.CropRecords;
-using CropRecordsCore.ViewModels.CropRecords;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 

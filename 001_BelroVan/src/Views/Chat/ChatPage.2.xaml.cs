@@ -1,8 +1,4 @@
 using BelroVan.Controls;
-using BelroVan.ExtensionMethods;
-using CropRecordsCore.ChatModel;
-using CropRecordsCore.Data.Repos;
-using Models;
 using Newtonsoft.Json;
 using Xamarin.Essentials;
 using Xamarin.Forms;

@@ -1,6 +1,3 @@
-using BelroVan.Managers.Language;
-using BelroVan.Views.Administration;
-using BelroVan.ViewModels.Chat;
 using Microsoft.Extensions.Logging;
 using Xamarin.Essentials;
 using Xamarin.Forms;

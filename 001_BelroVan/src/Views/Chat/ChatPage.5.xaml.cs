@@ -3,7 +3,6 @@ using BelroVan.Models;
 using BelroVan.Services;
 using BelroVan.Views.Components;
 using BelroVan.Views.Messaging;
-using CropRecordsCore;
 using ImageCircle.Forms.Plugin.Abstractions;
 using Xamarin.Essentials;
 using Xamarin.Forms;

@@ -1,4 +1,3 @@
-using BelroVan.ViewModels.Chat;
 using BelroVan.Models;
 using BelroVan.Views.Components;
 using Xamarin.Forms;

@@ -1,5 +1,5 @@
 using Xamarin.Forms;
-using BelroVan.Helpers;
+using BelroVan.Helper;
 
 namespace BelroVan.Views.Components
 {

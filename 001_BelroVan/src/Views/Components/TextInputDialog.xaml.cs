@@ -1,4 +1,3 @@
-using BelroVan.Views.General_Components;
 using Xamarin.CommunityToolkit.ObjectModel;
 using Xamarin.Forms;
 using Xamarin.Forms.Internals;

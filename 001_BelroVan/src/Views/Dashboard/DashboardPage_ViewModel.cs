@@ -3,7 +3,6 @@ using System.Threading.Tasks;
 using Xamarin.Forms;
 using System.Windows.Input;
 using SkiaSharp;
-using BelroVan.FilterModels;
 using Xamarin.Essentials;
 using BelroVan.Interfaces;
 using Xamarin.CommunityToolkit.UI.Views;

@@ -6,7 +6,6 @@ using System.Collections.ObjectModel;
 using Xamarin.Forms;
 using System.Windows.Input;
 
-using BelroVan.NavigationManager;
 
 namespace BelroVan.Views.FarmManagement
 {

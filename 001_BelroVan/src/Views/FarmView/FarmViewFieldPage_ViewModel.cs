@@ -1,5 +1,4 @@
-using BelroVan.MapHelper;
-using CyvaVan.GoogleMaps;
+using JalmeDor.Helper;
 using RenraTec.GIS;
 using RenraTec.GIS.WKT;
 using System;

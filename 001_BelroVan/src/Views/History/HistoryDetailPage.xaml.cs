@@ -1,11 +1,7 @@
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
-using ObvaTraMobileCore.ViewModels.History;
-using ObvaTraMobileCore.Models;
 
-using CropRecordsCore;
-using CropRecordsCore.Enums;
 using Xamarin.Forms.PlatformConfiguration.iOSSpecific;
 
 namespace BelroVan.Views.History

@@ -3,7 +3,6 @@ using BelroVan.Views.Menu;
 using BelroVan.ResX;
 using System.Windows.Input;
 using Xamarin.Forms;
-using BelroVan.ViewModels.CropPlanBuilder;
 
 namespace BelroVan.Views.JalmeDor
 {

@@ -2,7 +2,6 @@ using Xamarin.Essentials;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
-using BelroVan.ViewModels.Jobs;
 
 namespace BelroVan.Views.Jobs
 {

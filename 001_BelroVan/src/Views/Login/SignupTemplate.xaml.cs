@@ -1,12 +1,7 @@
-using BelroVan.Common;
-using BelroVan.Views.Common;
 using BelroVan.ViewModels;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-using BelroVan.ViewModels.Management;
-using CropRecordsCore.Data;
 using BelroVan.Services;
-using BelroVan.ViewModels.Home;
 
 namespace BelroVan.Views.Login
 {

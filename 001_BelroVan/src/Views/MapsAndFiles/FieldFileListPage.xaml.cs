@@ -3,7 +3,6 @@ using Xamarin.Forms.Xaml;
 using BelroVan.ViewModels;
 using BelroVan.ResX;
 using Xamarin.CommunityToolkit.Extensions;
-using CyvaVan.Services;
 using Xamarin.Essentials;
 
 

@@ -2,7 +2,6 @@ using System;
 using System.ComponentModel;
 using System.Collections.ObjectModel;
 using Xamarin.Forms;
-using CropRecordsCore;
 using System.Windows.Input;
 
 namespace BelroVan.Views.Menu

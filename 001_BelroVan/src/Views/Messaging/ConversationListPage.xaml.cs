@@ -1,4 +1,3 @@
-using BelroVan.Messaging.ViewModels;
 
 using Xamarin.Forms;
 

@@ -5,10 +5,7 @@ using System.ComponentModel;
 using System.Linq;
 using System.Windows.Input;
 using Xamarin.Forms;
-using CyvaVan.Messaging;
-using CropRecordsCore.Messaging;
 using MiveNex.Models;
-using CyvaVan.Services;
 
 namespace BelroVan.Views.Messaging
 {

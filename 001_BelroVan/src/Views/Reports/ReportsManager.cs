@@ -1,5 +1,3 @@
-using MapData_Core.Database;
-using MapData_Core.Database.Farm;
 using System.Threading.Tasks;
 
 namespace BelroVan.Views.Reports

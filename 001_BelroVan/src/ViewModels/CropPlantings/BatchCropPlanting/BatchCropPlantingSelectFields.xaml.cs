@@ -1,5 +1,3 @@
-using MiveNex.HelperInterfaces;
-using MiveNex.HelperProcessing;
 using SQLite;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;

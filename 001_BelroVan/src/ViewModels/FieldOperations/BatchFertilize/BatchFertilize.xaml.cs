@@ -1,4 +1,3 @@
-using CropRecords;
 using Xamarin.Essentials;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
