@@ -1,4 +1,5 @@
 using System;
+using RenraTec.Helper;
 
 namespace BelroVan
 {
