@@ -1246,5 +1246,113 @@ namespace BelroVan.ResX {
                 return ResourceManager.GetString("Zone", resourceCulture);
             }
         }
+        
+        internal static string Cancel {
+            get {
+                return ResourceManager.GetString("Cancel", resourceCulture);
+            }
+        }
+        
+        internal static string Choose_Weed {
+            get {
+                return ResourceManager.GetString("Choose_Weed", resourceCulture);
+            }
+        }
+        
+        internal static string CommentsText {
+            get {
+                return ResourceManager.GetString("CommentsText", resourceCulture);
+            }
+        }
+        
+        internal static string Comments_Title_Example {
+            get {
+                return ResourceManager.GetString("Comments_Title_Example", resourceCulture);
+            }
+        }
+        
+        internal static string Diagnostic_Methods {
+            get {
+                return ResourceManager.GetString("Diagnostic_Methods", resourceCulture);
+            }
+        }
+        
+        internal static string Growth_Stage {
+            get {
+                return ResourceManager.GetString("Growth_Stage", resourceCulture);
+            }
+        }
+        
+        internal static string Growth_Stage_Picker {
+            get {
+                return ResourceManager.GetString("Growth_Stage_Picker", resourceCulture);
+            }
+        }
+        
+        internal static string Method_Picker {
+            get {
+                return ResourceManager.GetString("Method_Picker", resourceCulture);
+            }
+        }
+        
+        internal static string Noweedobservations {
+            get {
+                return ResourceManager.GetString("Noweedobservations", resourceCulture);
+            }
+        }
+        
+        internal static string Plot_NextStep {
+            get {
+                return ResourceManager.GetString("Plot_NextStep", resourceCulture);
+            }
+        }
+        
+        internal static string SelectInsecticideControl {
+            get {
+                return ResourceManager.GetString("SelectInsecticideControl", resourceCulture);
+            }
+        }
+        
+        internal static string Weed {
+            get {
+                return ResourceManager.GetString("Weed", resourceCulture);
+            }
+        }
+        
+        internal static string WeedObservation_SelectObservation {
+            get {
+                return ResourceManager.GetString("WeedObservation_SelectObservation", resourceCulture);
+            }
+        }
+        
+        internal static string Weed_Observation {
+            get {
+                return ResourceManager.GetString("Weed_Observation", resourceCulture);
+            }
+        }
+        
+        internal static string Weed_Severity {
+            get {
+                return ResourceManager.GetString("Weed_Severity", resourceCulture);
+            }
+        }
+        
+        internal static string Weed_Stage {
+            get {
+                return ResourceManager.GetString("Weed_Stage", resourceCulture);
+            }
+        }
+        
+        internal static string Weeds_PlusSign {
+            get {
+                return ResourceManager.GetString("Weeds_PlusSign", resourceCulture);
+            }
+        }
+        
+        internal static string policies_AcceptAll {
+            get {
+                return ResourceManager.GetString("policies_AcceptAll", resourceCulture);
+            }
+        }
     }
 }
