@@ -1,0 +1,22 @@
+using System;
+using System.Globalization;
+using Xamarin.Forms;
+
+namespace CyvaVan.Converters
+{
+    /// <summary>
+    /// Turns a list's SelectedItemChangedEventArgs into the item selected.
+    /// </summary>
+    public class SelectedItemEventArgsToSelectedItemConverter : IValueConverter
+    {
+        public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
+        {
+            return (value as SelectedItemChangedEventArgs)?.SelectedItem;
+        }
+
+        public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
+        {
+            throw new NotSupportedException();
+        }
+    }
+}
