@@ -162,9 +162,7 @@ namespace RenraTec.TD.COLLADA
             var sb = new System.Text.StringBuilder();
             foreach (var surfaceIndex in surfaceIndexData)
             {
-                // Every index is written one higher than in surfaceIndexData, so 0 1 2 becomes "1
-                // 2 3".
-                sb.Append((surfaceIndex + 1).ToString() + " ");
+                sb.Append(surfaceIndex.ToString() + " ");
             }
             t.p = sb.ToString().Trim();
 
@@ -175,7 +173,7 @@ namespace RenraTec.TD.COLLADA
         private static source CreatePositionsSource(float[] vertexData)
         {
             float_array positionArray = new float_array();
-            positionArray.name = "position_values";
+            positionArray.id = "position_values";
 
             List<double> values = new List<double>();
             // Stepping by 8 takes the first three floats of each vertex.
@@ -215,7 +213,7 @@ namespace RenraTec.TD.COLLADA
         private static source CreateNormalsSource(float[] vertexData)
         {
             float_array positionArray = new float_array();
-            positionArray.name = "normal_values";
+            positionArray.id = "normal_values";
 
             List<double> values = new List<double>();
             for (int i = 3; i < vertexData.Length; i = i + 8)
@@ -263,7 +261,7 @@ namespace RenraTec.TD.COLLADA
         private static source CreateTextureCoordinatesSource(float[] vertexData)
         {
             float_array positionArray = new float_array();
-            positionArray.name = "texture_values";
+            positionArray.id = "texture_values";
 
             List<double> values = new List<double>();
             // Texture coordinates start at float 6 of each vertex.
