@@ -584,7 +584,7 @@ namespace RenraTec.TD
                         StaticModel overlay = drawable as StaticModel;
                         if (overlay != null)
                         {
-                            var texture = overlay.GetMaterial(0) as Texture2D;
+                            var texture = overlay.GetMaterial(0).GetTexture(TextureUnit.Diffuse) as Texture2D;
                             Image image = new Image();
                             if (texture.GetImage(image))
                             {

@@ -5,7 +5,6 @@ using Urho;
 using Urho.Resources;
 using Urho.Urho2D;
 using SkiaSharp;
-using RenraTec.DataDefs;
 using BitMiracle.LibTiff.Classic;
 
 namespace RenraTec.TD

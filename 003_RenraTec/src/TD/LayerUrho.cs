@@ -69,7 +69,7 @@ namespace RenraTec.TD
             return (TextureImage.GetPixelBilinear(uv.X, uv.Y));
         }
         
-        public static Vector2 GetUVAtRealWorldPosition(double coordinateLongitudeX, double coordinateLontitudeZ, bool isCoordinateUTM, double rectangleNorth, double rectangleSouth, double rectangleWest, double rectangleEast, bool isRectangleUTM, int utmZone)
+        public static Vector2 GetUVAtRealWorldPosition(double coordinateLongitudeX, double coordinateLontitudeZ, bool isCoordinateUTM, double rectangleNorth, double rectangleSouth, double rectangleWest, double rectangleEast, bool isRectangleUTM, int utmZone = 0)
         {
             double latitudeZ;
             double longitudeX;

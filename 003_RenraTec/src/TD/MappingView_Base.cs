@@ -1,8 +1,5 @@
 using System;
 using RenraTec.Models;
-using RenraTec.Geo;
-using RenraTec.Models.VarietyBlending;
-using RenraTec.Models.OGF;
 
 namespace RenraTec.TD
 {

@@ -10,7 +10,6 @@ using Urho.Physics;
 using Urho.Resources;
 using Urho.Urho2D;
 using SkiaSharp;
-using ShapeDrawing;
 
 namespace RenraTec.TD
 {
