@@ -1,4 +1,3 @@
-using RenraTec.Geotime;
 using RenraTec.Helper;
 using SkiaSharp;
 using System;

@@ -1,4 +1,3 @@
-using RenraTec.Models.REST;
 
 using System;
 using System.Linq;

@@ -18,6 +18,8 @@ namespace RenraTec.TD
     {
         // Epsilon value for a valid Triangle
         private const double kEpsilon = 0.000001f;
+        // The earth's mean radius in metres.
+        public const double EARTH_RADIUS_MEAN = 6371008.8;
 
         /// <summary>
         /// Assumes each vertex starts with its position, so the Y at the vertex start is

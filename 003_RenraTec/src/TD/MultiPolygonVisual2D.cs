@@ -1,9 +1,6 @@
 using RenraTec.GIS;
 using System.Collections.Generic;
 using SkiaSharp;
-using CropRecordsSpatialExtensions.GeometryExtensions;
-using CropRecordsSpatialExtensions.PolygonExtensions;
-using CropRecords.Extensions;
 
 namespace RenraTec.TD
 {

@@ -1,5 +1,4 @@
 using RenraTec;
-using RenraTec.DB;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -3,7 +3,6 @@ using RenraTec.GIS.SurferGrid;
 using RenraTec.Helper;
 using RenraTec.Models;
 using RenraTec.Models.FileSync;
-using RenraTec.WaterModel.HydrologyGrids;
 using NLog;
 using System;
 using System.Collections.Generic;

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using RenraTec.ElectronicCrop;
 using RenraTec.Helper;
 
 namespace RenraTec.WaterModel

@@ -1,4 +1,3 @@
-using RenraTec.ElectronicCrop;
 
 namespace RenraTec.WaterModel
 {

@@ -1,4 +1,3 @@
-using RenraTec.ElectronicCrop;
 using RenraTec.Helper;
 
 namespace RenraTec.WaterModel

@@ -1,5 +1,4 @@
 using System;
-using RenraTec.ElectronicCrop;
 using RenraTec.Helper;
 
 namespace RenraTec.WaterModel

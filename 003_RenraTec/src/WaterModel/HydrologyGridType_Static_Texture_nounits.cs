@@ -1,4 +1,3 @@
-using RenraTec.ElectronicCrop;
 using RenraTec.GIS.SurferGrid;
 
 namespace RenraTec.WaterModel

@@ -4,8 +4,6 @@ using RenraTec.Helper;
 using RenraTec.Models;
 using RenraTec.Models.FileSync;
 using RenraTec.Sync;
-using RenraTec.Sync.Models;
-using RenraTec.WaterModel.HydrologyGrids;
 using Newtonsoft.Json;
 using NLog;
 using System;

@@ -13,6 +13,7 @@ namespace RenraTec.GIS.MultiKMZExport
         /// and the buffer is pinned so its address stays fixed.
         /// </summary>
         public int[] Bits { get; private set; }
+        public Bitmap Bitmap { get; set; }
         public bool Disposed { get; private set; }
         public int Height { get; private set; }
         public int Width { get; private set; }

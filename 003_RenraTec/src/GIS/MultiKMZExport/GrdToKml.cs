@@ -1,6 +1,5 @@
 using BitMiracle.LibTiff.Classic;
 using RenraTec;
-using RenraTec.GIS.Data;
 using RenraTec.Helper;
 using RenraTec.Models;
 using NLog;

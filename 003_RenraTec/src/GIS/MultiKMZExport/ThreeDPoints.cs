@@ -1,8 +1,5 @@
 using CoordinateSharp;
-using RenraTec.GIS.GeoTimeZoneLib.NET;
-using RenraTec.GIS.KML;
 using RenraTec.GIS.MultiKMZExport;
-using RenraTec.Yield_Data.YieldCalibration;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -409,10 +406,10 @@ namespace RenraTec.GIS.MultiKMZExport
         public UTMPoint UTMConversionLR { get; set; }
         public LatLngUTMConverter UtmConverter { get; set; }
 
-        public CRLatLon UpperLeftPoint { get { return Gps_Point_Manager.UTMPoint_Manager.ToCRLatLon(new UTMPoint(Xmin, Ymax, UTM, North)); } }
-        public CRLatLon UpperRightPoint { get { return Gps_Point_Manager.UTMPoint_Manager.ToCRLatLon(new UTMPoint(Xmax, Ymax, UTM, North)); } }
-        public CRLatLon LowerLeftPoint { get { return Gps_Point_Manager.UTMPoint_Manager.ToCRLatLon(new UTMPoint(Xmin, Ymin, UTM, North)); } }
-        public CRLatLon LowerRightPoint { get { return Gps_Point_Manager.UTMPoint_Manager.ToCRLatLon(new UTMPoint(Xmax, Ymin, UTM, North)); } }
+        public CRLatLon UpperLeftPoint { get { return UTMPoint_Manager.ToCRLatLon(new UTMPoint(Xmin, Ymax, UTM, North)); } }
+        public CRLatLon UpperRightPoint { get { return UTMPoint_Manager.ToCRLatLon(new UTMPoint(Xmax, Ymax, UTM, North)); } }
+        public CRLatLon LowerLeftPoint { get { return UTMPoint_Manager.ToCRLatLon(new UTMPoint(Xmin, Ymin, UTM, North)); } }
+        public CRLatLon LowerRightPoint { get { return UTMPoint_Manager.ToCRLatLon(new UTMPoint(Xmax, Ymin, UTM, North)); } }
 
         public CRLatLon GetWGSLatLong(int X, int Y, int UTM, bool north)
         {

@@ -12,7 +12,6 @@ using RenraTec.GIS.MultiKMZExport;
 using SkiaSharp;
 using RenraTec.Images;
 using Newtonsoft.Json.Bson;
-using RenraTec.DataManagers;
 
 namespace RenraTec.GIS.SurferGrid {
   public partial class Grid {

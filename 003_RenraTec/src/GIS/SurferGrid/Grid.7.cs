@@ -6,7 +6,6 @@ using System.Linq;
 using System.Reflection;
 using System.Threading.Tasks;
 using RenraTec.Helper;
-using RenraTec.MiscGIS;
 using RenraTec.Images;
 
 namespace RenraTec.GIS.SurferGrid {

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Linq;
 using NLog;
 using System.Text;
-using RenraTec.Grids;
 using RenraTec.Images;
 using RenraTec.Helper;
 using System;

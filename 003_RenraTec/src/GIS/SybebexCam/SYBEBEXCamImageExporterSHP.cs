@@ -1,4 +1,3 @@
-using RenraTec.GIS.ShapeFile;
 using RenraTec.TD;
 using System;
 using System.Collections.Generic;
