@@ -15,7 +15,6 @@ using TriangleNet.Meshing;
 using TriangleVertex = TriangleNet.Geometry.Vertex;
 using CoordinateSharp;
 using RenraTec.GIS.SurferGrid;
-using static RenraTec.GIS.SurferGrid.Empathy;
 
 namespace RenraTec.GIS.SurferGrid
 {
