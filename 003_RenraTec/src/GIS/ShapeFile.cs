@@ -583,12 +583,12 @@ public class ShapeFile {
                     grid.Ylo,
                     grid.Yhi);
 
-                var xPos = ij.xPosition;
+                var xPos = ij.easting;
 
-                var yPos = ij.yPosition;
+                var yPos = ij.northing;
 
-                var actualColumn = ij.actualColumn;
-                var actualRow = ij.actualRow;
+                var actualColumn = ij.xCol;
+                var actualRow = ij.yRow;
 
                 var pointsWithinTriangle = IsPointInsideBoundary(xPos, yPos);
 
@@ -707,11 +707,11 @@ public class ShapeFile {
                     grid.Ylo,
                     grid.Yhi);
 
-                var xPos = ij.xPosition;
-                var yPos = ij.yPosition;
+                var xPos = ij.easting;
+                var yPos = ij.northing;
 
-                var actualColumn = ij.actualColumn;
-                var actualRow = ij.actualRow;
+                var actualColumn = ij.xCol;
+                var actualRow = ij.yRow;
 
                 var pointsWithinTriangle = IsPointInsideBoundary(xPos, yPos);
 

@@ -1,24 +1,25 @@
 namespace RenraTec
 {
     /// <summary>
-    /// Drawing state of a polygon on the 2D map; the value indexes the polygon's state colours.
+    /// Drawing states of a polygon on the 2D map; a visual's State holds one, and it indexes the
+    /// polygon's state colours.
     /// </summary>
-    public enum CRPolygonStates
+    public static class CRPolygonStates
     {
-        Normal = 0,
-        Selected = 1
+        public const int Normal = 0;
+        public const int Selected = 1;
     }
 }
 
 namespace RenraTec.TD
 {
     /// <summary>
-    /// Drawing state of a polygon on the globe.
+    /// Drawing states of a polygon on the globe.
     /// </summary>
-    public enum MultiPolygonState
+    public static class MultiPolygonState
     {
-        Normal = 0,
-        Highlighted = 1
+        public const int Normal = 0;
+        public const int Highlighted = 1;
     }
 
     /// <summary>

@@ -61,7 +61,7 @@ namespace RenraTec.TD
             // 200 pixels wide gets an x scale of 20000.
             SKPath path = multiPolygon.CreatePath(new CRPoint(scaleFactor.X / boundingBoxSize.X, scaleFactor.Y / boundingBoxSize.Y), new CRPoint(drawOffset.X, drawOffset.Y));
             // The path already holds screen coordinates, so it is drawn with a unit scale.
-            multiPolygon.DrawPolygon(path, target.Canvas, new CRPoint(1, 1), strokeWidth: 1f, polygonState: State);
+            multiPolygon.DrawPolygon(path, target.Canvas, new CRPoint(1, 1), strokeWidth: 1f, state: State);
         }
 
         private SKBitmap CreatePickSKBitmap()

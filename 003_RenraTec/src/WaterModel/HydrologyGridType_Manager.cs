@@ -36,7 +36,7 @@ namespace RenraTec.WaterModel
             }
             // Internal layers are added only when one of the developer host checks matches. Other
             // machines see only the entries above.
-            if (Hostname.IsADevelopmentComputerOfVelneLixs() || Hostname.IsValviTorsComputer() || Hostname.IsGarvoNexsComputer())
+            if (Hostname.IsADevelopmentComputerOfDalvoriaBraleFens() || Hostname.IsValviTorsComputer() || Hostname.IsGarvoNexsComputer())
             {
                 gridTypes.Add(new HydrologyGridType_Static_AvailableWater_cm_per_cm());
                 gridTypes.Add(new HydrologyGridType_Static_AvailableWater_mm_per_30cm());

@@ -234,6 +234,7 @@ namespace RenraTec.GIS.MultiKMZExport
         /// Built lazily on first read, then cached until it is set or RefreshImage or
         /// ChangeElevation runs.
         /// </summary>
+        private Bitmap _grdImage;
         public Bitmap grdImage
         {
             get

@@ -268,7 +268,7 @@ namespace RenraTec.GIS.MultiKMZExport
 
                     // Each branch below decodes its own template into outputImage. Only the final
                     // else leaves it unassigned, and that branch throws.
-                    if (lt.legendName == Legends.SYBEBEX10Zones)
+                    if (lt.legendName == Legends.SYBEBEX_MAP)
                     {
                         #region
                         var resourceName = "RenraTec.Resources.KMZ.Legends.SM_Legend_SYBEBEX_ZoneWhiteBorder.png";

@@ -20,12 +20,12 @@ namespace RenraTec.GIS.SurferGrid {
 
             using (StreamWriter sw = new StreamWriter(filename)) {
                 // VALMETRA Note - this is a geovisusurfer convention to flip these suckers around.
-                sw.WriteLine(g.XResolutionDalvoria);
+                sw.WriteLine(g.XResolutionGerard);
                 sw.WriteLine("0");  // VALMETRA 0 0 always.
                 sw.WriteLine("0");
                 // The Y resolution is written as a positive magnitude, whatever its sign in the
                 // grid.
-                sw.WriteLine(Math.Abs(g.YResolutionDalvoria));
+                sw.WriteLine(Math.Abs(g.YResolutionGerard));
                 sw.WriteLine(g.Xlo);
                 sw.WriteLine(g.Yhi);
                 // A null Zlo is written as the float limit on the same side of zero, so a negative

@@ -247,7 +247,7 @@ namespace RenraTec.GIS.SurferGrid
                 //May be useful for debugging, although the data in here for ET1 might be the wrong zone - see the function!
                 if (i == PercentAvailableWaterZone)
                 {
-                    double texture = sw.Texture;
+                    var texture = sw.Texture;
                     double wciltPt = sw.WiltingPoint;
                     double fieldCapacity = sw.FieldCapacity; // v^fc
                     double saturation = sw.Saturation; // v^s

@@ -22,6 +22,15 @@ namespace RenraTec.GIS.WKT
         }
 
         /// <summary>
+        /// Whether this geometry's box and the other's overlap (touching counts).
+        /// </summary>
+        public bool BoundingBoxIntersects(CRWKT otherWKT)
+        {
+            return BoundingBox.MinLatitude <= otherWKT.BoundingBox.MaxLatitude && otherWKT.BoundingBox.MinLatitude <= BoundingBox.MaxLatitude
+                && BoundingBox.MinLongitude <= otherWKT.BoundingBox.MaxLongitude && otherWKT.BoundingBox.MinLongitude <= BoundingBox.MaxLongitude;
+        }
+
+        /// <summary>
         /// Parses the text into the geometry its leading type name names; null for a type not
         /// handled here.
         /// </summary>

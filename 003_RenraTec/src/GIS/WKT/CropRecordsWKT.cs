@@ -447,8 +447,9 @@ namespace RenraTec.GIS.WKT
                                 {
                                     double latitude = 0;
                                     double longitude = 0;
-                                    double.TryParse(latLonStrings[0], NumberStyles.Any, CultureInfo.InvariantCulture, out latitude);
-                                    double.TryParse(latLonStrings[1], NumberStyles.Any, CultureInfo.InvariantCulture, out longitude);
+                                    // WKT writes x before y, so the first value is longitude.
+                                    double.TryParse(latLonStrings[0], NumberStyles.Any, CultureInfo.InvariantCulture, out longitude);
+                                    double.TryParse(latLonStrings[1], NumberStyles.Any, CultureInfo.InvariantCulture, out latitude);
 
                                     if (minLatitude > latitude)
                                     {
