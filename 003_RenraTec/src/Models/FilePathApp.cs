@@ -1,3 +1,5 @@
+using System;
+
 namespace RenraTec.Models
 {
     /// <summary>
@@ -10,9 +12,9 @@ namespace RenraTec.Models
         {
         }
 
-        public FilePathApp Replace(string oldValue, string newValue)
+        public FilePathApp Replace(string oldValue, string newValue, StringComparison comparisonType = StringComparison.Ordinal)
         {
-            return new FilePathApp(_str.Replace(oldValue, newValue));
+            return new FilePathApp(_str.Replace(oldValue, newValue, comparisonType));
         }
     }
 }

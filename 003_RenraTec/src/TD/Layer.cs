@@ -9,7 +9,7 @@ using Urho;
 using Urho.Resources;
 using static SkiaSharp.SKColors;
 using static System.Math;
-using static RenraTec.GIS.MultiKMZExport;
+using RenraTec.GIS.MultiKMZExport;
 
 #pragma warning disable S125 // Sections of code should not be commented out
 #pragma warning disable S1135 // Track uses of "TODO" tags
