@@ -1,11 +1,10 @@
 using System;
 using System.Collections.Generic;
-using CropRecords.Models;
 using RenraTec.Models;
 using Newtonsoft.Json;
 
 
-namespace BelroVan.RenraTec.Models
+namespace BelroVan.CoreModels
 {
     /// <summary>
     /// Wraps a stored FertilityPlanDB row behind IFertilityPlan. Property reads and writes go
