@@ -279,9 +279,7 @@ public class ShapeFile {
         }
 
         // load the DBF file for this shapefile
-        var Dbyte = Path.GetDirectoryName(shapeFile)
-                    + "\\" + Path.GetFileNameWithoutExtension(shapeFile)
-                    + ".dbf";
+        var Dbyte = Path.Combine(Path.GetDirectoryName(shapeFile), Path.GetFileNameWithoutExtension(shapeFile) + ".dbf");
 
         if (File.Exists(Dbyte)) {
             var dBytes = File.ReadAllBytes(Dbyte);
@@ -299,9 +297,7 @@ public class ShapeFile {
         sf.SetBytes(ref bytes);
 
         // load the DBF file for this shapefile
-        var Dbyte = Path.GetDirectoryName(shapeFile)
-                    + "\\" + Path.GetFileNameWithoutExtension(shapeFile)
-                    + ".dbf";
+        var Dbyte = Path.Combine(Path.GetDirectoryName(shapeFile), Path.GetFileNameWithoutExtension(shapeFile) + ".dbf");
 
         if (File.Exists(Dbyte)) {
             var dBytes = File.ReadAllBytes(Dbyte);
@@ -327,9 +323,7 @@ public class ShapeFile {
         sf.SetBytes(ref bytes);
 
         // load the DBF file for this shapefile
-        var Dbyte = Path.GetDirectoryName(shpFilePath)
-                    + "\\" + Path.GetFileNameWithoutExtension(shpFilePath)
-                    + ".dbf";
+        var Dbyte = Path.Combine(Path.GetDirectoryName(shpFilePath), Path.GetFileNameWithoutExtension(shpFilePath) + ".dbf");
 
         if (File.Exists(Dbyte)) {
             var dBytes = File.ReadAllBytes(Dbyte);

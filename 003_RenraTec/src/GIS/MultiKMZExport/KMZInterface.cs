@@ -65,7 +65,7 @@ namespace RenraTec.GIS.MultiKMZExport
             Directory.CreateDirectory(tempfile);
             // The "files" subfolder must exist before SavePAM, SaveImagePng and the overlay
             // writers run, because none of them create it.
-            Directory.CreateDirectory(tempfile + "\\files");
+            Directory.CreateDirectory(Path.Combine(tempfile, "files"));
             this.tempPath = tempfile;
         }
         public void SavePAM()
@@ -74,7 +74,7 @@ namespace RenraTec.GIS.MultiKMZExport
             // The file name is passed through the same function as in SaveImagePng, so the side
             // file stays named "<image>.png.aux.xml" and pairs with the png written there.
             string sanitizedFileName = Helper.FileNameCompatibility.MakeThisFileNameAcceptableToKMLMarkup(this.filename);
-            StreamWriter streamWriter = new StreamWriter(this.tempPath + "\\files\\" + sanitizedFileName + ".png.aux.xml");
+            StreamWriter streamWriter = new StreamWriter(Path.Combine(this.tempPath, "files", sanitizedFileName + ".png.aux.xml"));
             XMLserial.Serialize(streamWriter, this.PAM);
             streamWriter.Close();
         }
@@ -94,7 +94,7 @@ namespace RenraTec.GIS.MultiKMZExport
         public void Savekmldoc()
         {
             XmlSerializer XMLserial = new XmlSerializer(typeof(RenraTec.GIS.MultiKMZExport.kml));
-            StreamWriter streamWriter = new StreamWriter(this.tempPath + "\\doc.kml");
+            StreamWriter streamWriter = new StreamWriter(Path.Combine(this.tempPath, "doc.kml"));
             XMLserial.Serialize(streamWriter, this.kmldoc);
             streamWriter.Close();
         }
@@ -113,7 +113,7 @@ namespace RenraTec.GIS.MultiKMZExport
         public void SaveImagePng()
         {
             string sanitizedFileName = RenraTec.Helper.FileNameCompatibility.MakeThisFileNameAcceptableToKMLMarkup(this.filename);
-            ((System.Drawing.Image)this.Image).Save(this.tempPath + "\\files\\" + sanitizedFileName + ".png", System.Drawing.Imaging.ImageFormat.Png);
+            ((System.Drawing.Image)this.Image).Save(Path.Combine(this.tempPath, "files", sanitizedFileName + ".png"), System.Drawing.Imaging.ImageFormat.Png);
         }
 
         /// <summary>
@@ -135,7 +135,7 @@ namespace RenraTec.GIS.MultiKMZExport
                 }
             }
 
-            System.IO.File.WriteAllBytes(this.tempPath + "\\files\\legend.png", fileBytes);
+            System.IO.File.WriteAllBytes(Path.Combine(this.tempPath, "files", "legend.png"), fileBytes);
         }
         public void SaveCopyrightOverlayAsSkiaSharpPng()
         {
@@ -151,7 +151,7 @@ namespace RenraTec.GIS.MultiKMZExport
                 }
             }
 
-            System.IO.File.WriteAllBytes(this.tempPath + "\\files\\Copyright.png", fileBytes);
+            System.IO.File.WriteAllBytes(Path.Combine(this.tempPath, "files", "Copyright.png"), fileBytes);
         }
 
         /// <summary>
@@ -171,7 +171,7 @@ namespace RenraTec.GIS.MultiKMZExport
                 }
             }
 
-            System.IO.File.WriteAllBytes(this.tempPath + "\\files\\SupplementaryText.png", fileBytes);
+            System.IO.File.WriteAllBytes(Path.Combine(this.tempPath, "files", "SupplementaryText.png"), fileBytes);
         }
 
         public void CompressFiles(bool overwrite, string alternateFileName)
@@ -180,14 +180,14 @@ namespace RenraTec.GIS.MultiKMZExport
             // Only an empty string selects this.filename. A null alternateFileName is not equal to
             // "", so it is used as is and produces a file named ".kmz".
             string zipFilenameBase = alternateFileName != "" ? alternateFileName : this.filename;
-            string zipthisdirectoryTo = this.DestinationPath + "\\" + zipFilenameBase + ".kmz";
+            string zipthisdirectoryTo = Path.Combine(this.DestinationPath, zipFilenameBase + ".kmz");
             // With overwrite off, the first free name is taken. Example: if "map.kmz" exists, the
             // next tries are "map[0].kmz", then "map[1].kmz", and so on.
             if (!overwrite)
             {
                 while (File.Exists(zipthisdirectoryTo))
                 {
-                    zipthisdirectoryTo = this.DestinationPath + "\\" + zipFilenameBase + "[" + i.ToString() + "].kmz";
+                    zipthisdirectoryTo = Path.Combine(this.DestinationPath, zipFilenameBase + "[" + i.ToString() + "].kmz");
                     i++;
                 }
             }

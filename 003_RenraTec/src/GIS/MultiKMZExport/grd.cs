@@ -31,7 +31,7 @@ namespace RenraTec.GIS.MultiKMZExport
 
         public static void readFileStubs(this grdFile grd)
         {
-            var inputStream = new BufferedStream(new FileStream(grd.Folder + @"\" + grd.baseFilename + ".grd", FileMode.Open, FileAccess.Read, FileShare.ReadWrite));
+            var inputStream = new BufferedStream(new FileStream(Path.Combine(grd.Folder, grd.baseFilename + ".grd"), FileMode.Open, FileAccess.Read, FileShare.ReadWrite));
             GetBaseAttributes(grd, inputStream);
         }
 
@@ -41,17 +41,17 @@ namespace RenraTec.GIS.MultiKMZExport
         /// </summary>
         public static void readFiles(this grdFile grd)
         {
-            FileStream fs = new FileStream(grd.Folder + @"\" + grd.baseFilename + ".grd", FileMode.Open, FileAccess.Read, FileShare.ReadWrite);
+            FileStream fs = new FileStream(Path.Combine(grd.Folder, grd.baseFilename + ".grd"), FileMode.Open, FileAccess.Read, FileShare.ReadWrite);
             var inputStream = new BufferedStream(fs);
             GetBaseAttributes(grd, inputStream);
             LoadPoints(grd, inputStream);
             fs.Close();
             fs.Dispose();
             grd.LoadExtendedAttributesFile(grd.Folder, grd.baseFilename, ".gdw");
-            grd.SourceCol_TabFile = grd.Folder + @"\" + grd.baseFilename + ".COL_TAB";
+            grd.SourceCol_TabFile = Path.Combine(grd.Folder, grd.baseFilename + ".COL_TAB");
             inputStream.Dispose();
 
-            FileStream fs1 = new FileStream(grd.Folder + @"\" + grd.baseFilename + ".COL_TAB", FileMode.Open, FileAccess.Read, FileShare.ReadWrite);
+            FileStream fs1 = new FileStream(Path.Combine(grd.Folder, grd.baseFilename + ".COL_TAB"), FileMode.Open, FileAccess.Read, FileShare.ReadWrite);
             inputStream = new BufferedStream(fs1);
             grd.colorGroups = GetCOL_TABAttributes(inputStream);
             fs1.Close();
