@@ -1,5 +1,3 @@
-using RenraTec.API;
-using RenraTec.API.Payloads;
 using Android.App;
 using Android.Content;
 using Android.OS;

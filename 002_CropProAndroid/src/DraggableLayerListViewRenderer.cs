@@ -52,7 +52,7 @@ namespace CropPro_Android
             this.Control.ItemLongClick += (s, args) =>
             {
                 var dragData = Android.Content.ClipData.NewPlainText("List", args.Position.ToString());
-                var shadowBuilder = new CRDragShadowBuilder(args.View);
+                var shadowBuilder = new Effects.LayerListDragShadowBuilder(args.View);
                 args.View.StartDrag(dragData, shadowBuilder, null, 0);
             };
         }

@@ -7,10 +7,7 @@ using Android.Views;
 using Android.Graphics;
 using System.Collections.Generic;
 using BelroVan;
-using CyvaVan.GIS;
 using Android.Gms.Maps.Model;
-using RenraTec.GIS.Surveying;
-using Android.Gms.Maps;
 using RenraTec.GIS;
 
 namespace CropPro_Android

@@ -7,7 +7,6 @@ using Android.Widget;
 using Android.Graphics;
 using RenraTec;
 using BelroVan;
-using FFImageLoading;
 
 namespace CropPro_Android
 {

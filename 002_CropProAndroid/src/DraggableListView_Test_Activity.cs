@@ -3,19 +3,10 @@ using Android.Content.PM;
 using Android.OS;
 using Android.Widget;
 using BelroVan;
-using CyvaVan.Manager;
 using System.Collections.Generic;
-using RenraTec.API;
-using CyvaVan.Network;
-using RenraTec.FileHandling;
 using System;
 using RenraTec;
 using RenraTec.GIS;
-using RenraTec.GIS.Export.Shp.Shapefile;
-using RenraTec.GIS.Export.Shp.DBase;
-using FFImageLoading.Forms;
-using CyvaVan.Network.JobProcessing.Jobs;
-using Settings = CyvaVan.Settings;
 
 
 namespace CropPro_Android

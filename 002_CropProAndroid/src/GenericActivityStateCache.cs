@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
 using BelroVan;
-using MiveNex.Classes.Admin;
-using MiveNex.Model.Form.Response;
 using Xamarin.Forms;
 
 namespace CropPro_Android

@@ -4,16 +4,11 @@ using Android.Content;
 using Android.OS;
 using Android.Widget;
 using Android.Views;
-using Android.Content.Res;
 using Android.Graphics;
 using System.Collections.Generic;
 using BelroVan;
-using CyvaVan.GIS;
 using Android.Gms.Maps.Model;
-using RenraTec.GIS.Surveying;
-using Android.Gms.Maps;
 using RenraTec.GIS;
-using FFImageLoading;
 
 namespace CropPro_Android
 {

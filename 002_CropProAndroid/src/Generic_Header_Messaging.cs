@@ -1,18 +1,12 @@
 using Android.OS;
 using Xamarin.Forms;
-using CropRecords;
 using BelroVan;
 using BelroVan.Services;
-using CropPro_Android.Helpers.StartUp;
-using CropPro_Android.Helpers;
 using Android.Content;
-using Android.Preferences;
 using CropPro_Android.Screens;
-using CropRecords.Messages;
 using RenraTec.GIS;
 using Xamarin.Forms.GoogleMaps;
 using RenraTec;
-using BelroVan.LoadData;
 
 namespace CropPro_Android{
 	/// <summary>

@@ -1,8 +1,6 @@
 using System.Collections.Generic;
 using RenraTec.GIS;
-using RenraTec.Mapping;
 using BelroVan;
-using CyvaVan.GIS;
 using Android.Gms.Maps.Model;
 
 namespace CropPro_Android

@@ -2,7 +2,6 @@ using System;
 using System.Globalization;
 using System.IO;
 using Android.Graphics;
-using Android.Hardware;
 using Android.Media;
 using Android.Widget;
 using BelroVan;

@@ -4,6 +4,7 @@ using CropPro_Android.Renderers;
 using CyvaVan.Pages;
 using Xamarin.Forms;
 using Xamarin.Forms.Platform.Android;
+using Rect = Android.Graphics.Rect;
 
 namespace CropPro_Android
 {

@@ -4,7 +4,6 @@ using Android.Graphics.Drawables;
 using BelroVan.Controls;
 using Xamarin.Forms;
 using Xamarin.Forms.Platform.Android;
-using AndroidX.AppCompat.Widget;
 using Android.Animation;
 
 namespace CropPro_Android.Renderers
@@ -73,7 +72,7 @@ namespace CropPro_Android.Renderers
         {
             var btn = (e.NewElement as CRGradientButton);
             // Horizontal runs left to right, and any other value runs top to bottom.
-            var orientation = btn.GradientOrientation == CRGradientButton.GradientOrientationStates.horizontal ? GradientDrawable.Orientation.LeftRight : GradientDrawable.Orientation.TopBottom;
+            var orientation = btn.GradientOrientation == CRGradientButton.GradientOrientationStates.Horizontal ? GradientDrawable.Orientation.LeftRight : GradientDrawable.Orientation.TopBottom;
             _gradient = new GradientDrawable(
                 orientation,
                 new int[] { btn.StartColor.ToAndroid().ToArgb(), btn.EndColor.ToAndroid().ToArgb() });

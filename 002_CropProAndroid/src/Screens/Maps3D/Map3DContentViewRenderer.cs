@@ -110,10 +110,10 @@ namespace CropPro_Android.Screens.Maps3D
                 // On the first run the grids go in through the options before the app starts.
                 List<GridVisual> gridVisuals = CreateGrids(layers);
                 // Create options for surface rendering. Only once, on first page creation. Further pages can change settings for surface renderer.
-                var options = new ViewerOptions(glProfileFromAppSettings: "Data",
-                        dataPath: Global.TempDirectory,
-                        background: Urho.Color.Black,
-                        serverLogin: false,
+                var options = new ViewerOptions(assetsFolder: "Data",
+                        tempDirectoryName: Global.TempDirectory,
+                        backgroundColor: Urho.Color.Black,
+                        trace: false,
                         logger: Global.navigationState.DataContext.Logger)
                 { Grids = gridVisuals };
 
