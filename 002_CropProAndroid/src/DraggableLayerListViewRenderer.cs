@@ -4,6 +4,8 @@ using CyvaVan.Pages;
 using Xamarin.Forms;
 using Xamarin.Forms.Platform.Android;
 
+[assembly: ExportRenderer(typeof(DraggableLayerListView), typeof(CropPro_Android.DraggableLayerListViewRenderer))]
+
 namespace CropPro_Android
 {
     /// <summary>

@@ -6,6 +6,8 @@ using Xamarin.Forms;
 using Xamarin.Forms.Platform.Android;
 using Rect = Android.Graphics.Rect;
 
+[assembly: ExportRenderer(typeof(XFCheckBox), typeof(CropPro_Android.XFCheckBoxRenderer))]
+
 namespace CropPro_Android
 {
     /// <summary>

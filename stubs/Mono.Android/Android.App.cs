@@ -4,6 +4,7 @@
 // (kept in the manager's list) and the attributes that go into the manifest.
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Reflection;
 using Android.Content;
 using Android.OS;
@@ -14,7 +15,23 @@ namespace Android.App
 {
     public class Application : ContextWrapper
     {
-        public static Context Context { get; } = new Application();
+        public static Context Context { get; } = Start();
+
+        /// <summary>
+        /// As the Android runtime does when the app's process starts, HOME becomes the app's own
+        /// files folder (data/PACKAGE/files under ANDROID_DATA, by default under the user's local
+        /// application data), so the Personal folder is where the app keeps its files.
+        /// </summary>
+        static Context Start()
+        {
+            var application = new Application();
+            string data = System.Environment.GetEnvironmentVariable("ANDROID_DATA")
+                ?? Path.Combine(System.Environment.GetFolderPath(System.Environment.SpecialFolder.LocalApplicationData), "android");
+            string files = Path.Combine(data, "data", application.PackageName, "files");
+            Directory.CreateDirectory(files);
+            System.Environment.SetEnvironmentVariable("HOME", files);
+            return application;
+        }
     }
 
     public class Activity : ContextWrapper

@@ -1,8 +1,9 @@
-// Stand-in for the rest of Mono.Android that the head uses: location (a device without a fix until
-// one is reported), media, URIs, logging, the web view, animators, permissions and the platform's
+// Stand-in for the rest of Mono.Android that the head uses: location (the position set for the
+// device, no updates), media, URIs, logging, the web view, animators, permissions and the platform's
 // own resource ids (their real values).
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using Android.Content;
 using Android.OS;
 
@@ -196,13 +197,23 @@ namespace Android.Locations
             return new List<string> { GpsProvider };
         }
 
+        /// <summary>
+        /// The device's position is the one set in CROPPRO_LOCATION ("latitude,longitude[,altitude]",
+        /// invariant culture), as Xamarin.Essentials' stand-in reads it; without it there is no fix.
+        /// </summary>
         public Location GetLastKnownLocation(string provider)
         {
             if (provider != GpsProvider)
             {
                 throw new ArgumentException("provider doesn't exist: " + provider);
             }
-            return null;
+            string setting = System.Environment.GetEnvironmentVariable("CROPPRO_LOCATION");
+            if (string.IsNullOrEmpty(setting))
+            {
+                return null;
+            }
+            double[] parts = Array.ConvertAll(setting.Split(','), p => double.Parse(p, CultureInfo.InvariantCulture));
+            return new Location { Latitude = parts[0], Longitude = parts[1], Altitude = parts.Length > 2 ? parts[2] : 0 };
         }
 
         public void RequestLocationUpdates(string provider, long minTime, float minDistance, ILocationListener listener)

@@ -1,5 +1,5 @@
 // Stand-in for Xamarin.Firebase.Messaging and Xamarin.GooglePlayServices.Maps: no messages arrive
-// here; a marker keeps its position.
+// here, the device gets a registration token; a marker keeps its position.
 using System.Collections.Generic;
 
 namespace Firebase.Messaging
@@ -59,5 +59,16 @@ namespace Android.Gms.Maps.Model
     public class Marker : Java.Lang.Object
     {
         public LatLng Position { get; set; }
+    }
+}
+
+namespace Firebase.Iid
+{
+    /// <summary>The device's registration with Firebase: a token made once per run of the app.</summary>
+    public class FirebaseInstanceId : Java.Lang.Object
+    {
+        public static FirebaseInstanceId Instance { get; } = new FirebaseInstanceId();
+
+        public string Token { get; } = System.Guid.NewGuid().ToString("N");
     }
 }

@@ -8,6 +8,9 @@ using Android.Views;
 using Xamarin.Forms.Platform.Android;
 using Xamarin.Forms;
 
+[assembly: ResolutionGroupName("CyvaVan")]
+[assembly: ExportEffect(typeof(CropPro_Android.Effects.ListViewSortableEffect), nameof(CropPro_Android.Effects.ListViewSortableEffect))]
+
 namespace CropPro_Android.Effects
 {
     public class ListViewSortableEffect : PlatformEffect

@@ -4,6 +4,8 @@ using BelroVan;
 using BelroVan.Interfaces;
 using Android.Content;
 
+[assembly: Xamarin.Forms.Dependency(typeof(CropPro_Android.Helper.CheckForUpdate))]
+
 namespace CropPro_Android.Helper
 {
    public class CheckForUpdate : ICheckForUpdate

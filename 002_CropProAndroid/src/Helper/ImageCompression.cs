@@ -6,6 +6,8 @@ using Android.Media;
 using AndroidX.ExifInterface.Media;
 using Android.Content;
 
+[assembly: Xamarin.Forms.Dependency(typeof(CropPro_Android.Helper.ImageCompression))]
+
 namespace CropPro_Android.Helper
 {
     public class ImageCompression : IImageCompressionService

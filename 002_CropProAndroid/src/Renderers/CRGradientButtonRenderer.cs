@@ -6,6 +6,8 @@ using Xamarin.Forms;
 using Xamarin.Forms.Platform.Android;
 using Android.Animation;
 
+[assembly: ExportRenderer(typeof(CRGradientButton), typeof(CropPro_Android.Renderers.CRGradientButtonRenderer))]
+
 namespace CropPro_Android.Renderers
 {
     /// <summary>

@@ -13,6 +13,8 @@ using BelroVan.Converters;
 
 using Urho.Droid;
 
+[assembly: ExportRenderer(typeof(Map3DContentView), typeof(CropPro_Android.Screens.Maps3D.Map3DContentViewRenderer))]
+
 namespace CropPro_Android.Screens.Maps3D
 {
     /// <summary>
