@@ -135,8 +135,7 @@ namespace Android.Content.PM
         {
             get
             {
-                string path = Path.Combine(AppContext.BaseDirectory, "AndroidManifest.xml");
-                return manifest ??= File.Exists(path) ? XElement.Load(path) : new XElement("manifest");
+                return manifest ??= XElement.Load(Path.Combine(AppContext.BaseDirectory, "AndroidManifest.xml"));
             }
         }
 
