@@ -4,10 +4,8 @@ using System.Linq;
 using System.IO;
 using System.Reflection;
 using System.Drawing;
-using RenraTec.GIS.SupportClasses;
 using SkiaSharp;
 using RenraTec.GIS;
-using RenraTec.Spatial;
 using RenraTec.Helper;
 using BitMiracle.LibTiff.Classic;
 using ICSharpCode.SharpZipLib.Zip;
@@ -270,7 +268,7 @@ namespace RenraTec.GIS.MultiKMZExport
 
                     // Each branch below decodes its own template into outputImage. Only the final
                     // else leaves it unassigned, and that branch throws.
-                    if (lt.legendName == Legends.SYBEBEX10Zones)
+                    if (lt.legendName == Legends.SYBEBEX_MAP)
                     {
                         #region
                         var resourceName = "RenraTec.Resources.KMZ.Legends.SM_Legend_SYBEBEX_ZoneWhiteBorder.png";

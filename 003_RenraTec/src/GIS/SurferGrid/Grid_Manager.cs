@@ -12,9 +12,6 @@ using NLog;
 
 namespace RenraTec.GIS.SurferGrid
 {
-    public delegate bool SaveGridPromptBeforeOverwritingDelegate(string filename);
-    public delegate void ShowWarningDelegate(string message);
-
     /// <summary>
     /// Extension and helper methods over Grid. Transforms clone first, so the caller's grid is
     /// never changed, except by the Determine* methods, which fill bound lists on the grid they are
@@ -247,7 +244,7 @@ namespace RenraTec.GIS.SurferGrid
                 //May be useful for debugging, although the data in here for ET1 might be the wrong zone - see the function!
                 if (i == PercentAvailableWaterZone)
                 {
-                    double texture = sw.Texture;
+                    var texture = sw.Texture;
                     double wciltPt = sw.WiltingPoint;
                     double fieldCapacity = sw.FieldCapacity; // v^fc
                     double saturation = sw.Saturation; // v^s
