@@ -90,6 +90,7 @@ namespace BelroVan
         protected bool AlreadySetup;
 
         protected ICRDataContext ffg;
+        protected ICRDataContext screenDataContext;
 
         public ViewModel_Base(NavigationState _navigationState)
         {
@@ -154,6 +155,11 @@ namespace BelroVan
         // Refreshes any data structures used to generate content.
         public virtual void RefreshData()
         {
+        }
+
+        public void ResetData()
+        {
+            return;
         }
 
         public virtual ICommand HomeButtonClicked
