@@ -4,6 +4,8 @@ using CyvaVan.Pages;
 using Xamarin.Forms;
 using Xamarin.Forms.Platform.Android;
 
+[assembly: ExportRenderer(typeof(DraggableLayerListView), typeof(CropPro_Android.DraggableLayerListViewRenderer))]
+
 namespace CropPro_Android
 {
     /// <summary>
@@ -52,7 +54,7 @@ namespace CropPro_Android
             this.Control.ItemLongClick += (s, args) =>
             {
                 var dragData = Android.Content.ClipData.NewPlainText("List", args.Position.ToString());
-                var shadowBuilder = new CRDragShadowBuilder(args.View);
+                var shadowBuilder = new Effects.LayerListDragShadowBuilder(args.View);
                 args.View.StartDrag(dragData, shadowBuilder, null, 0);
             };
         }
