@@ -78,7 +78,9 @@ namespace RenraTec.Reports
                         if (WriteXMLFile(xmlReportData, xmlFilepath))
                         {
                             var xslCompiledTransform = new XslCompiledTransform();
-                            xslCompiledTransform.Load(xslFilePath);
+                            // Stylesheets include their siblings (Master.xsl, header, footer); .NET resolves no
+                            // include unless it is given a resolver.
+                            xslCompiledTransform.Load(xslFilePath, XsltSettings.Default, new System.Xml.XmlUrlResolver());
                             if (File.Exists(foFilePath))
                             {
                                 File.Delete(foFilePath);
