@@ -89,7 +89,7 @@ namespace RenraTec.Models
         public CropFertilityPlanAcresTotal()
         {
         }
-        public CropFertilityPlanAcresTotal(string PlantGroup, string PlantGroupDescription, double TotalAcres)
+        public CropFertilityPlanAcresTotal(string PlantGroup, string PlantGroupDescription, double TotalAcres = 0)
         {
             this.PlantGroup = PlantGroup;
             this.PlantGroupDescription = PlantGroupDescription;
