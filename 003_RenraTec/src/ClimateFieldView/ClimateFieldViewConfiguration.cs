@@ -12,7 +12,7 @@ namespace RenraTec.ClimateFieldView
     public class ClimateFieldView_Configuration
     {
         public List<ClimateFieldView_Configuration_Org> Organizations { get; set; } = new List<ClimateFieldView_Configuration_Org>();
-        public List<ClimateFieldView_Configuration_CropRecordsCompany> CropRecordsCompanies { get; set; } = new List<ClimateFieldView_Configuration_CropRecordsCompany>();
+        public List<ClimateFieldView_Configuration_WelteToCompany> CropRecordsCompanies { get; set; } = new List<ClimateFieldView_Configuration_WelteToCompany>();
     }
 
     /// <summary>

@@ -189,7 +189,7 @@ namespace RenraTec.ClimateFieldView
                         // CompanyID.
                         foreach (var crCompany in r.Result.CropRecordsCompanies)
                         {
-                            ClimateFieldView_Configuration_CropRecordsCompany newCompany = new ClimateFieldView_Configuration_CropRecordsCompany();
+                            ClimateFieldView_Configuration_WelteToCompany newCompany = new ClimateFieldView_Configuration_WelteToCompany();
                             newCompany.CompanyName = crCompany.CompanyName;
                             newCompany.CompanyID = crCompany.CompanyID;
                             Configuration.CropRecordsCompanies.Add(newCompany);

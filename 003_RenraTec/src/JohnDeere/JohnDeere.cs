@@ -192,11 +192,11 @@ namespace RenraTec.JohnDeere
 	/// </summary>
 	public class JDConnectionInfo
 	{
-		public WelteToServer Server { get; private set; }
+		public CropRecordsServer Server { get; private set; }
 		public Guid CompanyID { get; private set; } = Guid.Empty;
 		public string UserID { get; private set; } = "";
 		public string PasswordHash { get; private set; } = "";
-		public JDConnectionInfo( WelteToServer server, Guid companyID, string userID, string passwordHash )
+		public JDConnectionInfo( CropRecordsServer server, Guid companyID, string userID, string passwordHash )
 		{
 			Server = server;
 			CompanyID = companyID;

@@ -225,7 +225,7 @@ namespace RenraTec.Reports
             set { }
         }
 
-        private RenraTec.Sync.WelteToServer server1;
+        private RenraTec.Sync.CropRecordsServer server1;
 
         private double totalAcresGPS;
         public string TotalAcresGPS
@@ -299,7 +299,7 @@ namespace RenraTec.Reports
         /// consultant groups are not read.
         /// </summary>
         public void LoadReport(Models.ICRDataContext dataContext,
-                Sync.WelteToServer welteToServer,
+                Sync.CropRecordsServer welteToServer,
                 Models.IClientDeviceUser clientDeviceUser,
                 List<Models.ICompany> consultantGroups,
                 DateTime startDate,

@@ -1,6 +1,4 @@
-using RenraTec.Constants;
 using RenraTec.Helper;
-using RenraTec.Interfaces;
 using RenraTec.Models;
 using SkiaSharp;
 using System;

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Xml.Serialization;
 using RenraTec.Helper;
-using RenraTec.Interfaces;
 using RenraTec.Models;
 
 namespace RenraTec.Reports {

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using RenraTec;
-using RenraTec.DTO;
 using RenraTec.Models;
 using Newtonsoft.Json;
 
