@@ -212,8 +212,9 @@ namespace RenraTec.Reports
 
             GenerateFieldTable(ReportColumns, FieldTable);
 
-            // An empty row separates the zone tables from the graph section.
-            FieldTable.Rows.Add(new XSLFO_TableRow());
+            // An empty row separates the zone tables from the graph section; XSL-FO allows no
+            // row without a cell, so it holds one empty cell.
+            FieldTable.Rows.Add(new XSLFO_TableRow() { Cells = { new XSLFO_TableCell() { Blocks = { new XSLFO_Block() } } } });
 
             GenerateGraphTable(FieldTable);
 

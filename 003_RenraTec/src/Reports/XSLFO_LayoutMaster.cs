@@ -25,6 +25,12 @@ namespace RenraTec.Reports
                         pageHeight = "21.5cm";
                         break;
                     }
+                case XSLFO_PageSize.A4:
+                    {
+                        pageWidth = "29.7cm";
+                        pageHeight = "21cm";
+                        break;
+                    }
                 case XSLFO_PageSize.Tabloid:
                 default:
                     {

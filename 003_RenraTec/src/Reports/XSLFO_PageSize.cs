@@ -7,6 +7,7 @@ namespace RenraTec.Reports
     {
         Letter = 0,     // default
         Legal = 1,
-        Tabloid = 2
+        Tabloid = 2,
+        A4 = 3
     }
 }
