@@ -120,6 +120,8 @@ namespace RenraTec.Tests
 
             foreach (var value in new[] { "Variable Rate Maps", "West Flats", "Spring Wheat", "MAP 11-52-0", "Zone 5,6", "18", "41" })
                 Assert.Contains(value, text);
+            // A second print never overwrites the first: it is numbered.
+            Assert.EndsWith("MAPSReport" + ReportsHelper.ShortDate() + "(1).pdf", report.PrintPDF());
         }
 
         [Fact]
