@@ -497,7 +497,7 @@ namespace RenraTec.TD
             // get an empty texture path.
             for (int i = 0; i < 10 && emptyTile == null; i++)
             {
-                var newQuads = tileTree.QueryQuads(new PointF(0f, 0f), 0);
+                var newQuads = tileTree.QueryQuads(new PointF(0f, 0f), 0, 360);
                 if (newQuads.Count > 0)
                 {
                     emptyTile = newQuads[0].Value;

@@ -13,7 +13,7 @@ namespace RenraTec.TD
         /// anything else. Returns the left and right model X, then the end and start model Y, then
         /// the bitmap.
         /// </summary>
-        public static (double, double, double, double, SKBitmap) DecodeGeoTIFF(string filePath)
+        public static (double minx, double maxx, double miny, double maxy, SKBitmap bitmap) DecodeGeoTIFF(string filePath)
         {
             using (Tiff image = Tiff.Open(filePath, "r"))
             {

@@ -67,7 +67,7 @@ namespace RenraTec.TD
             return new FloatMap((int)this.Nx, (int)Ny, buffer);
         }
 
-        internal float[,] CreateGridArray(int smoothingLevel)
+        internal float[,] CreateGridArray(int smoothingLevel = 0)
         {
             float[] mapValues;
 
