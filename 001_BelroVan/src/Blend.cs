@@ -491,6 +491,21 @@ namespace BelroVan
             Load(new Guid(_blendDB.blendID));
         }
 
+        public void Save()
+        {
+            throw new NotImplementedException();
+        }
+
+        public void Delete()
+        {
+            throw new NotImplementedException();
+        }
+
+        public void Delete(bool AddRevision)
+        {
+            throw new NotImplementedException();
+        }
+
         /// <summary>
         /// Requires a blend built from a BlendDB row. With the one-argument constructor blendDB is
         /// null and this throws.

@@ -232,12 +232,12 @@ namespace BelroVan
             // differ only in case are not caught here.
             if (sourceDirectory == destDirectory)
             {
-                cRMoveDirectoryResult.ErrorCode = MoveDirectoryError.SourceAndDestinationSame;
+                cRMoveDirectoryResult.ErrorCode = MoveDirectoryError.SourceSameAsDestination;
                 return cRMoveDirectoryResult;
             }
             if (destDirectory == "")
             {
-                cRMoveDirectoryResult.ErrorCode = MoveDirectoryError.DestinationCannotBeEmtpy;
+                cRMoveDirectoryResult.ErrorCode = MoveDirectoryError.DestinationPathEmpty;
                 return cRMoveDirectoryResult;
             }
 
@@ -277,7 +277,7 @@ namespace BelroVan
             // nothing.
             if (!System.IO.Directory.Exists(sourceDirectory))
             {
-                cRMoveDirectoryResult.ErrorCode = MoveDirectoryError.SourceDoesNotExist;
+                cRMoveDirectoryResult.ErrorCode = MoveDirectoryError.SourceDirectoryNotFound;
                 return cRMoveDirectoryResult;
             }
             // The destination's parent is created up front, so a move into a folder that does not
@@ -354,7 +354,7 @@ namespace BelroVan
                         // Conflicts keep the newer file. If the destination is newer or the same
                         // age, the source is left where it is and reported as an error, which also
                         // keeps its folder from being deleted.
-                        MoveSingleFileResult cRMoveSingleFileResult = MoveSingleFile(new FilePathDevice(file), new FilePathDevice(NewFile), FileConflictMode.ToNewestDate);
+                        MoveSingleFileResult cRMoveSingleFileResult = MoveSingleFile(new FilePathDevice(file), new FilePathDevice(NewFile), FileConflictMode.OverwriteIfNewer);
                         if (!cRMoveSingleFileResult.Success)
                         {
 
@@ -525,7 +525,7 @@ namespace BelroVan
                 {
                     // Unlike the other members, a missing folder is reported through an error code
                     // here instead of an exception.
-                    cRCheckForLocksResult.ErrorCode = CheckForLocksError.DirectoryDoesNotExist;
+                    cRCheckForLocksResult.ErrorCode = CheckForLocksError.DirectoryNotFound;
                     return cRCheckForLocksResult;
                 }
             }

@@ -1,4 +1,6 @@
 using System;
+using System.Collections.Generic;
+using System.Threading.Tasks;
 using RenraTec.Models;
 
 namespace BelroVan
@@ -101,6 +103,7 @@ namespace BelroVan
             {
                 return false;
             }
+            set { }
         }
         public string PasswordSHA256
         {
@@ -127,6 +130,7 @@ namespace BelroVan
             {
                 return false;
             }
+            set { }
         }
         public bool ExistsInDatabase
         {
@@ -147,12 +151,17 @@ namespace BelroVan
             {
                 return "";
             }
+            set { }
         }
         public System.Guid UserID
         {
             get
             {
                 return clientDeviceUserDB.userid;
+            }
+            set
+            {
+                ClientDeviceUserDB_Manager.setUserID(clientDeviceUserDB, dataContext.GlobalDatabase, value);
             }
         }
 
@@ -169,7 +178,44 @@ namespace BelroVan
         }
         public string UserTimeZone
         {
+                get { return ""; }
                 set { }
+        }
+
+        public string Password
+        {
+            set { throw new NotImplementedException(); }
+        }
+
+        public byte[] PasswordBytes
+        {
+            get { throw new NotImplementedException(); }
+            set { throw new NotImplementedException(); }
+        }
+
+        public void Save()
+        {
+            throw new NotImplementedException();
+        }
+
+        public void Delete()
+        {
+            throw new NotImplementedException();
+        }
+
+        public List<IFarm> IFarms(bool onlySubscribedOrNewFarms, bool includeObsolete)
+        {
+            throw new NotImplementedException();
+        }
+
+        public bool SetQueueSeq(string QueueSeq)
+        {
+            throw new NotImplementedException();
+        }
+
+        public Task<List<ISybebexBox>> ISybebexBoxes()
+        {
+            throw new NotImplementedException();
         }
 
         /// <summary>

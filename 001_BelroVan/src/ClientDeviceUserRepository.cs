@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Threading.Tasks;
 using RenraTec.Models;
 
 namespace BelroVan
@@ -19,6 +20,14 @@ namespace BelroVan
         public IClientDeviceUser GetByID(Guid id)
         {
             return new ClientDeviceUser(dataContext, id);
+        }
+
+        /// <summary>
+        /// A blank device user that is not in the database yet.
+        /// </summary>
+        public IClientDeviceUser CreateNew()
+        {
+            return new ClientDeviceUser(dataContext, Guid.Empty);
         }
 
         /// <summary>
@@ -45,7 +54,7 @@ namespace BelroVan
         /// Both flags and the user are ignored. All farms come from the global navigation state's
         /// user database, not from dataContext's.
         /// </summary>
-        public  List<IFarm> Farms(IClientDeviceUser clientDeviceUser, bool OnlySubscribedOrNewFarms, bool IncludeObsolete)
+        public  Task<List<IFarm>> Farms(IClientDeviceUser clientDeviceUser, bool OnlySubscribedOrNewFarms, bool IncludeObsolete)
         {
             var dbFarms = FarmDB_Manager.getFarms(Global.navigationState.userDatabase);
             var hprFarms = new List<IFarm>();
@@ -55,7 +64,7 @@ namespace BelroVan
                 hprFarms.Add(new Farm(dataContext, farmDB));
             }
 
-            return hprFarms; 
+            return Task.FromResult(hprFarms); 
         }
     }
 }

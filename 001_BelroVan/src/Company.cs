@@ -217,6 +217,36 @@ namespace BelroVan
             }
         }
 
+        public string VRSoilTestFormat
+        {
+            get
+            {
+                return companyDB.vrSoilTestFormat;
+            }
+            set
+            {
+                companyDB.vrSoilTestFormat = value;
+            }
+        }
+        public string DefaultPlantStandUnit
+        {
+            get
+            {
+                return companyDB.defaultPlantStandUnit;
+            }
+            set
+            {
+                companyDB.defaultPlantStandUnit = value;
+            }
+        }
+        public System.Collections.Generic.List<global::RenraTec.Models.ICompanyFarmResponsibility> IGetResponsibilities(global::RenraTec.Models.IFarm farm, string season, string responsibility)
+        {
+            throw new NotImplementedException();
+        }
+        public global::RenraTec.Models.ICompanyFarmResponsibilityNote IGetCompanyFarmResponsibilityNotes(global::RenraTec.Models.IFarm farm, string season)
+        {
+            throw new NotImplementedException();
+        }
         /// <summary>
         /// Throws if this company's name is null.
         /// </summary>

@@ -19,5 +19,10 @@ namespace BelroVan
         {
             return new Company(dataContext, id);
         }
+
+        public global::RenraTec.Models.ICompany CreateNew()
+        {
+            return new Company(dataContext);
+        }
     }
 }

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using SQLite;
 using Newtonsoft.Json;
 using RenraTec.Models.Messaging;
+using RenraTec.Helper;
 
 namespace BelroVan
 {

@@ -2,6 +2,7 @@ using RenraTec.Models;
 using RenraTec.Models.Messaging;
 using System;
 using System.Collections.Generic;
+using RenraTec.Helper;
 
 namespace BelroVan
 {

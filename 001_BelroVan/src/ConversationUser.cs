@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using RenraTec.Models;
 using RenraTec.Models.Messaging;
+using RenraTec.Helper;
 
 namespace BelroVan
 {

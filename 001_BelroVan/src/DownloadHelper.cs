@@ -169,7 +169,7 @@ namespace BelroVan
         /// Unlike the other methods, this never throws. After the last failed attempt it returns an
         /// empty string.
         /// </summary>
-        public string httpWebRequest(string url, string contentType, string method, string data, int timeout, string acceptstring)
+        public string httpWebRequest(string url, string contentType, string method, string data, int timeout, string acceptstring = "")
         {
             for (uint current = 0; current < numberOfAttempt; current++)
             {

@@ -973,7 +973,7 @@ namespace BelroVan
             {
                 // The note type is written into the SQL as its integer value; only ParentRowID is
                 // a bound parameter.
-                var allFarmNotes = (db.Query<NoteDB>("select * from NoteDB where noteType=" + ((int)NoteType.Farm).ToString() + " and ParentRowID=?" + " order by dateCreated desc", farmDB.farmID));
+                var allFarmNotes = (db.Query<NoteDB>("select * from NoteDB where noteType=" + ((int)RenraTec.Models.NoteType.FarmNote).ToString() + " and ParentRowID=?" + " order by dateCreated desc", farmDB.farmID));
 
                 if (UnreadOnly)
                 {

@@ -4,6 +4,7 @@ using System.Web;
 using System.Linq;
 using RenraTec.Models;
 using RenraTec.Reports;
+using RenraTec.Helper;
 
 namespace BelroVan {
 	/// <summary>

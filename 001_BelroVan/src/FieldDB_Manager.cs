@@ -7,6 +7,7 @@ using System.Resources;
 using Plugin.Media.Abstractions;
 using System.Globalization;
 using RenraTec.Models;
+using RenraTec.Helper;
 
 namespace BelroVan
 {
@@ -250,7 +251,7 @@ namespace BelroVan
                 foreach (SoilTestDB soilTestDB in soilTestDBs)
                 {
                     SoilTest soilTest = new SoilTest(dataContext as CRDataContext, soilTestDB);
-                    if (soilTest.SampleDepth.IsTopSoilSampleDepth())
+                    if (SoilTestHelper.IsTopSoilSampleDepth(soilTest.SampleDepth))
                     {
                         soilTests.Add(soilTest);
                     }

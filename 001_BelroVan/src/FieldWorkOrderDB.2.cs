@@ -7,6 +7,7 @@ using Microsoft.Data.Sqlite;
 using System.Json;
 using Newtonsoft.Json.Linq;
 using System.Diagnostics.Tracing;
+using RenraTec.Helper;
 
 namespace BelroVan
 {

@@ -381,7 +381,7 @@ namespace BelroVan
 
 						// An update is queued for upload only when the header really differs.
 						// Unchanged headers produce no upload entry.
-						string jsonObject = FieldWorkOrderDB_Sync.toJsonObject(fieldworkOrder, false);
+						var jsonObject = FieldWorkOrderDB_Sync.toJsonObject(fieldworkOrder, false);
 
 						userDatabase.addUploadString(jsonObject, fieldworkOrder.fieldWorkOrderID, typeof(FieldWorkOrderDB).ToString());
 						updated = true;

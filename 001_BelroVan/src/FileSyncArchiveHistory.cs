@@ -5,6 +5,7 @@ using RenraTec.Models.FileSync;
 using System.Threading.Tasks;
 using RenraTec.Models;
 using System.Linq;
+using RenraTec.Helper;
 
 namespace BelroVan
 {

@@ -3,6 +3,7 @@ using System.Linq;
 using System.Threading.Tasks;
 using RenraTec.Models;
 using RenraTec.Models.FileSync;
+using RenraTec.Helper;
 
 namespace BelroVan
 {

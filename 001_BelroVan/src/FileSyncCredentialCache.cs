@@ -7,6 +7,7 @@ using System.Threading.Tasks;
 using SQLite;
 using RenraTec.FileSync;
 using System.Linq;
+using RenraTec.Helper;
 
 namespace BelroVan
 {

@@ -2,6 +2,7 @@ using System;
 using System.Threading.Tasks;
 using RenraTec.Models;
 using RenraTec.Models.FileSync;
+using RenraTec.Helper;
 
 namespace BelroVan
 {

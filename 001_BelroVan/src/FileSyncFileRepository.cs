@@ -206,6 +206,16 @@ namespace BelroVan
             return FileSyncFiles;
         }
 
+        public Task<List<IFileSyncFile>> GetImmediateSubFilesOfDirectory(FilePathApp filePath)
+        {
+            throw new NotImplementedException();
+        }
+
+        public List<IFileSyncFile> GetAllWelsaRex()
+        {
+            throw new NotImplementedException();
+        }
+
         /// <summary>
         /// Removes every file row, from all topics, with no confirmation.
         /// </summary>

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Threading.Tasks;
 using RenraTec.Models;
 using RenraTec.Models.FileSync;
+using RenraTec.Helper;
 
 namespace BelroVan
 {

@@ -7,6 +7,7 @@ using BelroVan;
 using RenraTec;
 using RenraTec.Models;
 using RenraTec.Models.FileSync;
+using RenraTec.Helper;
 
 namespace BelroVan
 {

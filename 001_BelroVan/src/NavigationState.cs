@@ -242,7 +242,7 @@ namespace BelroVan
             if ((_filesyncclient == null) || (reset))
             {
                 CRFileSyncClientOptions options = new CRFileSyncClientOptions();
-                options.ClientType = (Device.RuntimePlatform == Device.Android) ? CRFileSyncClientType.Mobile_Android : CRFileSyncClientType.Mobile_IOS;
+                options.ClientType = (Device.RuntimePlatform == Device.Android) ? CRFileSyncClientType.Android : CRFileSyncClientType.iOS;
                 options.CanSetFileDates = false;
                 options.Trace = false;
                 options.TraceProcessLocalChanges2 = true;

@@ -64,8 +64,22 @@ namespace BelroVan
                 }
                 return null;
             }
+            set => throw new NotImplementedException();
         }
         public Guid ProductPriceID { get => new Guid(productPriceDB.productPriceID); set => productPriceDB.productPriceID = value.ToString(); }
+        public bool CalculatePrice { get => productPriceDB.calculatePrice; set => productPriceDB.calculatePrice = value; }
+        public string DateFromSeason => throw new NotImplementedException();
+        public string DateRangeString => throw new NotImplementedException();
+        public string ProductName => throw new NotImplementedException();
         #endregion
+
+        public Guid RowID() => ProductPriceID;
+        public void Delete() => throw new NotImplementedException();
+        public void Delete(bool AddRevision) => throw new NotImplementedException();
+        public bool Load(Guid ProductPriceIDToLoad) => throw new NotImplementedException();
+        public bool LoadFromDataRow(System.Data.DataRow dr1) => throw new NotImplementedException();
+        public void Recalculateprice() => throw new NotImplementedException();
+        public bool Reload() => throw new NotImplementedException();
+        public void Save() => throw new NotImplementedException();
     }
 }

@@ -125,7 +125,7 @@ namespace BelroVan
 				Global.version);
 
 
-			foreach (GetFarmsForUser.Farm_V2 farm in getFarmsForUser2Result.Farms)
+			foreach (RenraTec.Sync.GetFarmsForUser.Farm_V2 farm in getFarmsForUser2Result.Farms)
 			{
 				GlobalFarmDB globalFarmDB = new GlobalFarmDB();
 				// Each call generates a fresh GlobalFarmID, so repeated calls never return the

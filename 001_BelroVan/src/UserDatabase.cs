@@ -88,7 +88,7 @@ namespace BelroVan
         /// schema version than this code. The create path builds the newest schema directly and
         /// needs no upgrade.
         /// </summary>
-        public void createDatabase(bool CopyDefaultUserDB, ClientDeviceUserDB? clientDeviceUserDB)
+        public void createDatabase(bool CopyDefaultUserDB, ClientDeviceUserDB? clientDeviceUserDB = null)
         {
             if (CopyDefaultUserDB)
             {

@@ -390,7 +390,7 @@ namespace BelroVan
             if (weedObserationDB != null)
             {
                 noteDBs =
-                    db.Query<NoteDB>("select * from NoteDB where noteType=? and ParentRowID=? order by dateCreated asc", (int)NoteDB_Manager.KeyFieldType.WeedObservation, weedObserationDB.weedObservationID);
+                    db.Query<NoteDB>("select * from NoteDB where noteType=? and ParentRowID=? order by dateCreated asc", (int)RenraTec.Models.NoteType.WeedObservationNote, weedObserationDB.weedObservationID);
             }
             return noteDBs;
         }
@@ -401,7 +401,7 @@ namespace BelroVan
         public static NoteDB AddNote(this WeedObservationDB weedObservationDB, String UserID)
         {
             NoteDB noteDB = new NoteDB();
-            noteDB.noteType = (int)NoteDB_Manager.KeyFieldType.WeedObservation;
+            noteDB.noteType = (int)RenraTec.Models.NoteType.WeedObservationNote;
             noteDB.parentRowID = weedObservationDB.weedObservationID;
             return noteDB;
         }

@@ -1,5 +1,5 @@
 // Stands in for System.Json's JsonValue (the package is not served here): a parsed JSON value,
-// its string indexer, its JSON text and its explicit casts, handed on to Newtonsoft.Json's JToken.
+// its string indexer, its JSON text and its conversions, handed on to Newtonsoft.Json's JToken.
 using System.Collections.Generic;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
@@ -41,27 +41,27 @@ namespace System.Json
             return token.ToString(Formatting.None);
         }
 
-        public static explicit operator string(JsonValue value)
+        public static implicit operator string(JsonValue value)
         {
             return value == null ? null : (string)value.token;
         }
 
-        public static explicit operator bool(JsonValue value)
+        public static implicit operator bool(JsonValue value)
         {
             return (bool)Token(value);
         }
 
-        public static explicit operator long(JsonValue value)
+        public static implicit operator long(JsonValue value)
         {
             return (long)Token(value);
         }
 
-        public static explicit operator int(JsonValue value)
+        public static implicit operator int(JsonValue value)
         {
             return (int)Token(value);
         }
 
-        public static explicit operator double(JsonValue value)
+        public static implicit operator double(JsonValue value)
         {
             return (double)Token(value);
         }

@@ -2,7 +2,6 @@ using System;
 using System.Threading.Tasks;
 using MiveNex.SignalR;
 using MiveNex.Models;
-using static BelroVan.CallController.Interfaces;
 
 namespace BelroVan.CallController
 {
