@@ -1,7 +1,6 @@
 // These tests run the GIS and water-model jobs. The files they call build only together with
 // ICRDataContext/IField (RenraTec core) and CRGeometries.cs (3D viewer issue); until those are
 // in the build the tests are compiled out. Remove the #if when they are.
-#if GIS_JOBS_BUILT
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -82,4 +81,3 @@ namespace RenraTec.Tests
         }
     }
 }
-#endif
