@@ -13,7 +13,7 @@ namespace Urho
     [AttributeUsage(AttributeTargets.All)]
     public sealed class PreserveAttribute : Attribute { }
 
-    public enum Platforms { Unknown, Android, iOS, Linux }
+    public enum Platforms { Android, iOS, Linux }
 
     public class Context { }
 
@@ -39,10 +39,8 @@ namespace Urho
         {
             Options = options ?? new ApplicationOptions();
             ResourceCache = new ResourceCache(Options.ResourcePaths);
-            Current = this;
         }
 
-        public static Application Current { get; private set; }
         public static Platforms Platform => Platforms.Linux;
 
         public ApplicationOptions Options { get; }

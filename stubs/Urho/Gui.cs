@@ -5,8 +5,8 @@ using System.Collections.Generic;
 namespace Urho.Gui
 {
     public enum HorizontalAlignment { Left, Center, Right, Custom }
-    public enum VerticalAlignment { Top, Center, Bottom, Custom }
-    public enum FaceCameraMode { None, RotateXyz }
+    public enum VerticalAlignment { Top, Center, Custom }
+    public enum FaceCameraMode { RotateXyz }
 
     public class Font : Resource { }
 

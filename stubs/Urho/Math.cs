@@ -105,7 +105,7 @@ namespace Urho
         public static readonly Color Transparent = new Color(0, 0, 0, 0);
     }
 
-    public enum Intersection { Outside, Intersects, Inside }
+    public enum Intersection { Outside, Inside }
 
     /// <summary>Culling is the renderer's work: every box counts as in view.</summary>
     public class Frustum

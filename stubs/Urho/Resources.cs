@@ -181,7 +181,7 @@ namespace Urho.Urho2D
 
 namespace Urho.IO
 {
-    public enum LogLevel { Debug, Info, Warning, Error }
+    public enum LogLevel { Warning, Error }
 
     public class File
     {

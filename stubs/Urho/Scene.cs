@@ -22,7 +22,7 @@ namespace Urho
         public string Name { get; set; }
     }
 
-    public enum CreateMode { Replicated, Local }
+    public enum CreateMode { Replicated }
 
     public class Node : RefCounted
     {
