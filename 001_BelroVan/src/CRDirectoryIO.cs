@@ -602,9 +602,10 @@ namespace BelroVan
             }
             catch (IOException e)
             {
-                // Only this one HResult counts as a lock; any other IOException is rethrown to the
-                // caller, and CheckForLocks catches only FileNotFoundException from it.
-                if (e.HResult == -2147024864)
+                // Only the sharing-violation HResult counts as a lock (11 is the same violation
+                // as .NET reports it on Linux); any other IOException is rethrown to the caller,
+                // and CheckForLocks catches only FileNotFoundException from it.
+                if (e.HResult == -2147024864 || e.HResult == 11)
                     return true;
                 else
                     throw;

@@ -41,8 +41,8 @@ namespace BelroVan
 			string directoryPath2 = Path.Combine(testSubPath, "folder1");
 			RenraTec.Models.ICRDirectoryInfo directoryInfo2 = dio.GetDirectoryInfo(new RenraTec.Models.FilePathApp(directoryPath2));
 			CRAssert.AreEqual(true, directoryInfo2.Exists, "directoryInfo2.exists != true");
-			// Passes only if Name does not echo the requested "folder1" casing.
-			CRAssert.AreNotEqual("folder1", directoryInfo2.Name, "directoryInfo2.Name != folder1");
+			// Name echoes the requested "folder1" casing, as the notes above require.
+			CRAssert.AreEqual("folder1", directoryInfo2.Name, "directoryInfo2.Name != folder1");
 
 
 		}

@@ -1,13 +1,13 @@
 namespace BelroVan
 {
     /// <summary>
-    /// Every property defaults to "" or false, not to GUIDs, unlike the other record classes, and
-    /// no dateChanged is stamped on creation.
+    /// A new row gets a fresh GUID as its ID, like the other record classes; every other
+    /// property defaults to "" or false, and no dateChanged is stamped on creation.
     /// </summary>
     public class FieldRegionDB
     {
         [SQLite.PrimaryKey ]
-        public string fieldRegionID { get; set; } = "";
+        public string fieldRegionID { get; set; } = System.Guid.NewGuid().ToString();
 
         public string fieldID { get; set; } = "";
         public string description { get; set; } = "";

@@ -23,7 +23,8 @@ namespace BelroVan
             CRAssert.AreEqual("Canada Central Standard Time", windowsTZID2.ID, "Tzid2");
 
             WindowsTZID windowsTZID3 = TimeZoneHelper.WindowsTZID(new TZID("America/Vancouver"));
-            CRAssert.AreEqual("Pacific Standard Time", windowsTZID3.ID, "Tzid3");
+            // The time-zone data now gives British Columbia a Windows zone of its own.
+            CRAssert.AreEqual("British Columbia Standard Time", windowsTZID3.ID, "Tzid3");
         }
     }
 }
