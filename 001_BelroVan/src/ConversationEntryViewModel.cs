@@ -14,20 +14,20 @@ namespace BelroVan
     /// </summary>
     public class ConversationEntryViewModel
     {
-        private Conversation conversation;
+        private MiveNex.Models.Conversation conversation;
         private bool hasUnreadPosts;
-        private List<ConversationPost> posts;
+        private List<MiveNex.Models.ConversationPost> posts;
         private Guid thisUserID; 
         private ImageSource CounterpartyPhoto;
 
-        public ConversationEntryViewModel(Conversation conversation, Guid thisUserID, bool hasUnreadPosts, List<ConversationPost> posts, ImageSource counterPartyImage)
+        public ConversationEntryViewModel(MiveNex.Models.Conversation conversation, Guid thisUserID, bool hasUnreadPosts, List<MiveNex.Models.ConversationPost> posts, ImageSource counterPartyImage)
         {
             this.conversation = conversation;
             this.thisUserID = thisUserID; 
             this.hasUnreadPosts = hasUnreadPosts; 
             // Copies the posts into a new list, so later changes to the caller's list do not
             // reorder or change this one.
-            this.posts = new List<ConversationPost>(); 
+            this.posts = new List<MiveNex.Models.ConversationPost>(); 
             this.posts.AddRange(posts.OrderByDescending(p => p.DateChangedTicks).ToArray()); 
             // Overrides the hasUnreadPosts argument: only unread posts created by someone other
             // than this user count as unread.
@@ -60,7 +60,7 @@ namespace BelroVan
         }
         public string OtherUserNames { get; set; }
         public Int64 DateChangedTicks { get { return conversation.DateChangedTicks; } }
-        public Conversation TheConversation { get { return conversation; } }
+        public MiveNex.Models.Conversation TheConversation { get { return conversation; } }
         public string RecentPost
         {
             get

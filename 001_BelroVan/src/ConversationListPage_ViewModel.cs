@@ -108,9 +108,9 @@ namespace BelroVan
         /// Fetches the posts of one conversation and wraps them in an entry for the current device
         /// user.
         /// </summary>
-        private async Task<ConversationEntryViewModel> DownLoadConversationPosts(Conversation conv)
+        private async Task<ConversationEntryViewModel> DownLoadConversationPosts(MiveNex.Models.Conversation conv)
         {
-            List<ConversationPost> conversationPosts = await Conversation_Manager.GetConversationPosts(conv).ConfigureAwait(true);
+            List<MiveNex.Models.ConversationPost> conversationPosts = await Conversation_Manager.GetConversationPosts(conv).ConfigureAwait(true);
             ConversationEntryViewModel entry = new ConversationEntryViewModel(conv, Global.navigationState.ClientDeviceUserDB.userid, false, conversationPosts, null);
             return entry;
         }
@@ -158,7 +158,7 @@ namespace BelroVan
             {
                 // The conversation is created first; its description, visibility and users are set
                 // afterwards and it is saved only after every user has been added.
-                Conversation newConversation = await CropRecordsUser_Manager.AddNewConversation(Global.navigationState.cropRecordsUser, false).ConfigureAwait(true);
+                MiveNex.Models.Conversation newConversation = await CropRecordsUser_Manager.AddNewConversation(Global.navigationState.cropRecordsUser, false).ConfigureAwait(true);
                 newConversation.Description = Description;
                 await Conversation_Manager.MakePublic(newConversation, !isPrivate).ConfigureAwait(true);
 
@@ -274,7 +274,7 @@ namespace BelroVan
             }
 
             List<Task<ConversationEntryViewModel>> tasks = new List<Task<ConversationEntryViewModel>>();
-            foreach(Conversation conv in Conversations)
+            foreach(MiveNex.Models.Conversation conv in Conversations)
             {
                 tasks.Add(DownLoadConversationPosts(conv));
             }

@@ -12,6 +12,9 @@ using Xamarin.Forms;
 
 namespace BelroVan.Views.Chat
 {
+    using Conversation = MiveNex.Models.Conversation;
+    using ConversationPost = MiveNex.Models.ConversationPost;
+    using ConversationUser = MiveNex.Models.ConversationUser;
     /// <summary>
     /// View model for one conversation: builds the participant line, caches profile thumbnails by
     /// user, and keeps PostList in ascending time order.

@@ -5,6 +5,7 @@ using Xamarin.Forms;
 
 namespace BelroVan.Views.Messaging
 {
+    using ConversationPost = MiveNex.Models.ConversationPost;
     /// <summary>
     /// Wraps a conversation post for display relative to the current user.
     /// </summary>
