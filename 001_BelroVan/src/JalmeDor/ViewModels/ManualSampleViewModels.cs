@@ -24,6 +24,9 @@ namespace JalmeDor.ViewModels
 	/// </summary>
 	public class ManualSamplePointMapPage_ViewModel : ViewModel_Base
 	{
+		// The signed-in user's data context, which the sample map reads and writes its files through.
+		ICRDataContext CropRecordsApp => navigationState.DataContext;
+
 		public ManualSamplePointMapPage_ViewModel(NavigationState navigationState, FieldDB fieldDB, List<GenericMap_FileSyncFile> filesToDisplay) : base(navigationState)
 		{
 			_fieldDB = fieldDB;
