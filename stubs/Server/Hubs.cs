@@ -324,6 +324,12 @@ namespace Server
             return kept ? Back.S3.GetURL(FileSync.Key(sha1)) : "";
         }
 
+        public string GetUsersCompany(string requestJson)
+        {
+            Row company = Accounts.Company(User);
+            return Json(company == null ? null : new Company_V1() { companyid = company.G("companyid"), companyname = company.S("name") });
+        }
+
         public string GetFarms_CRAPI(string requestJson) => Json(Accounts.Farms(User).Select(f => new CRFarm() { FarmID = f.G("farmid"), FarmName = f.S("name") }).ToList());
 
         public string CreateGrowerAndFarmForThisUser(string requestJson)
