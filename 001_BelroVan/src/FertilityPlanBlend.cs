@@ -1,7 +1,6 @@
 using System;
 using RenraTec.Models;
 using System.Data;
-using CropRecordsCore;
 
 namespace BelroVan {
 	/// <summary>
@@ -79,7 +78,7 @@ namespace BelroVan {
 		public IFertilizer IFertilizer {
 			get {
 				FertilizerDB fertilizerDB = FertilizerDB_Manager.getFertilizer(fertilityPlanBlendDB.fertilizerID);
-				return new BelroVan.RenraTec.Models.Fertilizer(dataContext, fertilizerDB);
+				return new BelroVan.CoreModels.Fertilizer(dataContext, fertilizerDB);
 			}
 			set {
 				fertilityPlanBlendDB.fertilizerID = value.FertilizerID.ToString();
