@@ -27,6 +27,11 @@ namespace BelroVan
     public class CRS3 : ICRS3
     {
         /// <summary>
+        /// The S3 service's address: the AWS setting AWS_ENDPOINT_URL_S3 when it is set, else Amazon's.
+        /// </summary>
+        public static string ServiceURL => Environment.GetEnvironmentVariable("AWS_ENDPOINT_URL_S3") ?? "https://s3.amazonaws.com";
+
+        /// <summary>
         /// Returns false only when the client is not a CRS3Client. Every exception is caught and
         /// logged, and the method still returns true, so a true result does not prove the file
         /// arrived.
@@ -113,7 +118,7 @@ namespace BelroVan
                 byte[] messageToSignBytes = encoding.GetBytes(StringToSign);
                 string base64EncodedSignature = Convert.ToBase64String(signature.ComputeHash(messageToSignBytes));
                 string Authorization = base64EncodedSignature;
-                string a = "https://s3.amazonaws.com/" + BucketName + "/" + key;
+                string a = CRS3.ServiceURL + "/" + BucketName + "/" + key;
                 using (HttpClient httpClient = new HttpClient())
                 {
                     HttpRequestMessage request = new HttpRequestMessage(HttpMethod.Get, a);
@@ -397,7 +402,7 @@ namespace BelroVan
                 string Authorization = base64EncodedSignature;
 
 
-                HttpWebRequest s3Request = (HttpWebRequest)WebRequest.Create("https://s3.amazonaws.com/" + BucketName + "/" + key);
+                HttpWebRequest s3Request = (HttpWebRequest)WebRequest.Create(CRS3.ServiceURL + "/" + BucketName + "/" + key);
                 s3Request.UserAgent = "dotnet";
 
                 s3Request.Headers.Add("x-amz-security-token", sessionCredentials.SessionToken);
@@ -451,7 +456,7 @@ namespace BelroVan
                 byte[] messageToSignBytes = encoding.GetBytes(StringToSign);
                 string base64EncodedSignature = Convert.ToBase64String(signature.ComputeHash(messageToSignBytes));
                 string Authorization = base64EncodedSignature;
-                string a = "https://s3.amazonaws.com/" + BucketName + "/" + key;
+                string a = CRS3.ServiceURL + "/" + BucketName + "/" + key;
                 using (HttpClient httpClient = new HttpClient())
                 {
                     HttpRequestMessage request = new HttpRequestMessage(HttpMethod.Get, a);
@@ -497,7 +502,7 @@ namespace BelroVan
                 string Authorization = base64EncodedSignature;
 
 
-                HttpWebRequest s3Request = (HttpWebRequest)WebRequest.Create("https://s3.amazonaws.com/" + BucketName + "/" + key);
+                HttpWebRequest s3Request = (HttpWebRequest)WebRequest.Create(CRS3.ServiceURL + "/" + BucketName + "/" + key);
                 s3Request.UserAgent = "dotnet";
 
                 s3Request.Headers.Add("x-amz-security-token", sessionCredentials.SessionToken);
