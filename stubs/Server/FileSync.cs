@@ -244,7 +244,7 @@ namespace Server
             {
                 JObject r = await Wire.Body<JObject>(c);
                 JArray results = new JArray(((JArray)r["Requests"] ?? new JArray()).Select(q => SubmitChange(user, (JObject)q)));
-                await Wire.Wrapped(c, new JObject { { "Success", true }, { "ErrorMessage", "" }, { "results", results } });
+                await Wire.Json(c, new JObject { { "Success", true }, { "ErrorMessage", "" }, { "results", results } });
             });
 
             app.Signed("/api1/FileSync/GetFileSyncArchivesChangedDates", async (c, user) =>
@@ -274,7 +274,7 @@ namespace Server
             {
                 JObject r = await Wire.Body<JObject>(c);
                 JArray results = new JArray(((JArray)r["Requests"] ?? new JArray()).Select(q => SubmitArchiveChange(user, (JObject)q)));
-                await Wire.Wrapped(c, new JObject { { "Success", true }, { "ErrorMessage", "" }, { "results", results } });
+                await Wire.Json(c, new JObject { { "Success", true }, { "ErrorMessage", "" }, { "results", results } });
             });
 
             // Files are kept once per content (SHA-1); an upload of content already kept is not needed.

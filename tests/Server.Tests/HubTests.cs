@@ -8,11 +8,11 @@ using Xunit;
 namespace Server.Tests
 {
     [Collection("Servers")]
-    public class AccountTests
+    public class HubTests
     {
         readonly Servers servers;
 
-        public AccountTests(Servers servers)
+        public HubTests(Servers servers)
         {
             this.servers = servers;
         }
@@ -29,10 +29,11 @@ namespace Server.Tests
         /// <summary>
         /// Resolves to the signed-in user, or null when the hub refuses the sign-in.
         /// </summary>
-        async Task<CropRecordsUser> SignIn(string email, string password)
+        async Task<CropRecordsUser> SignIn(string email, string password, Action<CropRecordsConnection> listen = null)
         {
             TaskCompletionSource<CropRecordsUser> signedIn = new TaskCompletionSource<CropRecordsUser>();
             CropRecordsConnection connection = new CropRecordsConnection(Guid.NewGuid(), email, "crWebAppClient", Platform.Android);
+            listen?.Invoke(connection);
             connection.OnHubConnected += user => signedIn.TrySetResult(user);
             connection.OnHubConnectionFailed += () => signedIn.TrySetResult(null);
             await connection.ConnectWithPassword(password, servers.BaseURL, servers.BaseURL + "/login");
@@ -62,6 +63,29 @@ namespace Server.Tests
 
             Assert.Null(await SignIn(email, "barley#2"));
             Assert.True((await SignUp(email, "Other#3", "")).UserAlreadyExists);
+        }
+
+        [Fact]
+        public async Task PostWithAttachmentReachesTheOtherMember()
+        {
+            string ann = NewEmail(), bob = NewEmail();
+            await SignUp(ann, "Canola#4", "");
+            await SignUp(bob, "Canola#5", "");
+            TaskCompletionSource<string> heard = new TaskCompletionSource<string>();
+            CropRecordsUser bobUser = await SignIn(bob, "Canola#5", c => c.OnConversationPostChangedMessageReceived += posts => heard.TrySetResult(posts[0].PostText));
+            CropRecordsUser annUser = await SignIn(ann, "Canola#4");
+            string attachment = System.IO.Path.GetTempFileName();
+            System.IO.File.WriteAllText(attachment, "sprayer calibration");
+
+            Conversation conversation = await annUser.AddNewConversation(false);
+            await conversation.AddConversationUser((await bobUser.GetContactDetails()).UserID);
+            await conversation.AddConversationPost("Spraying Tuesday", attachment);
+
+            Assert.Equal("Spraying Tuesday", await heard.Task.WaitAsync(TimeSpan.FromSeconds(30)));
+            ConversationPost post = (await (await bobUser.GetConversations()).Single().GetConversationPosts()).Single();
+            string received = attachment + ".received";
+            Assert.True(await post.GetAttachment(received));
+            Assert.Equal("sprayer calibration", System.IO.File.ReadAllText(received));
         }
     }
 }
