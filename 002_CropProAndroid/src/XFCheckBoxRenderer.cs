@@ -4,6 +4,9 @@ using CropPro_Android.Renderers;
 using CyvaVan.Pages;
 using Xamarin.Forms;
 using Xamarin.Forms.Platform.Android;
+using Rect = Android.Graphics.Rect;
+
+[assembly: ExportRenderer(typeof(XFCheckBox), typeof(CropPro_Android.XFCheckBoxRenderer))]
 
 namespace CropPro_Android
 {
