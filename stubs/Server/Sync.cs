@@ -268,8 +268,12 @@ namespace Server
             }
         }
 
+        /// <summary>
+        /// The log's text arrives as a JSON string.
+        /// </summary>
         static string Log(HttpContext c, Row user, string kind, string text)
         {
+            text = text.StartsWith('"') ? JsonConvert.DeserializeObject<string>(text) : text;
             Db.Exec("insert into logs(userid, clientdeviceid, kind, description, text, received) values(@userID, @device, @kind, @description, @text, @now)",
                 new { userID = user.S("userid"), device = Wire.Q(c, "clientdeviceid"), kind, description = Wire.Q(c, "description"), text, now = Wire.Now });
             return "Success";
