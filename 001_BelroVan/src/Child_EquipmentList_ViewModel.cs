@@ -72,7 +72,7 @@ namespace BelroVan
 
                 // The false flag is passed here while the main equipment list passes true; the
                 // difference lives inside getAllEquipment.
-                _AllEquipment = FarmDB_Manager.getAllEquipment(_FarmDB, _UserDatabase, false);
+                _AllEquipment = FarmDB_Manager.getAllEquipment(_FarmDB, _UserDatabase, false).ToList();
                 _AllEquipment.Sort(EquipmentDB_Manager.CompareEquipNameAlphabetically);
 
                 bool lineShaded = false;

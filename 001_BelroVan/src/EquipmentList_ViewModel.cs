@@ -52,7 +52,7 @@ namespace BelroVan
             _cells.Clear();
             _AllEquipment.Clear();
 
-            _AllEquipment = FarmDB_Manager.getAllEquipment(_FarmDB, _UserDatabase, true);
+            _AllEquipment = FarmDB_Manager.getAllEquipment(_FarmDB, _UserDatabase, true).ToList();
             _AllEquipment.Sort(EquipmentDB_Manager.CompareEquipNameAlphabetically);
             bool lineShaded = false;
             foreach (EquipmentDB testEquipment in _AllEquipment)

@@ -66,7 +66,7 @@ namespace BelroVan
             
             // This runs even when _EquipmentDB is null and then throws; a valid equipment ID is
             // required.
-            _AllFuelForEquipment = EquipmentFuelDB_Manager.getAllEquipmentFuelForEquipmentItem(_EquipmentDB.equipmentID, _UserDatabase);
+            _AllFuelForEquipment = EquipmentFuelDB_Manager.getAllEquipmentFuelForEquipmentItem(_EquipmentDB.equipmentID, _UserDatabase).ToList();
             _AllFuelForEquipment.Sort(EquipmentFuelDB_Manager.CompareFuelChrono);
             
             bool lineShaded = false;

@@ -63,7 +63,7 @@ namespace BelroVan
             }
             
             // Requires a loaded item; its ID selects the maintenance records.
-            _AllMaintenanceForEquipment = EquipmentMaintenanceDB_Manager.getAllEquipmentMaintenanceForEquipmentItem(_EquipmentDB.equipmentID, _UserDatabase);
+            _AllMaintenanceForEquipment = EquipmentMaintenanceDB_Manager.getAllEquipmentMaintenanceForEquipmentItem(_EquipmentDB.equipmentID, _UserDatabase).ToList();
             _AllMaintenanceForEquipment.Sort(EquipmentMaintenanceDB_Manager.CompareMaintenanceChrono);
 
             bool lineShaded = false;

@@ -2,6 +2,7 @@ using MiveNex;
 using System;
 using System.Collections.Generic;
 using System.Globalization;
+using System.Linq;
 using System.Windows.Input;
 using Xamarin.Forms;
 
@@ -199,7 +200,7 @@ namespace BelroVan
             {
                 return new Command(() =>
                 {
-                    List<EquipmentTypeDB> equipList = EquipmentTypeDB_Manager.getEquipmentTypes(_UserDatabase);
+                    List<EquipmentTypeDB> equipList = EquipmentTypeDB_Manager.getEquipmentTypes(_UserDatabase).ToList();
                     List<KeyValuePair<string, string>> entryList = new List<KeyValuePair<string, string>>();
                     foreach (EquipmentTypeDB equip in equipList)
                     {
@@ -223,7 +224,7 @@ namespace BelroVan
             {
                 return new Command(() =>
                 {
-                    List<EquipmentManufacturerDB> equipList = EquipmentManufacturerDB_Manager.getEquipmentManufacturers(_UserDatabase);
+                    List<EquipmentManufacturerDB> equipList = EquipmentManufacturerDB_Manager.getEquipmentManufacturers(_UserDatabase).ToList();
                     List<KeyValuePair<string, string>> entryList = new List<KeyValuePair<string, string>>();
 
                     foreach (var equip in equipList)

@@ -2,7 +2,6 @@ using System;
 using System.Globalization;
 using System.Windows.Input;
 using Xamarin.Forms;
-using static BelroVan.MMDV_Field_Operations;
 
 namespace BelroVan
 {

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Windows.Input;
 using Xamarin.Forms;
-using static BelroVan.MMDV_Field_Operations;
 using System.Globalization;
 
 namespace BelroVan

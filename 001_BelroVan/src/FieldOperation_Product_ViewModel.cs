@@ -179,7 +179,7 @@ namespace BelroVan
         {
             get
             {
-                return new Command(delegate
+                return new Command(delegate ()
                 {
                     navigationState.navigationCoordinator.Back();
                 });
@@ -190,7 +190,7 @@ namespace BelroVan
         {
             get
             {
-                return new Command(delegate
+                return new Command(delegate ()
                 {
                     // The edited values are copied into the caller's own object, so the callback
                     // and any other holder of that reference see the changes.
@@ -210,7 +210,7 @@ namespace BelroVan
         {
             get
             {
-                return new Command(delegate
+                return new Command(delegate ()
                 {
                     List<HerbicideDB> herbicideList = FarmDB_Manager.getHerbicideList(navigationState.theFarm, Global.navigationState.userDatabase);
                     List<KeyValuePair<string, string>> keyValuePairList = new List<KeyValuePair<string, string>>();
@@ -275,7 +275,7 @@ namespace BelroVan
         {
             get
             {
-                return new Command(delegate
+                return new Command(delegate ()
                 {
                     // Only a product chosen from the list has a real id. A typed name has
                     // Guid.Empty, so no rates are offered for it.

@@ -148,7 +148,7 @@ namespace BelroVan
         {
             get
             {
-                return new Command(delegate
+                return new Command(delegate ()
                 {
                     navigationState.navigationCoordinator.Back();
                 });
@@ -159,7 +159,7 @@ namespace BelroVan
         {
             get
             {
-                return new Command(delegate
+                return new Command(delegate ()
                 {
                     FieldOperationSeedRateDB_Manager.CopyInto(_FieldOperationSeedRate, _FieldOperationSeedRateOriginal);
                     acceptCallback?.Invoke(_FieldOperationSeedRateOriginal);
@@ -177,7 +177,7 @@ namespace BelroVan
         {
             get
             {
-                return new Command(delegate
+                return new Command(delegate ()
                 {
                     List<CropDB> crops = FarmDB_Manager.getCrops(_FarmDB, Global.navigationState.userDatabase);
                     List<KeyValuePair<string, string>> keyValuePairList = new List<KeyValuePair<string, string>>();
@@ -222,7 +222,7 @@ namespace BelroVan
         {
             get
             {
-                return new Command(delegate
+                return new Command(delegate ()
                 {
                     // Needs a stored variety id to find its crop. With none, pressing the button
                     // does nothing.

@@ -4,7 +4,6 @@ using Newtonsoft.Json.Linq;
 using Xamarin.CommunityToolkit.ObjectModel;
 using System.Windows;
 using Xamarin.Forms;
-using static BelroVan.MobileCore;
 
 namespace BelroVan
 {

@@ -837,7 +837,7 @@ namespace BelroVan
         {
             get
             {
-                return new Command(async delegate
+                return new Command(async delegate ()
                 {
                     if (CommandHandlerIsRunning)
                     {
@@ -857,7 +857,7 @@ namespace BelroVan
         {
             get
             {
-                return new Command(async delegate
+                return new Command(async delegate ()
                 {
                     if (CommandHandlerIsRunning)
                     {
@@ -894,7 +894,7 @@ namespace BelroVan
         {
             get
             {
-                return new Command(async delegate
+                return new Command(async delegate ()
                 {
                     if (CommandHandlerIsRunning)
                     {
@@ -937,7 +937,7 @@ namespace BelroVan
         {
             get
             {
-                return new Command(async delegate
+                return new Command(async delegate ()
                 {
                 WeedObservationDB weedObservationDB = new WeedObservationDB();
                 weedObservationDB.cropPlantingID = this.FieldWorkOrderDB.cropPlantingID;
@@ -954,7 +954,7 @@ namespace BelroVan
         {
             get
             {
-                return new Command(async delegate
+                return new Command(async delegate ()
                 {
                     // Nothing opens when the job's field cannot be resolved.
                     FieldDB fieldDB = FieldWorkOrderDB_Manager.FieldDB(this.FieldWorkOrderDB);

@@ -481,7 +481,7 @@ namespace BelroVan
         /// accept runs AcceptButtonAction and cancel runs CancelButtonAction. Null actions are
         /// skipped.
         /// </summary>
-        public async Task DisplayMessage(string Title, string Message, string CancelButtonText, string AcceptButtonText, DisplayMessageButtonPressedDelegate CancelButtonAction, DisplayMessageButtonPressedDelegate AcceptButtonAction)
+        public async Task DisplayMessage(string Title, string Message, string CancelButtonText, string AcceptButtonText = null, DisplayMessageButtonPressedDelegate CancelButtonAction = null, DisplayMessageButtonPressedDelegate AcceptButtonAction = null)
         {
 
             if (AcceptButtonText != null)

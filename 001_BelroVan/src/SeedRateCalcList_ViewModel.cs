@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
+using RenraTec.Helper;
 using System.Windows.Input;
 using Xamarin.Forms;
 

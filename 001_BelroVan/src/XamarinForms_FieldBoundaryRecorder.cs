@@ -106,7 +106,7 @@ namespace BelroVan
 
                 if (dataContext.IO.File.Exists(args.BoundaryFilePath))
                 {
-                    shapeFile = ShapeFile.LoadShapeFile(filePathDevice.ToString());
+                    shapeFile = ShapeFile.LoadShapeFile(filePathDevice.ToString(), null);
                 }
                 else
                 {

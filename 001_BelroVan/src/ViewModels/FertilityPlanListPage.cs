@@ -69,7 +69,7 @@ namespace BelroVan.ViewModels
                                await navigationState.navigationCoordinator.DisplayFertilityPlanPage(fertilityPlanDB);
                            else
                            {
-                               var report = new CyvaVan.Reports.CropFertilityPlanReportXML();
+                               var report = new global::RenraTec.Models.CropFertilityPlanReportXML();
 
                                // The report is loaded, then laid out at A4, then rendered to a PDF
                                // file whose path is shown.
