@@ -7,15 +7,6 @@ namespace BelroVan.ViewModels.FieldOperations
 {
     public partial class FieldOperation : ContentPage
     {
-        [GeneratedCode("Xamarin.Forms.Build.Tasks.XamlG", "2.0.0.0")]
-        private ContentPage _fieldOperation;
-
-        private void __InitComponentRuntime()
-        {
-            global::Xamarin.Forms.Xaml.Extensions.LoadFromXaml(this, typeof(FieldOperation));
-            _fieldOperation = this.FindByName<ContentPage>("_fieldOperation");
-        }
-
         private DataTemplate CreateSeedRateItemTemplate()
         {
             return new DataTemplate(() =>

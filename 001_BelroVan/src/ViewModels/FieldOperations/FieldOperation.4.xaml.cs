@@ -4,7 +4,6 @@ using Xamarin.Forms.Xaml;
 
 namespace BelroVan.ViewModels.FieldOperations
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class FieldOperation : ContentPage
     {
         /// <summary>

@@ -6,6 +6,8 @@ namespace BelroVan.ViewModels.FieldOperations {
 
         private sealed partial class BlendItemTemplate {
 
+            internal object[] parentValues;
+
             internal object LoadDataTemplate() {
                 // Label column
                 global::Xamarin.Forms.StackLayout labelLayout = new global::Xamarin.Forms.StackLayout();

@@ -2,8 +2,6 @@ using Xamarin.Forms;
 
 namespace BelroVan.ViewModels.FieldOperations
 {
-	[Xamarin.Forms.Xaml.XamlCompilation(Xamarin.Forms.Xaml.XamlCompilationOptions.Compile)]
-	[Xamarin.Forms.Xaml.XamlFilePath("ViewModels\\FieldOperations\\FieldOperation.xaml")]
 	public partial class FieldOperation : ContentPage
 	{
 		private DataTemplate CreateYieldItemTemplate()

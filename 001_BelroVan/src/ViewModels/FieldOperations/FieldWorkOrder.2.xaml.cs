@@ -28,9 +28,13 @@ namespace BelroVan.ViewModels.FieldOperations
         private void InitializeComponent()
         {
             _fieldWorkOrder = this;
+            // Named as the XAML would name it, so the row templates can find the page.
+            INameScope nameScope = new NameScope();
+            NameScope.SetNameScope(this, nameScope);
+            nameScope.RegisterName("_fieldWorkOrder", this);
 
             NavigationPage.SetHasBackButton(this, false);
-            SetBinding(TitleProperty, "ScreenTitle");
+            this.SetBinding(TitleProperty, "ScreenTitle");
             SetDynamicResource(BackgroundColorProperty, "PageBackgroundColor");
             SetValue(Xamarin.Forms.PlatformConfiguration.iOSSpecific.Page.UseSafeAreaProperty, true);
 

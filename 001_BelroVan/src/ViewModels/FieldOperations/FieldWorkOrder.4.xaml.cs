@@ -8,7 +8,6 @@ using Xamarin.Forms.Xaml;
 
 namespace BelroVan.ViewModels.FieldOperations
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class FieldWorkOrder : ContentPage
     {
         private DataTemplate CreateProductItemTemplate()

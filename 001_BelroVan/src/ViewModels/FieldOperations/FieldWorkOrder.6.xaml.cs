@@ -5,8 +5,11 @@ namespace BelroVan.ViewModels.FieldOperations
 {
     public partial class FieldWorkOrder : ContentPage
     {
-        private sealed partial class avk
+        private sealed partial class BlendCellTemplate
         {
+            internal object[] parentValues;
+            internal FieldWorkOrder root;
+
             /// <summary>
             /// Builds one list row: the blend's label on the left, with Edit and Delete links
             /// pushed to the right end.
@@ -96,6 +99,62 @@ namespace BelroVan.ViewModels.FieldOperations
 
                 return null;
             }
+        }
+
+        /// <summary>
+        /// A seed job's variety and rate (the "TappableCell" of FieldWorkOrder.xaml); a tap edits
+        /// the seed rate held in the row's Tag.
+        /// </summary>
+        private sealed class CropCellTemplate
+        {
+            internal object[] parentValues;
+            internal FieldWorkOrder root;
+
+            internal object LoadDataTemplate()
+            {
+                var row = new StackLayout { Orientation = StackOrientation.Horizontal };
+                var tap = new TapGestureRecognizer();
+                tap.SetBinding(TapGestureRecognizer.CommandProperty, new Binding("BindingContext.EditFieldWorkOrderSeedRateButtonPressed", source: root));
+                tap.SetBinding(TapGestureRecognizer.CommandParameterProperty, "Tag");
+                row.GestureRecognizers.Add(tap);
+                var label = new Label { FontAttributes = FontAttributes.Bold };
+                label.SetBinding(Label.TextProperty, "label");
+                row.Children.Add(label);
+                row.Children.Add(CreateArrowLabel());
+                return row;
+            }
+        }
+
+        /// <summary>
+        /// The crop and variety of any other job (the "EditCell" of FieldWorkOrder.xaml).
+        /// </summary>
+        private sealed class OtherCropCellTemplate
+        {
+            internal object[] parentValues;
+            internal FieldWorkOrder root;
+
+            internal object LoadDataTemplate()
+            {
+                var label = new Label { FontAttributes = FontAttributes.Bold };
+                label.SetBinding(Label.TextProperty, "Label");
+                return new StackLayout { Orientation = StackOrientation.Horizontal, Children = { label } };
+            }
+        }
+
+        private sealed class ProductCellTemplate
+        {
+            internal object[] parentValues;
+            internal FieldWorkOrder root;
+
+            internal object LoadDataTemplate() => root.CreateProductItemTemplate().CreateContent();
+        }
+
+        private sealed class FertilizerCellTemplate
+        {
+            internal object[] parentValues;
+            internal FieldWorkOrder root;
+
+            internal object LoadDataTemplate() => root.CreateFertilizerItemTemplate().CreateContent();
         }
     }
 }
