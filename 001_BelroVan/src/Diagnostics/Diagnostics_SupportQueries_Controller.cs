@@ -12,7 +12,7 @@ namespace BelroVan.Diagnostics
 
         public ClientDeviceUser clientDeviceUser { get; set; }
 
-        public WelteToServer WelteToServer { get; set; }
+        public CropRecordsServer WelteToServer { get; set; }
 
         private string clientDeviceVersion = "";
 
@@ -24,7 +24,7 @@ namespace BelroVan.Diagnostics
         #endregion
 
         public Diagnostics_SupportQueries_Controller(ClientDeviceUser clientDeviceUser,
-            WelteToServer welteToServer, GlobalDatabase globalDatabase, UserDatabase userDatabase, FileSyncDatabase fileSyncDatabase)
+            CropRecordsServer welteToServer, GlobalDatabase globalDatabase, UserDatabase userDatabase, FileSyncDatabase fileSyncDatabase)
         {
             this.clientDeviceUser = clientDeviceUser;
             WelteToServer = welteToServer;
