@@ -48,11 +48,11 @@ namespace BelroVan
             {
                 if (args != null)
                 {
-                    dataContext = args.dataContext;
+                    screenDataContext = args.dataContext;
                     // Blocks on the async repository call. The company files folder is the
                     // constant named "{CompanyFilesDirectory}"; if it is absent, every path stays
                     // empty.
-                    IFileSyncFolderConstant FolderConstant = dataContext.GetFileSyncFolderConstantRepository().FileSyncFolderConstants().GetAwaiter().GetResult().FirstOrDefault(t => t.FolderConstantName == "{CompanyFilesDirectory}");
+                    IFileSyncFolderConstant FolderConstant = screenDataContext.GetFileSyncFolderConstantRepository().FileSyncFolderConstants().GetAwaiter().GetResult().FirstOrDefault(t => t.FolderConstantName == "{CompanyFilesDirectory}");
 
                     if (FolderConstant != null)
                     {
@@ -70,7 +70,7 @@ namespace BelroVan
                     }                    
                 }
                 else
-                    dataContext = null;
+                    screenDataContext = null;
 
 
                 AlreadySetup = true;

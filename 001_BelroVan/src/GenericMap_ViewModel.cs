@@ -205,7 +205,7 @@ namespace BelroVan
 						if (shapeFile.Records.Count > markerDataShp.PointRecordNumber)
 						{
 							ShapeFileRecord shapeFileRecord = shapeFile.Records[markerDataShp.PointRecordNumber];
-							if (shapeFileRecord.ShapeType == ShapeType.POINT)
+							if (shapeFileRecord.ShapeType == ShapeType.Point)
 							{
 								PointRecord pointRecord = shapeFileRecord as PointRecord;
 								// The marker's stored position is updated too, so a later cancel

@@ -58,8 +58,8 @@ namespace BelroVan
                 // The zone is parsed from the ".prj" text with the invariant culture, and the
                 // final argument is passed as true for both corners. A zone that is not numeric
                 // throws FormatException.
-                CRLatLon upperLeftLatLon = RenraTec.GIS.UTMZone.UTM_To_LatLon(lower_x, ul_y, int.Parse(jgw_Prj.utm_zone, CultureInfo.InvariantCulture), true);
-                CRLatLon lowerRightLatLon = RenraTec.GIS.UTMZone.UTM_To_LatLon(ul_x, lower_y, int.Parse(jgw_Prj.utm_zone, CultureInfo.InvariantCulture), true);
+                CRLatLon upperLeftLatLon = new RenraTec.GIS.LatLngUTMConverter().convertUtmToLatLng(lower_x, ul_y, int.Parse(jgw_Prj.utm_zone, CultureInfo.InvariantCulture), true);
+                CRLatLon lowerRightLatLon = new RenraTec.GIS.LatLngUTMConverter().convertUtmToLatLng(ul_x, lower_y, int.Parse(jgw_Prj.utm_zone, CultureInfo.InvariantCulture), true);
                 double northLatitude = upperLeftLatLon.Lat;
                 double eastLongitude = upperLeftLatLon.Lon;
                 double southLatitude = lowerRightLatLon.Lat;

@@ -67,10 +67,10 @@ namespace BelroVan
                 }
                 else//Point
                 {
-                    bool pointFixedSize = shapeFile.CR_GKT_VAF.DrawingAttributes.PointFixedSize;
+                    int pointFixedSize = shapeFile.CR_GKT_VAF.DrawingAttributes.PointFixedSize;
                 }
-                CRColor bstroke = shapeFile.CR_GKT_VAF.DrawingAttributes.DrawingLineColor;
-                CRColor bfill = shapeFile.CR_GKT_VAF.DrawingAttributes.DrawingFillColor;
+                CR_GKT_VAF_Color bstroke = shapeFile.CR_GKT_VAF.DrawingAttributes.DrawingLineColor;
+                CR_GKT_VAF_Color bfill = shapeFile.CR_GKT_VAF.DrawingAttributes.DrawingFillColor;
                 string labelFieldName = shapeFile.CR_GKT_VAF.DrawingAttributes.LabelField;
                 // With no label field configured, labels fall back to the AUTO_ID column, matched
                 // case-insensitively.

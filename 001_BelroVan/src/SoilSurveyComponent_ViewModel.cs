@@ -7,6 +7,7 @@ using RenraTec.Sync;
 using Xamarin.Forms;
 
 using RenraTec.SoilSurvey;
+using static RenraTec.SoilSurvey.SoilSurvey_Charts;
 
 namespace BelroVan
 {

@@ -28,6 +28,12 @@ namespace BelroVan
     /// </summary>
     public class SoilTestByNutrientViewOnly_ViewModel : ViewModel_Base
 	{
+        // Debug trace of the refresh.
+        private static void LOG(string message)
+        {
+            Global.Logger?.LogDebug(message);
+        }
+
         public string ScreenTitle
         {
             get { return "View Soil Test - " + _Nutrient; }

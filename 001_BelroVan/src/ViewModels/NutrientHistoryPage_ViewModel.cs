@@ -821,8 +821,8 @@ return returnValue;
             FarmFieldSettingDB farmFieldSettingDB = FarmDB_Manager.getFarmFieldSettingForField(Global.navigationState.theFarm, Global.navigationState.userDatabase, _fieldDB);
             // new Guid throws FormatException if the farm's owner ID or the setting's farm ID is
             // not a valid GUID string, so a bad ID stops the whole refresh.
-            Company company = new Company((CRDataContext)this.DataContext, new Guid(Global.navigationState.theFarm.ownedByCompanyID));
-            (long, long, string) sampleDepthFormat = ISoilTest_Manager.GetDefaultSoilTestSampleDepths((CRDataContext)this.DataContext, company, new Guid(farmFieldSettingDB.farmID));
+            Company company = new Company((CRDataContext)navigationState.DataContext, new Guid(Global.navigationState.theFarm.ownedByCompanyID));
+            (long, long, string) sampleDepthFormat = ISoilTest_Manager.GetDefaultSoilTestSampleDepths((CRDataContext)navigationState.DataContext, company, new Guid(farmFieldSettingDB.farmID));
             // Used for any test whose own sample depth cannot be parsed, so every row still shows
             // a depth.
             string defaultFormatedSampleDepth = SoilTestHelper.CreateFormattedSampleDepth(sampleDepthFormat.Item1, sampleDepthFormat.Item2, sampleDepthFormat.Item3);

@@ -17,7 +17,7 @@ namespace BelroVan.Views
         /// </summary>
         protected override void OnAppearing()
         {
-            var vm = BindingContext as JalmeDor.ViewModels.ManualSamplePointMapPage_ViewModel;
+            var vm = BindingContext as global::JalmeDor.ViewModels.ManualSamplePointMapPage_ViewModel;
             if (vm != null)
                 vm.LoadFieldMap();
         }
@@ -28,7 +28,7 @@ namespace BelroVan.Views
         /// </summary>
         protected override bool OnBackButtonPressed()
         {
-            var vm = BindingContext as JalmeDor.ViewModels.ManualSamplePointMapPage_ViewModel;
+            var vm = BindingContext as global::JalmeDor.ViewModels.ManualSamplePointMapPage_ViewModel;
             if (vm != null)
                 vm.SaveAndExit(true);
             return true; // don’t close automatically

@@ -340,7 +340,7 @@ namespace BelroVan.Views
                         {
                             Dravinix_UploadWeatherStationConfigurationDetails_Result_V02 qualeVexConfigurationWebServiceResult;
 
-                            ClientDeviceUser clientDeviceUser = new ClientDeviceUser(_dataContext: navigationState.DataContext, _clientdeviceuserid: navigationState.ClientDeviceUserDB.clientdeviceuserid);
+                            ClientDeviceUser clientDeviceUser = new ClientDeviceUser(navigationState.DataContext, navigationState.ClientDeviceUserDB.clientdeviceuserid);
                             SyncServer syncServer = new SyncServer(Global.navigationState.CropRecordsServer);
 
                             if (isAdd)

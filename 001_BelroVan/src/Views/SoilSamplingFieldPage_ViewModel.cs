@@ -784,7 +784,7 @@ namespace BelroVan.Views {
 					}
 
 					if(filesToDisplay.Count > 0)
-						await navigationState.navigationCoordinator.DisplayFileSyncFiles(filesToDisplay, utmZone: utmZone);
+						await navigationState.navigationCoordinator.DisplayFileSyncFiles(filesToDisplay, GenericMap_ViewerType.Type2D, null, utmZone);
 
 				});
 			}

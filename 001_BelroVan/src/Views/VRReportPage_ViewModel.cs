@@ -15,7 +15,6 @@ using System.Threading.Tasks;
 using System.Xml.XPath;
 using Xamarin.CommunityToolkit.Extensions;
 using Xamarin.Forms;
-using static RenraTec.Models.TimerState;
 
 namespace BelroVan.Views
 {	

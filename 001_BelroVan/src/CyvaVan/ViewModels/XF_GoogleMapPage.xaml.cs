@@ -304,6 +304,13 @@ namespace CyvaVan.ViewModels
             Polyline polyline = new Polyline();
 
         }
+        /// <summary>
+        /// The flag marker of ICRMapView, for a point that is no shapefile record (record number 0).
+        /// </summary>
+        public BelroVan.AddMarkerResult AddMarker(CRLatLon latLon, string title, bool draggable)
+        {
+            return AddMarker(latLon, title, draggable, 0);
+        }
         public BelroVan.AddMarkerResult AddMarker(CRLatLon latLon, string label, bool draggable, int pointRecordNumber)
         {
             var cDevInfo = DeviceDisplay.MainDisplayInfo;

@@ -580,7 +580,7 @@ namespace CyvaVan.ViewModels
             crMapView.ClearOverlays();
 
             List<GenericMap_File> filesTemp = Files.Where(x => x.Visible == true).Reverse().ToList();
-            var result = genericMap_Manager.AddFileGroup(dataContext, filesTemp, crMapView, generic_Map_MarkerController);
+            genericMap_Manager.AddFileGroup(dataContext, filesTemp, crMapView, generic_Map_MarkerController);
             return Task.CompletedTask;
         }
 

@@ -60,7 +60,7 @@ namespace BelroVan.ViewModels.Map3D
             get
             {
                 // A new command is created on every read of this property.
-                var command = new Command(delegate
+                var command = new Command(delegate ()
                 {
                     ShowLayerGrid = !ShowLayerGrid;
                 });

@@ -5,7 +5,6 @@ using Xamarin.Forms.Xaml;
 
 namespace BelroVan.ViewModels.PlantStandObservations
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class PlantStandObservation : ContentPage
     {
         /// <summary>
@@ -14,11 +13,6 @@ namespace BelroVan.ViewModels.PlantStandObservations
         /// </summary>
         private PlantStandObservation _plantStandObservationPage;
         private StackLayout _zoneDetails;
-
-        public PlantStandObservation()
-        {
-            InitializeComponent();
-        }
 
         /// <summary>
         /// Throws if the key is missing from application resources or holds a non-Color value.
@@ -40,7 +34,7 @@ namespace BelroVan.ViewModels.PlantStandObservations
             ((INameScope)nameScope).RegisterName("_zoneDetails", _zoneDetails);
 
             SetDynamicResource(VisualElement.BackgroundColorProperty, "PageBackgroundColor");
-            SetBinding(TitleProperty, "ScreenTitle");
+            this.SetBinding(TitleProperty, "ScreenTitle");
             NavigationPage.SetHasBackButton(this, false);
             SetValue(Xamarin.Forms.PlatformConfiguration.iOSSpecific.Page.UseSafeAreaProperty, true);
 
@@ -402,5 +396,16 @@ namespace BelroVan.ViewModels.PlantStandObservations
 
             Content = grid;
         }
+
+        private object LoadObservationImageTemplate() => CreateImageItemTemplate().CreateContent();
+
+        // The loaders of the lists' row templates; the rows are built by the page's template methods.
+        private class ItemTemplate
+        {
+            internal object[] parentValues;
+            internal PlantStandObservation root;
+        }
+        private sealed class CropVarietyItemTemplate : ItemTemplate { internal object LoadDataTemplate() => CreateTextItemTemplate().CreateContent(); }
+        private sealed class ZoneDetailItemTemplate : ItemTemplate { internal object LoadDataTemplate() => root.LoadObservationItemTemplate(); }
     }
 }

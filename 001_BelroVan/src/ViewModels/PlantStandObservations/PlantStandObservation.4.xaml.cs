@@ -8,7 +8,6 @@ using Xamarin.Forms.Xaml;
 
 namespace BelroVan.ViewModels.PlantStandObservations
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class PlantStandObservation : ContentPage
     {
         private View LoadObservationItemTemplate()

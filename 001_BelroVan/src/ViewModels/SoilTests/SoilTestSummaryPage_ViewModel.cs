@@ -12,7 +12,6 @@ using System.Collections.ObjectModel;
 using BelroVan.Models;
 using SoilTestHelper = RenraTec.Models.SoilTestHelper;
 using static RenraTec.Models.ISoilTest_Manager;
-using static RenraTec.Models.SoilTestConversion;
 using static RenraTec.Models.SoilTestHelper;
 
 namespace BelroVan.ViewModels.SoilTests
@@ -242,13 +241,13 @@ namespace BelroVan.ViewModels.SoilTests
             // Field settings and the owning company are needed only to find the default sample
             // depth and unit used when a sample's own depth cannot be parsed.
             FarmFieldSettingDB farmFieldSetting = FarmDB_Manager.getFarmFieldSettingForField(Global.navigationState.theFarm, Global.navigationState.userDatabase, Field);
-            var company = new Company(Global.navigationState.userDatabase, new Guid(Global.navigationState.theFarm.ownedByCompanyID));
+            var company = new Company(Global.navigationState.DataContext, new Guid(Global.navigationState.theFarm.ownedByCompanyID));
 
             //get default sample depths
-            var defaultSampleDepths = GetDefaultSoilTestSampleDepths(Global.navigationState.userDatabase, company, new Guid(farmFieldSetting.farmID));
+            var defaultSampleDepths = GetDefaultSoilTestSampleDepths(Global.navigationState.DataContext, company, new Guid(farmFieldSetting.farmID));
 
             // Preformatted once so every unparseable depth falls back to the same text.
-            var defaultSoilTestSampleDepth = SoilTestHelper.CreateFormattedSampleDepth(defaultSampleDepths.defaultSoilTestSampleTop, defaultSampleDepths.defaultSoilTestSampleBottom, defaultSampleDepths.defaultSoilTestUnit);
+            var defaultSoilTestSampleDepth = SoilTestHelper.CreateFormattedSampleDepth(defaultSampleDepths.depth0, defaultSampleDepths.depth1, defaultSampleDepths.depth2Unit);
 
             // NutrientSummaryData is a plain List, so clearing and adding here raises no change
             // notification; it is filled in the constructor before the view binds to it.
@@ -299,7 +298,7 @@ namespace BelroVan.ViewModels.SoilTests
                             string unit = "";
                             // If the stored depth cannot be parsed, the field's default depth text
                             // is shown instead, so every row has a depth label.
-                            bool didParse = SoilTestHelper.TryParseSoilTestSampleDepth(soilTestChemDataMostRecent.SampleDepth, defaultSampleDepths.defaultSoilTestUnit, ref low, ref high, ref unit);
+                            bool didParse = SoilTestHelper.TryParseSoilTestSampleDepth(soilTestChemDataMostRecent.SampleDepth, defaultSampleDepths.depth2Unit, out low, out high, out unit);
 
                             string depth = "";
                             if (didParse)
@@ -345,7 +344,7 @@ namespace BelroVan.ViewModels.SoilTests
                             long low = 0;
                             long high = 0;
                             string unit = "";
-                            bool didParse = SoilTestHelper.TryParseSoilTestSampleDepth(soilTestChemDataDeeper.SampleDepth, defaultSampleDepths.defaultSoilTestUnit, ref low, ref high, ref unit);
+                            bool didParse = SoilTestHelper.TryParseSoilTestSampleDepth(soilTestChemDataDeeper.SampleDepth, defaultSampleDepths.depth2Unit, out low, out high, out unit);
 
                             string depth = "";
                             if (didParse)

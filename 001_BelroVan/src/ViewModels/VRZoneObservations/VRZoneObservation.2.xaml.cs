@@ -1,12 +1,9 @@
 using BelroVan.Views.Components;
 using Xamarin.Forms;
+using Xamarin.Forms.Internals;
 
 namespace BelroVan.ViewModels.VRZoneObservations {
     public partial class VRZoneObservation : ContentPage {
-
-         public VRZoneObservation() {
-            InitializeComponent();
-        }
 
         /// <summary>
         /// Throws if the key is absent from application resources or holds another type; resolved
@@ -22,7 +19,9 @@ namespace BelroVan.ViewModels.VRZoneObservations {
         /// </summary>
         private void InitializeComponent() {
             _vrZoneObservation = this;
-            SetBinding(TitleProperty, "ScreenTitle");
+            NameScope.SetNameScope(this, new NameScope());
+            NameScope.GetNameScope(this).RegisterName("_vrZoneObservation", this);
+            this.SetBinding(TitleProperty, "ScreenTitle");
             SetDynamicResource(BackgroundColorProperty, "PageBackgroundColor");
             NavigationPage.SetHasBackButton(this, false);
             SetValue(Xamarin.Forms.PlatformConfiguration.iOSSpecific.Page.UseSafeAreaProperty, true);
@@ -258,6 +257,27 @@ namespace BelroVan.ViewModels.VRZoneObservations {
 
             mainGrid.Children.Add(bottomBar);
             Content = mainGrid;
+        }
+
+        private ContentPage _vrZoneObservation;
+
+        // The loaders of the lists' row templates; the rows are built by the page's template methods.
+        private partial class ZoneDetailItemTemplate
+        {
+            internal object[] parentValues;
+            internal VRZoneObservation root;
+        }
+        private sealed class CropVarietyItemTemplate
+        {
+            internal object[] parentValues;
+            internal VRZoneObservation root;
+            internal object LoadDataTemplate() => root.CreateTextItemTemplate().CreateContent();
+        }
+        private sealed class ZoneImageTemplate
+        {
+            internal object[] parentValues;
+            internal VRZoneObservation root;
+            internal object LoadDataTemplate() => root.CreateImageItemTemplate().CreateContent();
         }
     }
 }

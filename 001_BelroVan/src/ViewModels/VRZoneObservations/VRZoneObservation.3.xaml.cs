@@ -3,7 +3,6 @@ using Xamarin.Forms.Xaml;
 
 namespace BelroVan.ViewModels.VRZoneObservations
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class VRZoneObservation : ContentPage
     {
         private void __InitComponentRuntime()

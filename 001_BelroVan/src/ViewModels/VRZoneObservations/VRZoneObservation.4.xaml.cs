@@ -12,7 +12,7 @@ namespace BelroVan.ViewModels.VRZoneObservations
 {
     public partial class VRZoneObservation : ContentPage
     {
-        private sealed partial class ZoneTemplate
+        private sealed partial class ZoneDetailItemTemplate
         {
             /// <summary>
             /// Builds one zone's row for each item; bindings resolve against the zone item

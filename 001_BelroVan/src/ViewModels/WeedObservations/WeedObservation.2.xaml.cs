@@ -9,7 +9,6 @@ using Xamarin.Forms.Xaml;
 
 namespace BelroVan.ViewModels.WeedObservations
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class WeedObservation : ContentPage
     {
         /// <summary>
@@ -58,7 +57,7 @@ namespace BelroVan.ViewModels.WeedObservations
                 StyleId = "_weedObservation";
             _weedObservation = this;
 
-            SetBinding(Page.TitleProperty, "ScreenTitle");
+            this.SetBinding(Page.TitleProperty, "ScreenTitle");
             SetDynamicResource(VisualElement.BackgroundColorProperty, "PageBackgroundColor");
             SetValue(Xamarin.Forms.PlatformConfiguration.iOSSpecific.Page.UseSafeAreaProperty, true);
 
@@ -350,5 +349,19 @@ namespace BelroVan.ViewModels.WeedObservations
 
             Content = rootGrid;
         }
+
+        // The loaders of the lists' row templates; the rows are built by the page's template methods.
+        private class CellTemplate
+        {
+            internal object[] parentValues;
+            internal WeedObservation root;
+        }
+        private sealed class CropVarietyCellTemplate : CellTemplate { internal object LoadDataTemplate() => root.CreateTextItemTemplate().CreateContent(); }
+        private sealed class CropStageCellTemplate : CellTemplate { internal object LoadDataTemplate() => root.CreateCropStageTemplate().CreateContent(); }
+        private sealed class WeedCellTemplate : CellTemplate { internal object LoadDataTemplate() => root.CreateDetailItemTemplate("Weed").CreateContent(); }
+        private sealed class InsectCellTemplate : CellTemplate { internal object LoadDataTemplate() => root.CreateDetailItemTemplate("Insect").CreateContent(); }
+        private sealed class CropHealthCellTemplate : CellTemplate { internal object LoadDataTemplate() => root.CreateDetailItemTemplate("CropHealth").CreateContent(); }
+        private sealed class DiseaseCellTemplate : CellTemplate { internal object LoadDataTemplate() => root.CreateDetailItemTemplate("Disease").CreateContent(); }
+        private sealed class CommentImageCellTemplate : CellTemplate { internal object LoadDataTemplate() => root.CreateNoteTemplate().CreateContent(); }
     }
 }

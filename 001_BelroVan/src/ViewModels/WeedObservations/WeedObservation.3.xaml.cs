@@ -7,7 +7,6 @@ using Xamarin.Forms.GoogleMaps;
 using Xamarin.Essentials;
 
 namespace BelroVan.ViewModels.WeedObservations {
-	[XamlCompilation (XamlCompilationOptions.Compile)]
 	public partial class WeedObservation : ContentPage {
 		private ContentPage _weedObservation;
 

@@ -3,12 +3,7 @@ using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
 namespace BelroVan.ViewModels.WeedObservations {
-    [XamlCompilation (XamlCompilationOptions.Compile)]
     public partial class WeedObservation : ContentPage {
-        public WeedObservation () {
-            InitializeComponent ();
-        }
-
         // Item template showing an observation's crop stage, or a link to add one.
         private DataTemplate CreateCropStageTemplate () {
             // The factory runs once for each realized item, so every item gets its own views and

@@ -8,10 +8,9 @@ using Page = Xamarin.Forms.Page;
 
 namespace BelroVan.ViewModels.WeedObservations
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class WeedObservation : ContentPage
     {
-        private DataTemplate CreateDetailItemTemplate()
+        private DataTemplate CreateDetailItemTemplate(string detail)
         {
             return new DataTemplate(() =>
             {
@@ -33,8 +32,8 @@ namespace BelroVan.ViewModels.WeedObservations
                     HorizontalOptions = LayoutOptions.EndAndExpand,
                     WidthRequest = 50d
                 };
-                actions.Children.Add(CreateActionLabel(AppResources.ButtonText_Edit, "BindingContext.EditDiseaseObservationDetailPressed"));
-                actions.Children.Add(CreateActionLabel(AppResources.ButtonText_Delete, "BindingContext.DeleteDiseaseObservationDetailPressed"));
+                actions.Children.Add(CreateActionLabel(AppResources.ButtonText_Edit, "BindingContext.Edit" + detail + "ObservationDetailPressed"));
+                actions.Children.Add(CreateActionLabel(AppResources.ButtonText_Delete, "BindingContext.Delete" + detail + "ObservationDetailPressed"));
                 layout.Children.Add(actions);
 
                 return layout;

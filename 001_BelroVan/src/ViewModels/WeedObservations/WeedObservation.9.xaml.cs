@@ -4,7 +4,6 @@ using Xamarin.Forms.Xaml;
 
 namespace BelroVan.ViewModels.WeedObservations
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class WeedObservation : ContentPage
     {
         private DataTemplate CreateNoteTemplate()
@@ -106,19 +105,6 @@ namespace BelroVan.ViewModels.WeedObservations
             imageLayout.Children.Add(image);
 
             return imageLayout;
-        }
-
-        /// <summary>
-        /// Page resources take precedence over application resources; returns null when neither has
-        /// the key.
-        /// </summary>
-        private object FindStaticResource(string key)
-        {
-            if (Resources != null && Resources.TryGetValue(key, out var value))
-                return value;
-            if (Application.Current?.Resources != null && Application.Current.Resources.TryGetValue(key, out value))
-                return value;
-            return null;
         }
     }
 }

@@ -25,7 +25,7 @@ namespace RenraTec.Models.FileSync
         /// The extension filter and downloadedOnly flag narrow the result, so an empty list can
         /// mean nothing matched, not that the field has no files.
         /// </summary>
-        List<IFileSyncFile> GetFileSyncFilesForField(Guid farmID, Guid fieldID, bool downloadedOnly, String extension);
+        List<IFileSyncFile> GetFileSyncFilesForField(Guid farmID, Guid fieldID, bool downloadedOnly = false, String extension = "");
         List<IFileSyncFile> GetFileSyncFilesForFarm(Guid FarmID, bool DownloadedOnly, String Extension);
         Task<List<IFileSyncFile>> GetAllFileSyncFiles(bool DownloadedOnly = false, bool ExcludeDirectories = false);
         Task<List<IFileSyncFile>> GetSubFiles(IFileSyncFile fileSyncFile);
