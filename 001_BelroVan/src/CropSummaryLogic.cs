@@ -1,7 +1,9 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using RenraTec.Helper;
 using Microsoft.Extensions.Logging;
+using RenraTec.Helper;
 
 
 namespace BelroVan
