@@ -857,7 +857,7 @@ namespace BelroVan.Views {
 			var fileSyncFilesForField = fileSyncFileRepository.GetFileSyncFilesForField(new Guid(Global.navigationState.theFarm.farmID), new Guid(this.FieldData.fieldID), true);
 			// A field with no synced files has no folders to write manual points into.
 			if(fileSyncFilesForField.Count == 0) {
-				await navigationState.navigationCoordinator.DisplayMessage("Warning", "Folder structure is missing for this field - no manual points can be generated");
+				await navigationState.navigationCoordinator.DisplayMessage("Warning", "Folder structure is missing for this field - no manual points can be generated", "Ok");
 				return;
 			}
 
