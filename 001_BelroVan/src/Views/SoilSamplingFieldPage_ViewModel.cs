@@ -784,7 +784,7 @@ namespace BelroVan.Views {
 					}
 
 					if(filesToDisplay.Count > 0)
-						await navigationState.navigationCoordinator.DisplayFileSyncFiles(filesToDisplay, utmZone: utmZone);
+						await navigationState.navigationCoordinator.DisplayFileSyncFiles(filesToDisplay, GenericMap_ViewerType.Type2D, null, utmZone);
 
 				});
 			}
@@ -857,7 +857,7 @@ namespace BelroVan.Views {
 			var fileSyncFilesForField = fileSyncFileRepository.GetFileSyncFilesForField(new Guid(Global.navigationState.theFarm.farmID), new Guid(this.FieldData.fieldID), true);
 			// A field with no synced files has no folders to write manual points into.
 			if(fileSyncFilesForField.Count == 0) {
-				await navigationState.navigationCoordinator.DisplayMessage("Warning", "Folder structure is missing for this field - no manual points can be generated");
+				await navigationState.navigationCoordinator.DisplayMessage("Warning", "Folder structure is missing for this field - no manual points can be generated", "Ok");
 				return;
 			}
 
