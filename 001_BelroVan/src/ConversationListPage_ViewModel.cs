@@ -186,7 +186,7 @@ namespace BelroVan
                     ConversationEntryViewModel conversationEntry = conv as ConversationEntryViewModel;
                     
                     if(conversationEntry != null){
-                        Debug.WriteLine("Gotta Delete Conversation: " + conversationEntry.heading);
+                        Debug.WriteLine("Gotta Delete Conversation: " + conversationEntry.Description);
                         // Deletion and the refresh happen only after the user confirms in the
                         // dialog.
                         navigationState.navigationCoordinator.DisplayMessage("Warning", "This entire conversation will be deleted. Are you sure?", "Delete It", "Do Not delete It", async () =>
