@@ -1,6 +1,5 @@
 // Compiled out until CRDataContext.cs and the rest of the data layer are in the build (they
 // wait for NavigationCoordinator); remove the #if then.
-#if BELROVAN_DATA_BUILT
 using System;
 using System.IO;
 using System.Net.Http;
@@ -214,4 +213,3 @@ namespace BelroVan
         }
     }
 }
-#endif

@@ -1,6 +1,5 @@
 // Compiled out until CRDataContext.cs and the rest of the data layer are in the build (they
 // wait for NavigationCoordinator); remove the #if then.
-#if BELROVAN_DATA_BUILT
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -269,4 +268,3 @@ namespace BelroVan
         }
     }
 }
-#endif

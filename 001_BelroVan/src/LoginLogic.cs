@@ -62,7 +62,7 @@ namespace BelroVan
             {
                 var loginResult = Global.navigationState.CropRecordsServer.LogIn2(userName, passwordHash, Global.version, 5000);
 
-                validPassword = loginResult.ResultStatus == RenraTec.Sync.LoginResultEnum.Successful;
+                validPassword = loginResult.ResultStatus == RenraTec.Sync.LoginResultEnum.Success;
             }
 
             if (validPassword == false)

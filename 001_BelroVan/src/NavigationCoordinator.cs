@@ -287,7 +287,7 @@ namespace BelroVan
         /// replaceCurrent and openScreenRequest are accepted for the caller's convenience. Only
         /// selectedFarm affects what happens here.
         /// </summary>
-        public async Task SelectFarm(GlobalFarmDB selectedFarm, bool replaceCurrent, OpenScreenRequest openScreenRequest)
+        public async Task SelectFarm(GlobalFarmDB selectedFarm, bool replaceCurrent, OpenScreenRequest openScreenRequest = null)
         {
             _NavigationState.theGlobalFarm = selectedFarm;
             // A sync runs only if farms were just inserted or no farm is open yet. Otherwise
@@ -298,7 +298,7 @@ namespace BelroVan
                 // not start a second sync.
                 _SyncRequired = false;
 
-                SyncStatus result = (await DisplaySynchronizeScreen(false, true)).state;
+                SyncState result = (await DisplaySynchronizeScreen(false, true)).state;
                 // DisplaySynchronizeScreen pushes its page modally and returns without popping it.
                 // This pop closes it.
                 await AppNavigation.PopModalAsync();
@@ -481,7 +481,7 @@ namespace BelroVan
         /// accept runs AcceptButtonAction and cancel runs CancelButtonAction. Null actions are
         /// skipped.
         /// </summary>
-        public async Task DisplayMessage(string Title, string Message, string CancelButtonText, string AcceptButtonText = null, DisplayMessageButtonPressedDelegate CancelButtonAction = null, DisplayMessageButtonPressedDelegate AcceptButtonAction = null)
+        public async Task DisplayMessage(string Title, string Message, string CancelButtonText = "OK", string AcceptButtonText = null, DisplayMessageButtonPressedDelegate CancelButtonAction = null, DisplayMessageButtonPressedDelegate AcceptButtonAction = null)
         {
 
             if (AcceptButtonText != null)
@@ -551,7 +551,7 @@ namespace BelroVan
         public async Task DisplayFieldListScreen(FieldSelectedEvent _callback, bool placeholder)
         {
             //_callback - receives the selected field
-            BelroVan.ViewModels.MapsAndFiles.FieldList_ViewModel vm = new BelroVan.ViewModels.MapsAndFiles.FieldList_ViewModel(_NavigationState, _callback);
+            FieldList_ViewModel vm = new FieldList_ViewModel(_NavigationState, _callback);
 
             FieldListPage page = new FieldListPage();
             page.BindingContext = vm;
@@ -2815,6 +2815,12 @@ namespace BelroVan
             ContentPage myContentPage = new ContentPage { Content = new WebView { Source = url } };
             await AppNavigation.PushAsync(myContentPage);
         }
+        public async Task DisplaySybebexAcademy()
+        {
+            string url = "https://www.company.example/academy";
+            ContentPage myContentPage = new ContentPage { Content = new WebView { Source = url } };
+            await AppNavigation.PushAsync(myContentPage);
+        }
         public async void DisplayYouTubeChannel()
         {
             string url = "https://www.youtube.com/channel/EXAMPLE_CHANNEL_ID/playlists";
@@ -2929,7 +2935,7 @@ namespace BelroVan
             args.isAdd = isAdding;
             args.fieldDB = fieldDB;
 
-            BelroVan.ViewModels.PlantStandObservations.PlantStandObservation_ViewModel vm = new PlantStandObservation_ViewModel(_NavigationState, args);
+            PlantStandObservation_ViewModel vm = new PlantStandObservation_ViewModel(_NavigationState, args);
             page.BindingContext = vm;
 
             await AppNavigation.PushAsync(page);

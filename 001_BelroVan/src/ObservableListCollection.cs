@@ -1,6 +1,5 @@
 // Compiled out until Interfaces.cs (IOrderable) and the rest of the data layer are in the build
 // (they wait for NavigationCoordinator); remove the #if then.
-#if BELROVAN_DATA_BUILT
 using System;
 using System.Collections.Generic;
 using Xamarin.CommunityToolkit.ObjectModel;
@@ -31,4 +30,3 @@ namespace BelroVan
         }
     }
 }
-#endif

@@ -132,7 +132,7 @@ namespace BelroVan
             SelectFarmsToSyncItems.Clear();
             SyncServer syncServer = new SyncServer(Global.navigationState.CropRecordsServer);
             // A blocking server call that runs on every refresh.
-            FarmPickListResult result = syncServer.getFarmsForUser();
+            GetFarmsForUserResult result = syncServer.getFarmsForUser();
             foreach (GlobalFarmDB globalFarm in result.Farms)
             {
                 SelectFarmsToSyncItem2 SelectFarmsToSyncItem = new SelectFarmsToSyncItem2();

@@ -7,7 +7,6 @@ using RenraTec.Helper;
 using TimeZoneConverter;
 using System.Globalization;
 using ImageCircle.Forms.Plugin.Abstractions;
-using ResComm = RenraTec.Resources.i18n.ResComm;
 
 namespace BelroVan
 {

@@ -350,7 +350,7 @@ namespace BelroVan
 				ts.Hours, ts.Minutes, ts.Seconds, ts.Milliseconds / 10);
 			Global.Logger?.LogInformation("FINISH LOGIN in Sync_CheckIfUserCanLogin: Elapsed Time:" + LoginElapsedTimeString + "; Login result was " + loginResult.ToString());
 
-			if (loginResult == LoginResultEnum.Ok)
+			if (loginResult == LoginResultEnum.Success)
 			{
 				Sync_CheckForUpdates(ss);
 			}
@@ -467,7 +467,7 @@ namespace BelroVan
 				}
 
 				LoginResultEnum loginResult = ss.LoginWithPassword(Password);
-				if (loginResult == LoginResultEnum.Ok)
+				if (loginResult == LoginResultEnum.Success)
 				{
 					// A successful server login still fails the sync if the new password cannot be
 					// saved locally.

@@ -25,7 +25,7 @@ namespace BelroVan
             _cells.Clear();
 
             {
-                string[] fixtures = testcontroller.GetTestFixtures();
+                System.Collections.Generic.List<string> fixtures = testcontroller.GetTestFixtures();
                 foreach (string f in fixtures)
                 {
                     CRCell_SingleLabelButton cell = new CRCell_SingleLabelButton();

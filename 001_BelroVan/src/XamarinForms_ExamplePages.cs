@@ -6,6 +6,7 @@ using Xamarin.Forms.PlatformConfiguration.iOSSpecific;
 
 
 using FormsMaps = Xamarin.Forms.GoogleMaps;
+using NavigationPage = Xamarin.Forms.NavigationPage;
 
 namespace BelroVan
 

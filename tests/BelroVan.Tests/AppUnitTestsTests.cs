@@ -2,7 +2,6 @@
 // layer build only together with NavigationCoordinator and the few screen types they name (see the
 // report of the BelroVan data-layer issue); until those are in the build these tests are compiled
 // out. Remove the #if when they are.
-#if BELROVAN_DATA_BUILT
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -119,4 +118,3 @@ namespace BelroVan.Tests
         }
     }
 }
-#endif

@@ -1,6 +1,8 @@
 using System.Collections.ObjectModel;
 using System.Windows.Input;
 
+using BelroVan;
+using BelroVan.ViewModels;
 using BelroVan.Views;
 using Xamarin.Forms;
 

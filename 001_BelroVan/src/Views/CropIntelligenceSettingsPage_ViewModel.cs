@@ -109,7 +109,7 @@ namespace BelroVan.Views
 		private void LoadScreen()
 		{
 			//GET THE INFORMATION NEEDED.
-			ObvaTraContactDB Contact = FarmContactDB_Manager.ContactDB(navigationState.theFarmContact);
+			ContactDB Contact = FarmContactDB_Manager.ContactDB(navigationState.theFarmContact);
 			string theFarmCompany = navigationState.theFarm.ownedByCompanyID;
 			CompanyDB company = CompanyDB_Manager.getCompany(Global.navigationState.userDatabase, theFarmCompany);
 			CompanyName = company.companyName;

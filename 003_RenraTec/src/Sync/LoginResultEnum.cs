@@ -12,6 +12,7 @@ namespace RenraTec.Sync
         /// </summary>
         Success = 0,
         Failure = 1,
-        ConnectionError = 2
+        ConnectionError = 2,
+        ChangePasswordRequired = 3
     }
 }

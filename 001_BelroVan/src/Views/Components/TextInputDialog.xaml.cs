@@ -2,7 +2,6 @@ using Xamarin.CommunityToolkit.ObjectModel;
 using Xamarin.Forms;
 using Xamarin.Forms.Internals;
 using Xamarin.Forms.Xaml;
-using static BelroVan.Views.General_Components.Dialog;
 
 namespace BelroVan.Views.Components
 {

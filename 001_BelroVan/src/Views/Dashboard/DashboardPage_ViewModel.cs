@@ -425,7 +425,7 @@ namespace BelroVan.Views.Dashboard
                             break;
                     }
                     // Both buttons pop the modal left by the synchronize screen.
-                    await navigationState.navigationCoordinator.DisplayMessage(displayTitle, displayMessage, displayOkButtonMessage, "", okDelegate: async () => await navigationState.navigationCoordinator.PopModal(), cancelDelegate: async () => await navigationState.navigationCoordinator.PopModal());
+                    await navigationState.navigationCoordinator.DisplayMessage(displayTitle, displayMessage, displayOkButtonMessage, "", CancelButtonAction: async () => await navigationState.navigationCoordinator.PopModal(), AcceptButtonAction: async () => await navigationState.navigationCoordinator.PopModal());
 
                 }
                 CommandHandlerIsRunning = false;
