@@ -49,7 +49,7 @@ namespace BelroVan.Views.Chat
                 // At 35 units, the avatar fits inside its 40-unit column with room for the 1-unit
                 // border.
                 _userImage.WidthRequest = _userImage.HeightRequest = 35;
-                _userImage.SetBinding(Image.SourceProperty, new Binding("UserImage"));
+                _userImage.SetBinding(Xamarin.Forms.Image.SourceProperty, new Binding("UserImage"));
                 _mainGrid.Children.Add(_userImage, 2, 1);
 
                 Frame _outMessageFrame = new Frame()

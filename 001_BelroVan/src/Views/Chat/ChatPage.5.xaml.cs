@@ -7,11 +7,9 @@ using ImageCircle.Forms.Plugin.Abstractions;
 using Xamarin.Essentials;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-using Geocoding = Xamarin.Essentials.Geocoding;
 
 namespace BelroVan.Views.Chat
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class ChatPage: ContentPage
     {
         /// <summary>
@@ -64,7 +62,7 @@ namespace BelroVan.Views.Chat
                 };
                 Grid.SetRow(userImage, 1);
                 Grid.SetColumn(userImage, 0);
-                userImage.SetBinding(Image.SourceProperty, new Binding("UserImage"));
+                userImage.SetBinding(Xamarin.Forms.Image.SourceProperty, new Binding("UserImage"));
                 grid.Children.Add(userImage);
 
                 var messageFrame = new Frame
