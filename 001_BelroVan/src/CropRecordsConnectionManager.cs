@@ -18,7 +18,7 @@ namespace BelroVan
             get { return _cropRecordsConnection; }
         }
 
-        public static async Task<bool> ConnectWithToken()
+        public static async Task<bool> ConnectWithToken(string token)
         {
             // The completion source turns the connected/failed events into one bool result.
             var tcs = new TaskCompletionSource<bool>();
@@ -27,9 +27,9 @@ namespace BelroVan
             var devicePlatform = Global.platform == "iOS" ? MiveNex.Platform.iOS : MiveNex.Platform.Android;
 
             TaskFactory factory = new TaskFactory(TaskScheduler.Default);
-            await factory.StartNew(() =>
+            await factory.StartNew(async () =>
             {
-                Global.cropRecordsConnection = null;
+                Global.cropRecordsConnection = new CropRecordsConnection(Global.navigationState.ClientDeviceUserDB.clientdeviceid, Global.navigationState.ClientDeviceUserDB.username, Global.MiveNexKey, devicePlatform);
                 Global.cropRecordsConnection.OnHubConnected += async cropRecordsUser =>
                 {
                     // The user is stored, contact details loaded and the push token registered
@@ -44,6 +44,14 @@ namespace BelroVan
                 {
                     tcs.SetResult(false);
                 };
+                try
+                {
+                    await Global.cropRecordsConnection.ConnectWithToken(token, "https://" + Global.navigationState.ServerAddress, "https://" + Global.navigationState.ServerAddress + "/login").ConfigureAwait(true);
+                }
+                catch (Exception)
+                {
+                    tcs.SetResult(false);
+                }
             }).ConfigureAwait(true);
             return t1.Result;
         }
