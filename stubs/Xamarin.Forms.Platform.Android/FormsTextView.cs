@@ -180,6 +180,10 @@ namespace Xamarin.Forms.Platform.Android
                     Add(sb, "", "tab", tab.Title + (tab == tabbed.CurrentPage ? " *" : ""), new Item { Tap = () => tabbed.CurrentPage = tab });
                 }
             }
+            foreach (View titleView in chain.Select(p => NavigationPage.GetTitleView(p)).Where(v => v != null))
+            {
+                Walk(titleView, sb, "", false);
+            }
             foreach (ToolbarItem tool in chain.SelectMany(p => p.ToolbarItems))
             {
                 Add(sb, "", "tool", tool.Text + Disabled(tool.IsEnabled), new Item { Tap = ((IMenuItemController)tool).Activate });
@@ -251,6 +255,17 @@ namespace Xamarin.Forms.Platform.Android
                 }
             }
             return null;
+        }
+
+        /// <summary>A row whose template puts its tap gesture on an inner view: the first such view's tap.</summary>
+        static Action TapDown(Element element)
+        {
+            TapGestureRecognizer tap = TapOf(element);
+            if (tap != null)
+            {
+                return () => tap.SendTapped((View)element);
+            }
+            return ((IElementController)element).LogicalChildren.Select(TapDown).FirstOrDefault(a => a != null);
         }
 
         static void Focused(VisualElement element, bool focused)
@@ -459,7 +474,7 @@ namespace Xamarin.Forms.Platform.Android
                 {
                     tap = () => selectable.SelectedItem = selected;
                 }
-                Add(sb, indent, "row", Texts(view), new Item { Tap = tap ?? TapUp(view) });
+                Add(sb, indent, "row", Texts(view), new Item { Tap = tap ?? TapUp(view) ?? TapDown(view) });
                 Walk(view, sb, indent + "    ", true);
             }
             if (!any && itemsView.EmptyView != null)
