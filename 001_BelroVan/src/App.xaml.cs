@@ -4,6 +4,7 @@ using Xamarin.Forms;
 
 namespace BelroVan
 {
+    [Xamarin.Forms.Xaml.XamlCompilation(Xamarin.Forms.Xaml.XamlCompilationOptions.Compile)]
     public partial class App : Application
     {
         public static int screenHeight;

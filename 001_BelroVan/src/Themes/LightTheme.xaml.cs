@@ -1,5 +1,6 @@
 namespace BelroVan.Themes
 {
+    [Xamarin.Forms.Xaml.XamlCompilation(Xamarin.Forms.Xaml.XamlCompilationOptions.Compile)]
     public partial class LightTheme : Xamarin.Forms.ResourceDictionary
     {
         /// <summary>
