@@ -19,7 +19,7 @@ namespace Xamarin.Forms.GoogleMaps
     {
         const double MetersPerKilometer = 1000.0;
 
-        public Distance(double meters) { Meters = meters; }
+        Distance(double meters) { Meters = meters; }
         public double Meters { get; }
 
         public static Distance FromMeters(double meters) => new Distance(meters);
@@ -42,7 +42,7 @@ namespace Xamarin.Forms.GoogleMaps
     {
         const double EarthCircumferenceKm = 40075.016;
 
-        public MapSpan(Position center, double latitudeDegrees, double longitudeDegrees)
+        MapSpan(Position center, double latitudeDegrees, double longitudeDegrees)
         {
             Center = center;
             LatitudeDegrees = latitudeDegrees;

@@ -1,5 +1,5 @@
 // Stands in for Xamarin.Forms.GoogleMaps' Map view: it keeps its pins, polygons, ground overlays,
-// settings and camera; nothing draws. The platform raises its events through the Send* methods.
+// settings and camera; nothing draws, and nothing here raises its events.
 using System;
 using System.Collections.ObjectModel;
 using Xamarin.Forms;
@@ -60,28 +60,12 @@ namespace Xamarin.Forms.GoogleMaps
         {
             VisibleRegion = MapSpan.FromCenterAndZoom(cameraUpdate.Position, cameraUpdate.Zoom);
         }
-
-        public bool SendPinClicked(Pin pin)
-        {
-            var args = new PinClickedEventArgs(pin);
-            PinClicked?.Invoke(this, args);
-            return args.Handled;
-        }
-
-        public void SendMapClicked(Position point) => MapClicked?.Invoke(this, new MapClickedEventArgs(point));
-
-        public void SendPinDragStart(Pin pin) => PinDragStart?.Invoke(this, new PinDragEventArgs(pin));
-
-        public void SendPinDragging(Pin pin) => PinDragging?.Invoke(this, new PinDragEventArgs(pin));
-
-        public void SendPinDragEnd(Pin pin) => PinDragEnd?.Invoke(this, new PinDragEventArgs(pin));
     }
 
     public class PinClickedEventArgs : EventArgs
     {
         public PinClickedEventArgs(Pin pin) { Pin = pin; }
         public Pin Pin { get; }
-        public bool Handled { get; set; }
     }
 
     public class MapClickedEventArgs : EventArgs

@@ -25,13 +25,10 @@ namespace Xamarin.Forms.GoogleMaps
         public object Tag { get; set; }
 
         public event EventHandler Clicked;
-
-        public void SendTap() => Clicked?.Invoke(this, EventArgs.Empty);
     }
 
     public class Polyline
     {
-        public IList<Position> Positions { get; } = new List<Position>();
     }
 
     public class GroundOverlay
