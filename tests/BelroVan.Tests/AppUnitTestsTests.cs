@@ -20,7 +20,7 @@ namespace BelroVan.Tests
         /// Signed in as the app is after login: data folders in a new temp folder, the global
         /// database, then a device user whose user database starts from the bundled one.
         /// </summary>
-        static async Task<GlobalDatabase> SignIn()
+        internal static async Task<GlobalDatabase> SignIn()
         {
             string root = Path.Combine(Path.GetTempPath(), "BelroVanTests", Guid.NewGuid().ToString());
             Directory.CreateDirectory(root);
