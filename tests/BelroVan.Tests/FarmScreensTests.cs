@@ -1,7 +1,5 @@
 // Farm management and field jobs, run the way the app joins them: NavigationCoordinator opens the
 // page, the test presses its view model's commands, and the user database is then read back.
-// Compiled out, as AppUnitTestsTests is, until the data layer and NavigationCoordinator build.
-#if BELROVAN_DATA_BUILT
 using System;
 using System.IO;
 using System.Linq;
@@ -123,4 +121,3 @@ namespace BelroVan.Tests
         });
     }
 }
-#endif
