@@ -3,9 +3,6 @@ using System.Threading.Tasks;
 using Xamarin.Forms;
 using Xunit;
 
-// The app keeps its signed-in state in statics (Global.navigationState), so its tests run one at a time.
-[assembly: CollectionBehavior(DisableTestParallelization = true)]
-
 namespace BelroVan.Tests
 {
     /// <summary>
