@@ -14,7 +14,6 @@ using Xunit;
 
 namespace BelroVan.Tests
 {
-    [Collection("Global")]
     public class AppUnitTestsTests
     {
         /// <summary>

@@ -5,7 +5,6 @@ using Xunit;
 
 namespace BelroVan.Tests
 {
-    [Collection("Global")]
     public class PhotoTests
     {
         class Screen : ViewModel_Base
