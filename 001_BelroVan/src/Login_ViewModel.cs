@@ -225,9 +225,8 @@ namespace BelroVan
                                 // AccountSetupInProgress is not reset.
                                 if (!createFarmResult.Errors && createFarmResult.Result.Success)
                                 {
-                                    // PasswordIsHashed is passed as it stands, while the password
-                                    // argument here is already hashed.
-                                    var loginResult = await Login(NewUserName, _hashedPassword, PasswordIsHashed);
+                                    // The password argument here is already hashed.
+                                    var loginResult = await Login(NewUserName, _hashedPassword, true);
                                     if (loginResult.Success)
                                     {
                                         if (!loginResult.TermsOfUseAccepted)

@@ -67,7 +67,8 @@ namespace CropPro_Android
 
     /// <summary>
     /// Sets the app's globals when the login page first shows: the data folder (the app's own
-    /// files folder), its temp folder, the debug log that NLog writes, and a new navigation state.
+    /// files folder), its temp folder, the debug log that NLog writes, a new navigation state and
+    /// the server address setting.
     /// </summary>
     public class GlobalInitializer : IGlobalInitializer
     {
@@ -87,6 +88,15 @@ namespace CropPro_Android
             Global.Logger = new CRAppLogger2(debugFilePath, Global.version);
 
             Global.navigationState = new NavigationState();
+
+            // CROPPRO_SERVER, when set, is stored as the app's server address (host:port, without https://).
+            string server = System.Environment.GetEnvironmentVariable("CROPPRO_SERVER");
+            if (!string.IsNullOrEmpty(server))
+            {
+                var globalDatabase = new GlobalDatabase();
+                globalDatabase.init(false);
+                globalDatabase.getGlobalConnection().Execute("update GlobalInfoDB set serverAddress=?", server);
+            }
         }
     }
 

@@ -20,7 +20,8 @@ namespace Android.App
         /// <summary>
         /// As the Android runtime does when the app's process starts, HOME becomes the app's own
         /// files folder (data/PACKAGE/files under ANDROID_DATA, by default under the user's local
-        /// application data), so the Personal folder is where the app keeps its files.
+        /// application data) and the Personal folder (HOME/Documents on .NET 8 and later, which
+        /// GetFolderPath answers only when it exists) is where the app keeps its files.
         /// </summary>
         static Context Start()
         {
@@ -28,7 +29,7 @@ namespace Android.App
             string data = System.Environment.GetEnvironmentVariable("ANDROID_DATA")
                 ?? Path.Combine(System.Environment.GetFolderPath(System.Environment.SpecialFolder.LocalApplicationData), "android");
             string files = Path.Combine(data, "data", application.PackageName, "files");
-            Directory.CreateDirectory(files);
+            Directory.CreateDirectory(Path.Combine(files, "Documents"));
             System.Environment.SetEnvironmentVariable("HOME", files);
             return application;
         }

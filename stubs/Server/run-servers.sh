@@ -13,7 +13,8 @@ here="$(cd "$(dirname "$0")" && pwd)"
 dir="${SERVERS_DIR:-$here/.run}"
 port="${SERVER_PORT:-5443}"
 s3port="${S3_PORT:-5444}"
-trusted=/usr/local/share/ca-certificates/croppro-server.crt
+# one trusted file per state folder, so servers started from several checkouts are all trusted
+trusted=/usr/local/share/ca-certificates/croppro-server-$(echo "$dir" | cksum | cut -d' ' -f1).crt
 
 stop_pid() {
     if [ -f "$dir/$1.pid" ]; then
