@@ -253,6 +253,22 @@ namespace Xamarin.Forms.Platform.Android
             return null;
         }
 
+        /// <summary>A tap on a row whose own view has no tap gesture lands on the outermost one inside it.</summary>
+        static Action TapIn(View row)
+        {
+            var level = new List<Element> { row };
+            while (level.Count > 0)
+            {
+                Element found = level.FirstOrDefault(e => TapOf(e) != null);
+                if (found != null)
+                {
+                    return TapUp(found);
+                }
+                level = level.Where(e => !(e is VisualElement ve) || ve.IsVisible).SelectMany(e => ((IElementController)e).LogicalChildren).ToList();
+            }
+            return null;
+        }
+
         static void Focused(VisualElement element, bool focused)
         {
             ((IVisualElementController)element).SetValueFromRenderer(VisualElement.IsFocusedPropertyKey, focused);
@@ -459,7 +475,7 @@ namespace Xamarin.Forms.Platform.Android
                 {
                     tap = () => selectable.SelectedItem = selected;
                 }
-                Add(sb, indent, "row", Texts(view), new Item { Tap = tap ?? TapUp(view) });
+                Add(sb, indent, "row", Texts(view), new Item { Tap = tap ?? TapUp(view) ?? TapIn(view) });
                 Walk(view, sb, indent + "    ", true);
             }
             if (!any && itemsView.EmptyView != null)
