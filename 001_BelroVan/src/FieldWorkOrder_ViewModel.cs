@@ -347,6 +347,7 @@ namespace BelroVan
             set
             {
                 _fieldWorkType = value;
+                FieldWorkTypeTextChanged(null, value);
                 OnPropertyChanged(nameof(FieldWorkType));
             }
         }
