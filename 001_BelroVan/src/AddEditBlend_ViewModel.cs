@@ -215,8 +215,8 @@ namespace BelroVan
         {
 
 
-            // Units, period and percentages are written through the Blend wrapper, while
-            // fertilizer IDs go straight onto blendDB.
+            // Units, period and percentages are scaled through the Blend wrapper and copied back
+            // onto blendDB, while fertilizer IDs go straight onto blendDB.
             blend.DefaultUnits = BlendUnits;
             blend.ApplicationPeriod = ApplicationPeriod;
 
@@ -233,6 +233,14 @@ namespace BelroVan
             blend.FertilizerPct5 = ProductCells[4].Percent;
             blendDB.fertilizerID6 = ProductCells[5].Fertilizer == null ? Guid.Empty.ToString() : ProductCells[5].Fertilizer.fertilizerID;
             blend.FertilizerPct6 = ProductCells[5].Percent;
+            blendDB.defaultUnits = blend.DefaultUnits;
+            blendDB.applicationPeriod = blend.ApplicationPeriod;
+            blendDB.fertilizerPct1 = ((Blend)blend).FertilizerPct1Unscaled;
+            blendDB.fertilizerPct2 = ((Blend)blend).FertilizerPct2Unscaled;
+            blendDB.fertilizerPct3 = ((Blend)blend).FertilizerPct3Unscaled;
+            blendDB.fertilizerPct4 = ((Blend)blend).FertilizerPct4Unscaled;
+            blendDB.fertilizerPct5 = ((Blend)blend).FertilizerPct5Unscaled;
+            blendDB.fertilizerPct6 = ((Blend)blend).FertilizerPct6Unscaled;
 
 
 
