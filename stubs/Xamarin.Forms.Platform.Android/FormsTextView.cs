@@ -452,7 +452,10 @@ namespace Xamarin.Forms.Platform.Android
             }
         }
 
-        /// <summary>CollectionView and CarouselView rows: each item's view is made once from the item template.</summary>
+        /// <summary>
+        /// CollectionView and CarouselView rows: each item's view is made once from the item template. A tap
+        /// gesture in the row takes the tap before the row's selection, as on a phone.
+        /// </summary>
         static void WalkItems(ItemsView itemsView, StringBuilder sb, string indent)
         {
             Dictionary<object, View> views = itemViews.GetOrCreateValue(itemsView);
@@ -475,7 +478,7 @@ namespace Xamarin.Forms.Platform.Android
                 {
                     tap = () => selectable.SelectedItem = selected;
                 }
-                Add(sb, indent, "row", Texts(view), new Item { Tap = tap ?? TapUp(view) ?? TapIn(view) });
+                Add(sb, indent, "row", Texts(view), new Item { Tap = TapUp(view) ?? TapIn(view) ?? tap });
                 Walk(view, sb, indent + "    ", true);
             }
             if (!any && itemsView.EmptyView != null)
