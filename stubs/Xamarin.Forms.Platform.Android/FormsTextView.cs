@@ -1,5 +1,5 @@
 // Stand-in for the phone's screen: a text view of the current Xamarin.Forms page. It shows the page's
-// title and its visible labels, buttons, entries, pickers, switches, list and table rows, numbered,
+// title, its title view and its visible labels, buttons, entries, pickers, switches, list and table rows, numbered,
 // and any alert, action sheet or prompt with its choices; it takes typed actions (tap, type, pick,
 // toggle, answer, back) and does them through the same calls the Android renderers make. Pages that
 // come on screen are sent Appearing, pages that leave it Disappearing, as on a phone.
@@ -183,6 +183,10 @@ namespace Xamarin.Forms.Platform.Android
             foreach (ToolbarItem tool in chain.SelectMany(p => p.ToolbarItems))
             {
                 Add(sb, "", "tool", tool.Text + Disabled(tool.IsEnabled), new Item { Tap = ((IMenuItemController)tool).Activate });
+            }
+            foreach (View titleView in chain.Select(NavigationPage.GetTitleView).Where(v => v != null))
+            {
+                Walk(titleView, sb, "", false);
             }
             if (leaf.IsBusy)
             {
