@@ -1,5 +1,5 @@
 // Stand-in for the phone's screen: a text view of the current Xamarin.Forms page. It shows the page's
-// title and its visible labels, buttons, entries, pickers, switches, list and table rows, numbered,
+// title, its title view and its visible labels, buttons, entries, pickers, switches, list and table rows, numbered,
 // and any alert, action sheet or prompt with its choices; it takes typed actions (tap, type, pick,
 // toggle, answer, back) and does them through the same calls the Android renderers make. Pages that
 // come on screen are sent Appearing, pages that leave it Disappearing, as on a phone.
@@ -184,6 +184,10 @@ namespace Xamarin.Forms.Platform.Android
             {
                 Add(sb, "", "tool", tool.Text + Disabled(tool.IsEnabled), new Item { Tap = ((IMenuItemController)tool).Activate });
             }
+            foreach (View titleView in chain.Select(NavigationPage.GetTitleView).Where(v => v != null))
+            {
+                Walk(titleView, sb, "", false);
+            }
             if (leaf.IsBusy)
             {
                 sb.AppendLine("    (busy)");
@@ -249,6 +253,22 @@ namespace Xamarin.Forms.Platform.Android
                     var view = (View)e;
                     return () => tap.SendTapped(view);
                 }
+            }
+            return null;
+        }
+
+        /// <summary>A tap on a row whose own view has no tap gesture lands on the outermost one inside it.</summary>
+        static Action TapIn(View row)
+        {
+            var level = new List<Element> { row };
+            while (level.Count > 0)
+            {
+                Element found = level.FirstOrDefault(e => TapOf(e) != null);
+                if (found != null)
+                {
+                    return TapUp(found);
+                }
+                level = level.Where(e => !(e is VisualElement ve) || ve.IsVisible).SelectMany(e => ((IElementController)e).LogicalChildren).ToList();
             }
             return null;
         }
@@ -436,7 +456,10 @@ namespace Xamarin.Forms.Platform.Android
             }
         }
 
-        /// <summary>CollectionView and CarouselView rows: each item's view is made once from the item template.</summary>
+        /// <summary>
+        /// CollectionView and CarouselView rows: each item's view is made once from the item template. A tap
+        /// gesture in the row takes the tap before the row's selection, as on a phone.
+        /// </summary>
         static void WalkItems(ItemsView itemsView, StringBuilder sb, string indent)
         {
             Dictionary<object, View> views = itemViews.GetOrCreateValue(itemsView);
@@ -459,7 +482,7 @@ namespace Xamarin.Forms.Platform.Android
                 {
                     tap = () => selectable.SelectedItem = selected;
                 }
-                Add(sb, indent, "row", Texts(view), new Item { Tap = tap ?? TapUp(view) });
+                Add(sb, indent, "row", Texts(view), new Item { Tap = TapUp(view) ?? TapIn(view) ?? tap });
                 Walk(view, sb, indent + "    ", true);
             }
             if (!any && itemsView.EmptyView != null)
