@@ -1,5 +1,5 @@
 // Stand-in for the phone's screen: a text view of the current Xamarin.Forms page. It shows the page's
-// title and its visible labels, buttons, entries, pickers, switches, list and table rows, numbered,
+// title, its title view and its visible labels, buttons, entries, pickers, switches, list and table rows, numbered,
 // and any alert, action sheet or prompt with its choices; it takes typed actions (tap, type, pick,
 // toggle, answer, back) and does them through the same calls the Android renderers make. Pages that
 // come on screen are sent Appearing, pages that leave it Disappearing, as on a phone.
@@ -180,13 +180,13 @@ namespace Xamarin.Forms.Platform.Android
                     Add(sb, "", "tab", tab.Title + (tab == tabbed.CurrentPage ? " *" : ""), new Item { Tap = () => tabbed.CurrentPage = tab });
                 }
             }
-            foreach (View titleView in chain.Select(p => NavigationPage.GetTitleView(p)).Where(v => v != null))
-            {
-                Walk(titleView, sb, "", false);
-            }
             foreach (ToolbarItem tool in chain.SelectMany(p => p.ToolbarItems))
             {
                 Add(sb, "", "tool", tool.Text + Disabled(tool.IsEnabled), new Item { Tap = ((IMenuItemController)tool).Activate });
+            }
+            foreach (View titleView in chain.Select(NavigationPage.GetTitleView).Where(v => v != null))
+            {
+                Walk(titleView, sb, "", false);
             }
             if (leaf.IsBusy)
             {
@@ -257,15 +257,20 @@ namespace Xamarin.Forms.Platform.Android
             return null;
         }
 
-        /// <summary>A row whose template puts its tap gesture on an inner view: the first such view's tap.</summary>
-        static Action TapDown(Element element)
+        /// <summary>A tap on a row whose own view has no tap gesture lands on the outermost one inside it.</summary>
+        static Action TapIn(View row)
         {
-            TapGestureRecognizer tap = TapOf(element);
-            if (tap != null)
+            var level = new List<Element> { row };
+            while (level.Count > 0)
             {
-                return () => tap.SendTapped((View)element);
+                Element found = level.FirstOrDefault(e => TapOf(e) != null);
+                if (found != null)
+                {
+                    return TapUp(found);
+                }
+                level = level.Where(e => !(e is VisualElement ve) || ve.IsVisible).SelectMany(e => ((IElementController)e).LogicalChildren).ToList();
             }
-            return ((IElementController)element).LogicalChildren.Select(TapDown).FirstOrDefault(a => a != null);
+            return null;
         }
 
         static void Focused(VisualElement element, bool focused)
@@ -451,7 +456,10 @@ namespace Xamarin.Forms.Platform.Android
             }
         }
 
-        /// <summary>CollectionView and CarouselView rows: each item's view is made once from the item template.</summary>
+        /// <summary>
+        /// CollectionView and CarouselView rows: each item's view is made once from the item template. A tap
+        /// gesture in the row takes the tap before the row's selection, as on a phone.
+        /// </summary>
         static void WalkItems(ItemsView itemsView, StringBuilder sb, string indent)
         {
             Dictionary<object, View> views = itemViews.GetOrCreateValue(itemsView);
@@ -474,7 +482,7 @@ namespace Xamarin.Forms.Platform.Android
                 {
                     tap = () => selectable.SelectedItem = selected;
                 }
-                Add(sb, indent, "row", Texts(view), new Item { Tap = tap ?? TapUp(view) ?? TapDown(view) });
+                Add(sb, indent, "row", Texts(view), new Item { Tap = TapUp(view) ?? TapIn(view) ?? tap });
                 Walk(view, sb, indent + "    ", true);
             }
             if (!any && itemsView.EmptyView != null)
