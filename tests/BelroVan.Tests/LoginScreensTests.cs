@@ -6,9 +6,6 @@ using System.Threading.Tasks;
 using RenraTec.Sync;
 using Xunit;
 
-// The app's state is static (Global): this part's tests run one at a time.
-[assembly: CollectionBehavior(DisableTestParallelization = true)]
-
 namespace BelroVan.Tests
 {
     public class LoginScreensTests
